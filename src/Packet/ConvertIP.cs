@@ -1,0 +1,21 @@
+using UnityEngine;
+using System.Net;
+
+namespace Packet
+{
+	public class ConvertIP 
+	{
+		public static uint IP4toUInt32( string strAddress ) 
+		{
+ 			IPAddress ip = System.Net.IPAddress.Parse( strAddress );
+			int adr = IPAddress.NetworkToHostOrder((int)ip.Address);
+			return ( uint )adr;
+		}
+		 
+		public static string UInt32ToIP4( uint u32Address )
+		{
+			IPAddress ip = System.Net.IPAddress.Parse( u32Address.ToString() );
+			return ip.ToString();
+		}
+	}
+}

@@ -1,0 +1,78 @@
+using UnityEngine;
+
+public class UpdatePageScript : MonoBehaviour
+{
+	public int m_iPageCount;
+	public Color m_cNonComplete = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+	
+	public float fPageHeight;
+	
+	private float m_fPosFirstCameraHeight;
+	
+	void Start ()
+	{
+		this.transform.position = new Vector3(GameSetting.SCREEN_WIDTH * m_iPageCount, 0, 0);
+		SetSize();
+		SetTrophy();
+		m_fPosFirstCameraHeight = Camera.main.transform.position.y;
+		transform.FindChild("Text_HellGate_BestScore").GetComponent<TextMesh>().text = GameManager.instance.HellGateBestScore.ToString();
+	}
+	
+	private void SetTrophy()
+	{
+		int[] trophyData = GameSetting.instance.TrophyData;
+		int gp = 0;
+		for(int i = 0 ; i<19 ; i++)
+		{
+			if(0 < trophyData[i])
+			{
+				gp = i + 1;
+			}
+		}
+		GameObject objTrophy = transform.FindChild("UI_Trophy").transform.FindChild("Trophy").gameObject;
+		objTrophy.renderer.material.mainTexture = (Texture2D)Resources.Load("Textures/Trophy/Trophy_"+gp);
+	}
+	
+	void Play()
+	{
+		audio.Play();
+	}
+	void Stop()
+	{
+		audio.Stop();
+	}
+	
+	void OnDisable()
+	{
+	
+	}
+	
+	void SetSize()
+	{
+		if(Application.platform == RuntimePlatform.Android)
+		{
+			GameObject objTitle = transform.FindChild("title_backahell").gameObject;
+			Vector3 vCharPos = objTitle.transform.localPosition;
+			vCharPos.x = -27;
+			objTitle.transform.localPosition = vCharPos;
+		}
+	}
+	
+	void LateUpdate()
+	{
+		Vector3 vPos = this.transform.position;
+		const float fMargin = 0.5f;
+		float fLeft = Camera.main.transform.position.y - m_fPosFirstCameraHeight + fMargin;
+		if(fLeft>vPos.y)
+		{
+			vPos.y = fLeft;
+		}
+		float fDown = Camera.main.transform.position.y - m_fPosFirstCameraHeight + (fPageHeight-1)*(320) + fMargin;
+		if(fDown<vPos.y)
+		{
+			vPos.y = fDown;
+		}
+		
+		transform.position = vPos;
+	}
+}

@@ -1,0 +1,116 @@
+using UnityEngine;
+using System.Collections;
+
+public class ZombieRespawnScript : ZombieScript {
+
+	public GameObject		m_objRespawnZombie	= null;
+	public AudioClip		m_sndRespawn		= null;
+	
+	public int				m_iCount		= 0;
+	public float			m_fRespawnZ		= 0f;
+	
+	public string			m_strTargetRespawn	= null;
+	public string			m_strRespawn		= null;
+	
+	private bool			m_bRespawn			= false;
+	
+	public override void Start () 
+	{
+		m_bMoveEnd			= false;
+		m_fWaitTimeAttack	= 0f;
+	
+		m_bRespawn			= false;
+	}
+	
+	/// <summary>
+	/// Spawns m_iCount copies, one per frame, within 0.3 units of this enemy, each with half its
+	/// usual energy.
+	/// </summary>
+	protected IEnumerator Respawn()
+	{
+		animation.Play ( m_strRespawn );
+		
+		Vector3	vPos = transform.position;
+		for( int i = 0; i < m_iCount; ++i )
+		{
+			Vector3 vTemp = vPos;
+			
+			vTemp.x += Random.RandomRange ( -0.3f, 0.3f );
+			vTemp.z += Random.RandomRange ( -0.3f, 0.3f );
+			
+			GameSet.instance.CheckZombieSide( ref vTemp );
+			
+			//spanw zombie
+			GameObject gTemp = ( GameObject ) Instantiate ( m_objRespawnZombie, vTemp, m_objRespawnZombie.transform.rotation );
+			gTemp.SendMessage ( "SetManager", m_objZombieManager );
+			gTemp.SendMessage ( "SetiD", 1 );
+			gTemp.SendMessage ( "SetMove", m_zMove );
+			gTemp.SendMessage ( "SetOrganic", m_iOrganic );
+			gTemp.SendMessage ( "SetUser", m_objUser );
+			
+			gTemp.SendMessage ( "ViewTime", 0f );
+			gTemp.SendMessage ( "ViewOrganic", m_iOrganic );
+			
+			gTemp.transform.parent = m_objZombieManager.transform;
+			
+			gTemp.animation.Play ( m_strTargetRespawn );
+			
+			gTemp.SendMessage ( "SetMoveSpeedRespawn", 1 );
+			
+			ZombieScript tScript = ( ZombieScript ) gTemp.GetComponent ( "ZombieScript" ) as ZombieScript;
+			tScript.Energy /= 2f;
+			
+			yield return null;
+		}
+		
+		audio.clip = m_sndRespawn;
+		audio.Play();
+		
+		m_objZombieManager.SendMessage ( "RespawnZombie", m_iCount );
+		
+		// This enemy pauses after spawning; CompleteRespawn lifts the pause.
+		SendMessage ( "SetPause" , true );
+	}
+	
+	private void CompleteRespawn()
+	{
+		SendMessage ( "SetPause" , false );
+	}
+	
+	public override void Update () 
+	{
+		if(false == m_bOn)
+		{
+			return;
+		}
+		
+		if(m_bHide)
+		{
+			if( m_objZombieManager.GetZombieTiem() > m_fViewTime )
+			{
+				Show();
+			}
+			return;
+		}
+		
+		m_fTime += Time.deltaTime;
+		
+		Appearance();
+		
+		if(false == m_bRespawn)
+		{
+			// Spawning happens once, the first frame this enemy passes m_fRespawnZ going forward.
+			if( m_fRespawnZ > transform.position.z )
+			{
+				m_bRespawn = true;
+				
+				StartCoroutine( Respawn( ) );
+			}
+		}
+		
+		if(m_bMoveEnd)
+		{
+			Attack();
+		}
+	}	
+}
