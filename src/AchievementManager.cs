@@ -276,7 +276,7 @@ using System.Collections;
 
 	/** Profile Achievement 를 위한 함수 */
         public ACHIEVEMENTINFO ReportProfile(ACHIEVEMENT_PROFILE eType, int ICount){
-            ArrayList arrInfo = m_arrAchievement[(int)ACHIEVEMENT_TYPE.PROFILE];
+            ArrayList arrInfo = m_arrAchievement[(int)ACHIEVEMENT_TYPE.PROFILL];
             // The profile enum value is used as a position in the PROFILE group list.
             ACHIEVEMENTINFO aInfo = (ACHIEVEMENTINFO)arrInfo[(int)eType];
 

@@ -44,18 +44,18 @@ public class AchievementPopUpScript : CommonSocialFeedScript {
 
 
 	/// <summary>
-	/// Only BOSS_KILL and ITEM_KILL groups are shown. Any other group closes the pop-up at once
+	/// Only BOSS and ITEMKILL groups are shown. Any other group closes the pop-up at once
 	/// without showing anything.
 	/// </summary>
 	void SetAchievement(ACHIEVEMENTINFO sData)
 	{
 		m_sData = sData;
 
-		if (sData.m_iGroup == (int)eAchieveGroupType.BOSS_KILL) 
+		if (sData.m_iGroup == (int)ACHIEVEMENT_TYPE.BOSS) 
 		{
 			SetTitleLeveBoss();
 		}
-		else if (sData.m_iGroup == (int)eAchieveGroupType.ITEM_KILL)	//아이템
+		else if (sData.m_iGroup == (int)ACHIEVEMENT_TYPE.ITEMKILL)	//아이템
 		{
 			SetTitleLeveItemKill();
 			// Only the item-kill group adds m_iBullet and m_iGranade to the player's stock here.

@@ -94,9 +94,9 @@ public class DecalControlScript : MonoBehaviour
     void CloseDecalControl()
     {
         PlayerData pd = GameManager.instance.myData;
-        // Pushes the player's purchased decal list onto the gun so its equipped colour is
-        // reapplied.
-        m_objSelectGun.SendMessage("SetDecalEquip", pd.ArrDecalPurchase);
+        // Reapplies the gun's equipped colour; InitColor takes no parameter, so the purchased
+        // decal list is ignored.
+        m_objSelectGun.SendMessage("InitColor", pd.ArrDecalPurchase);
     }
 
     /// <summary>

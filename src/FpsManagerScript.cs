@@ -1433,7 +1433,7 @@ public class FpsManagerScript : MonoBehaviour
 	{
 		GameManager.instance.Grenade = m_iBomb;
 		GameManager.instance.BlitTime = m_iBlitTime;
-		POPUP_CATEGORY ePopUp = (eITEM == ITEM.ITEM_BULLETTIME) ? POPUP_CATEGORY.INGAME_BUY_BLITTIME : POPUP_CATEGORY.INGAME_BUY_GRENADE;
+		POPUP_CATEGORY ePopUp = (eITEM == ITEM.ITEM_BULLETTIME) ? POPUP_CATEGORY.BULLETTIME : POPUP_CATEGORY.GRENADE;
 		PopUpManager.instance.CreatePopUp(ePopUp, gameObject, string.Empty);
 		Time.timeScale = 0.0f;
     }

@@ -181,7 +181,7 @@ public class GameManager
 	bool m_bZooZooBubbleEvent = false;
 	bool m_bZooZooBubblePackage = false;
 
-	public HELLGATEMODE HellGateMode = HELLGATEMODE.NONE;
+	public HELLGATEMODE HellGateMode = HELLGATEMODE.NORMAL;
 
 	public int CurrentHellKill
 	{

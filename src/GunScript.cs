@@ -585,6 +585,12 @@ public class GunScript : CommonGunsScript {
 	
 	}
 	
+	// Sent by the health pickup (ItemScript) and the I key: health goes back to full.
+	private void UpHp(){
+		m_CurrentdataGun.fDuration = m_fTotalHp;
+		SetGauge();
+	}
+	
 	private void DamageEffect(DAMAGE_DIR eDir ,ZOMBIEGROUP eZombie){
 		
 		if(eZombie == ZOMBIEGROUP.ZOMBIE_BAT){
@@ -1131,7 +1137,7 @@ public class GunScript : CommonGunsScript {
 			}
 			else if(hitObject.CompareTag("Weapon"))
 			{
-				hitObject.SendMessage("Damage");
+				hitObject.SendMessage("Damage", gameObject);
 				m_fAccuracyFire++;
 					
 			}

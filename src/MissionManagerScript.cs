@@ -453,19 +453,19 @@ public class MissionManagerScript : MonoBehaviour
 		}
 		else
 		{
-			if(sSelectItem.iType == (int)ITEM.BULLETTIME)
+			if(sSelectItem.iType == (int)ITEM.ITEM_BULLETTIME)
 			{
 				m_arrPopUp.Add(POPUP_CATEGORY.BULLETTIME);
 			}
-			else if(sSelectItem.iType == (int)ITEM.GRENADE_PACK)
+			else if(sSelectItem.iType == (int)ITEM.ITEM_GP)
 			{
 				m_arrPopUp.Add(POPUP_CATEGORY.GP);
 			}
-			else if(sSelectItem.iType == (int)ITEM.GRENADE)
+			else if(sSelectItem.iType == (int)ITEM.ITEM_GRENADE)
 			{
 				m_arrPopUp.Add(POPUP_CATEGORY.GRENADE);
 			}
-			else if(sSelectItem.iType == (int)ITEM.STAMINA)
+			else if(sSelectItem.iType == (int)ITEM.ITEM_STAMINA)
 			{
 				m_arrPopUp.Add(POPUP_CATEGORY.STAMINA);
 			}

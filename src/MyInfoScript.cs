@@ -426,7 +426,7 @@ public class MyInfoScript : MonoBehaviour
 						audio.Play();
 
 
-						StarNextLevel("Store");
+						StarNextLevel(GameSetting.S_STORE);
 
 						GameSetting.instance.SetIndicate("INDICATE_STORE", true);
 					}

@@ -337,7 +337,7 @@ public class NetworkManager : MonoBehaviour
 	IEnumerator ProcessLogIn ()
 	{
 		WWWForm form = new WWWForm ();
-		form.AddField ("type", (int)E_ACCOUNT_TYPE.TYPE_LOGIN);
+		form.AddField ("type", (int)eRequestType.eRequestType_HalloweenIGunZombie_Login);
 
 		JsonObjectCollection jsonSendObj = new JsonObjectCollection();
 		
@@ -359,7 +359,7 @@ public class NetworkManager : MonoBehaviour
 	IEnumerator ProcessLogOut ()
 	{
 		WWWForm form = new WWWForm ();
-		form.AddField ("type", (int)E_ACCOUNT_TYPE.TYPE_LOGOUT);
+		form.AddField ("type", (int)eRequestType.eRequestType_HalloweenIGunZombie_Logout);
 		
 		JsonObjectCollection jsonSendObj = new JsonObjectCollection();
 		
@@ -390,7 +390,7 @@ public class NetworkManager : MonoBehaviour
 		m_bResult = false;
 
 		WWWForm form = new WWWForm ();
-		form.AddField ("type", (int)E_ACCOUNT_TYPE.TYPE_HELLGATE_SCORE);
+		form.AddField ("type", (int)eRequestType.eRequestType_HalloweenIGunZombie_UpdateHellGateScore);
 		
 		JsonObjectCollection jsonSendObj = new JsonObjectCollection();
 		
@@ -415,7 +415,7 @@ public class NetworkManager : MonoBehaviour
 	IEnumerator ProcessSelectWeeklyHellGateScoreRanking()
 	{
 		WWWForm form = new WWWForm ();
-		form.AddField ("type", (int)E_ACCOUNT_TYPE.TYPE_HELLGATE_RANK);
+		form.AddField ("type", (int)eRequestType.eRequestType_HalloweenIGunZombie_SelectWeeklyHellGateScoreRanking);
 		
 		JsonObjectCollection jsonSendObj = new JsonObjectCollection();
 		

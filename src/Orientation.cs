@@ -99,15 +99,15 @@ public class Orientation : MonoBehaviour {
             GameSetting.instance.DestoryAd();
             GameSetting.instance.CleanPush();
             // A stamina notification is scheduled only while stamina is below the maximum.
-            if (GameManager.Stamina_Max > GameManager.instance.Stamina)
+            if (GameSetting.MAX_STAMINA > GameManager.instance.Stamina)
             {
                 int iTimeSever = 0;
 
                 //서버 시간 설정 지우지 마시오.
                 TimeSpan times = GameManager.instance.GoalTime - System.DateTime.Now;
                 iTimeSever = (int)times.TotalSeconds;
-				int iSiminaCount = GameManager.Stamina_Max - GameManager.instance.Stamina;
-                DateTime DtStamina = System.DateTime.Now.AddMinutes(GameManager.Stamina_PlusMin * iSiminaCount);
+				int iSiminaCount = GameSetting.MAX_STAMINA - GameManager.instance.Stamina;
+                DateTime DtStamina = System.DateTime.Now.AddMinutes(GameSetting.MAX_STAMINATIME * iSiminaCount);
                 times = DtStamina - System.DateTime.Now;
                 iTimeSever += (int)times.TotalSeconds;
                 GameSetting.instance.SetPush(iTimeSever, Language.Get("notice_push_popup01"), "GunZombie:Halloween", PushList.STAMINA);

@@ -42,7 +42,7 @@ public class PageScript : MonoBehaviour
                 s.width = 960.0f;
                 s.height = 640.0f;
             }
-            else if (PLATFORM.IPAD == GameSetting.instance.APPLICATION_PLATFORM)
+            else if (PLATFORM.ANDROID == GameSetting.instance.APPLICATION_PLATFORM)
             {
                 s.width = 1068.0f;
                 s.height = 712.0f;

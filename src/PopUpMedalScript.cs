@@ -47,7 +47,7 @@ public class PopUpMedalScript :CommonSocialFeedScript
 		GameManager.instance.SetTwitter(m_objTwitter);
 		
 		// Opens an ad that Quit closes again through DestoryAd.
-		GameSetting.instance.Ad(0f);
+		GameSetting.instance.Ad(0f, true);
 	}
 
 	void SetObjective( ObjectiveData oData ){

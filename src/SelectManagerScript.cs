@@ -1,11 +1,5 @@
 using UnityEngine;
 
-public enum SelectState
-{
-    SelectMenu,
-    SelectGun
-}
-
 public class SelectManagerScript : MonoBehaviour
 {
     const float m_fTouchMove = 80f;

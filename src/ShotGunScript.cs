@@ -88,7 +88,7 @@ public class ShotGunScript : GunScript {
 				}
 				else if(hit.collider.CompareTag("Weapon") == true)
 				{
-					objHit.SendMessage("Damage");
+					objHit.SendMessage("Damage", gameObject);
 					
 					m_fAccuracyFire++;
 				}

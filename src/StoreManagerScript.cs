@@ -279,13 +279,13 @@ public class StoreManagerScript : MonoBehaviour
 		GameObject obj = GameObject.Find("Bar_Upper").gameObject;
 
 		
-		SItem Data1 = itemData[(int)ITEM_TYPE.RECOVERY];
+		SItem Data1 = itemData[(int)ITEM.ITEM_STAMINA];
 		CreateSmallIcon(ref count, GameManager.instance.Stamina, Data1);
 		
-		SItem Data2 = itemData[(int)ITEM_TYPE.GRENADE];
+		SItem Data2 = itemData[(int)ITEM.ITEM_GRENADE];
 		CreateSmallIcon(ref count, GameManager.instance.Grenade, Data2);
 		
-		SItem Data3 = itemData[(int)ITEM_TYPE.BLITTIME];		
+		SItem Data3 = itemData[(int)ITEM.ITEM_BULLETTIME];		
 		CreateSmallIcon(ref count, GameManager.instance.BlitTime, Data3);
 		
 		// Goes from the highest index down, after the three consumables, so those always sit
@@ -515,7 +515,7 @@ public class StoreManagerScript : MonoBehaviour
 			ExText ExText_ItemPrice = gObj.transform.FindChild("Text_ItemPrice").GetComponent<ExText>();
 			gObj.transform.FindChild("Text_SoldOut").renderer.enabled = false;
 			gObj.transform.FindChild("Gp").renderer.enabled = false;
-			if (i == (int)ITEM_TYPE.BLITTIME || i == (int)ITEM_TYPE.GRENADE || i == (int)ITEM_TYPE.RECOVERY)
+			if (i == (int)ITEM.ITEM_BULLETTIME || i == (int)ITEM.ITEM_GRENADE || i == (int)ITEM.ITEM_STAMINA)
 				gObj.transform.FindChild("Gp").renderer.enabled = true;
 			
 			ExText_ItemPrice.SetText(item.strPrice);
@@ -548,13 +548,13 @@ public class StoreManagerScript : MonoBehaviour
 			GameObject Store_Buy = gObj.transform.FindChild("Store_Buy").gameObject;
 			
 			GameObject BadgePosition = Store_Buy.transform.FindChild("BadgePosition").gameObject;
-			if(item.iType == (int)ITEM_TYPE.BLITTIME || item.iType == (int)ITEM_TYPE.GRENADE || item.iType == (int)ITEM_TYPE.RECOVERY)
+			if(item.iType == (int)ITEM.ITEM_BULLETTIME || item.iType == (int)ITEM.ITEM_GRENADE || item.iType == (int)ITEM.ITEM_STAMINA)
 			{
 				int iGp = GameManager.instance.Gp;
 				int iPrice = 0;
-				if (item.iType == (int)ITEM_TYPE.BLITTIME)
+				if (item.iType == (int)ITEM.ITEM_BULLETTIME)
 					iPrice = 5000;
-				else if(item.iType ==(int)ITEM_TYPE.RECOVERY)
+				else if(item.iType ==(int)ITEM.ITEM_STAMINA)
 					iPrice = 1000;
 				else 
 					iPrice= 15000;
@@ -593,7 +593,7 @@ public class StoreManagerScript : MonoBehaviour
 					ExText ExText_Eequip = Store_Equip.transform.FindChild("Text_Equip").GetComponent<ExText>();
 					ExText ExText_EequipShadow = Store_Equip.transform.FindChild("Text_EquipShadow").GetComponent<ExText>();
 
-					if (item.iType == (int)ITEM_TYPE.SPECIAL)
+					if (item.iType == (int)ITEM.ITEM_GUN)
 					{							
 						GameManager.instance.SetView(Store_Equip, false);
 						Text_Equip.renderer.enabled = true;
@@ -725,13 +725,13 @@ public class StoreManagerScript : MonoBehaviour
 		else
 		{
 			// For pop up popkon
-			if(sSelectItem.iType == (int)ITEM_TYPE.BLITTIME)
+			if(sSelectItem.iType == (int)ITEM.ITEM_BULLETTIME)
 				m_arrPopUp.Add(POPUP_CATEGORY.BULLETTIME);
-			else if (sSelectItem.iType == (int)ITEM_TYPE.MIDAS)
+			else if (sSelectItem.iType == (int)ITEM.ITEM_GP)
 				m_arrPopUp.Add(POPUP_CATEGORY.GP);
-			else if(sSelectItem.iType == (int)ITEM_TYPE.GRENADE)
+			else if(sSelectItem.iType == (int)ITEM.ITEM_GRENADE)
 				m_arrPopUp.Add(POPUP_CATEGORY.GRENADE);				
-			else if(sSelectItem.iType == (int)ITEM_TYPE.RECOVERY)
+			else if(sSelectItem.iType == (int)ITEM.ITEM_STAMINA)
 				m_arrPopUp.Add(POPUP_CATEGORY.STAMINA);
 			
 			SetPopUp();

@@ -122,7 +122,7 @@ public class TitleScript : MonoBehaviour
 
 	private void PressedWebFacebook()
 	{
-		AchievementManager.instance.ReportSameCount(ACHIEVEMENT_TYPE.SPECIAL,Achievement_Special.ACHIEVEMENT_SPECIAL_FACEBOOK);
+		AchievementManager.instance.ReportSameCount(ACHIEVEMENT_TYPE.SPECIAL,(int)ACHIEVEMENT_SPECIAL.FACEBOOK);
 		EtceteraAndroid.showWebView(GameSetting.instance.FACEBOOK_LIKE);
 	}
 	private void PressedLike()

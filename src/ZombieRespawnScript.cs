@@ -48,7 +48,7 @@ public class ZombieRespawnScript : ZombieScript {
 			gTemp.SendMessage ( "SetOrganic", m_iOrganic );
 			gTemp.SendMessage ( "SetUser", m_objUser );
 			
-			gTemp.SendMessage ( "ViewTime", 0f );
+			gTemp.SendMessage ( "ViewTime", (object)0f );
 			gTemp.SendMessage ( "ViewOrganic", m_iOrganic );
 			
 			gTemp.transform.parent = m_objZombieManager.transform;

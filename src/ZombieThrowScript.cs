@@ -83,8 +83,8 @@ public class ZombieThrowScript : ZombieScript
         objCreate.SendMessage("SetOrganic", m_iOrganic);
         objCreate.SendMessage("SetUser", m_objUser);
         objCreate.SendMessage("SetSpeed", 8.0f);
-        objCreate.SendMessage("SetWaitTime", 0.0f);
-        objCreate.SendMessage("ViewTime", 0.0f);
+        objCreate.SendMessage("SetWaitTime", (object)0.0f);
+        objCreate.SendMessage("ViewTime", (object)0.0f);
         objCreate.SendMessage("ViewOrganic", m_iOrganic);
         objCreate.SendMessage("SetHide", false);
         objCreate.SendMessage("View", m_bView);

@@ -1,0 +1,108 @@
+// Stand-in for the Unity player: the host's part. It registers the scene and prefab tables, starts the
+// game-server stand-in and points the scripts at it, loads the first scene, and carries out the commands
+// a user types: frames N, tap NAME, key NAME, scene, dump, quit.
+using System;
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine;
+
+namespace Player
+{
+	public sealed class Host : IDisposable
+	{
+		global::GameServer m_server;
+
+		// dataFolder keeps PlayerPrefs and the server's state; null makes a fresh one.
+		public Host(string dataFolder)
+		{
+			if (dataFolder != null) PlayerPrefs.Folder = dataFolder;
+			m_server = new global::GameServer(System.IO.Path.Combine(PlayerPrefs.Folder, "server"));
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", m_server.Start(0));
+			Engine.Reset();
+			Tables.Register();
+			Engine.LoadFirstScene(Tables.FIRST_SCENE);
+		}
+
+		public bool quit { get { return Engine.s_bQuit; } }
+
+		// Runs one command and gives what it prints.
+		public string Run(string line)
+		{
+			string[] parts = line.Trim().Split(new[] { ' ' }, 2);
+			string arg = parts.Length > 1 ? parts[1].Trim() : string.Empty;
+			switch (parts[0])
+			{
+				case "frames":
+					Engine.Frames(int.Parse(arg));
+					return Application.loadedLevelName;
+				case "tap":
+					GameObject target = Engine.FindActive(arg);
+					if (target == null) return "no active object named " + arg;
+					Input.Tap(target);
+					Engine.Frames(2);
+					return "tapped " + arg;
+				case "key":
+					Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
+					Engine.Frames(2);
+					return "pressed " + arg;
+				case "scene":
+					return Application.loadedLevelName;
+				case "dump":
+					return Dump();
+				case "quit":
+					Engine.Quit();
+					return "bye";
+				case "":
+					return string.Empty;
+				default:
+					return "commands: frames N, tap NAME, key NAME, scene, dump, quit";
+			}
+		}
+
+		// The screen, in words: every object of the scene with its state and the text it shows.
+		public static string Dump()
+		{
+			StringBuilder sb = new StringBuilder();
+			sb.AppendLine("scene " + Application.loadedLevelName);
+			foreach (GameObject go in Engine.SceneObjects())
+				if (go.transform.parent == null) Dump(sb, go.transform, 0);
+			return sb.ToString();
+		}
+
+		static void Dump(StringBuilder sb, Transform t, int depth)
+		{
+			GameObject go = t.gameObject;
+			sb.Append(' ', depth * 2).Append(go.name).Append(go.activeInHierarchy ? "" : " (inactive)");
+			string text = Text(go);
+			if (!string.IsNullOrEmpty(text)) sb.Append(" \"").Append(text.Replace("\n", "\\n")).Append('"');
+			sb.AppendLine();
+			foreach (Transform child in t) Dump(sb, child, depth + 1);
+		}
+
+		public static string Text(GameObject go)
+		{
+			foreach (Component c in go.GetComponents(typeof(Component)))
+			{
+				if (c is ExText && ((ExText)c).text != null) return ((ExText)c).text;
+				if (c is TextMesh && ((TextMesh)c).text != string.Empty) return ((TextMesh)c).text;
+			}
+			return null;
+		}
+
+		public void Dispose() { m_server.Stop(); }
+	}
+
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			using (Host host = new Host(Environment.GetEnvironmentVariable("GAME_DATA_DIR")))
+			{
+				string line;
+				while (!host.quit && (line = Console.ReadLine()) != null)
+					Console.WriteLine(host.Run(line));
+			}
+			return 0;
+		}
+	}
+}
