@@ -16,4 +16,18 @@ static class TestEnv
 		Engine.Reset();
 		return folder;
 	}
+
+	// The game-server stand-in on a free port, with the scripts' requests pointed at it.
+	public static GameServer Server(string folder)
+	{
+		GameServer server = new GameServer(Path.Combine(folder, "server"));
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Start(0));
+		return server;
+	}
+
+	public static void FramesUntil(Func<bool> done, int max)
+	{
+		for (int i = 0; i < max && !done(); i++) Engine.Step();
+		Assert.True(done(), "not reached in " + max + " frames");
+	}
 }

@@ -163,6 +163,10 @@ namespace Player
 				GameObject objGun = Child(page, gun[0]);
 				objGun.tag = "Ui_Gun";
 				objGun.AddComponent<SelectGunScript>();
+				// The gun's picture: blinks for a new gun and takes the chosen colour.
+				GameObject objPicture = Child(objGun, gun[0]);
+				objPicture.AddComponent<SelectSmallGunScript>();
+				objPicture.AddComponent<SimGunScript>();
 			}
 		}
 
