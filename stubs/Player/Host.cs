@@ -11,6 +11,7 @@ namespace Player
 	public sealed class Host : IDisposable
 	{
 		global::GameServer m_server;
+		bool m_bAccountSent;
 
 		// dataFolder keeps PlayerPrefs and the server's state; null makes a fresh one.
 		public Host(string dataFolder)
@@ -33,17 +34,17 @@ namespace Player
 			switch (parts[0])
 			{
 				case "frames":
-					Engine.Frames(int.Parse(arg));
+					Frames(int.Parse(arg));
 					return Application.loadedLevelName;
 				case "tap":
 					GameObject target = Engine.FindActive(arg);
 					if (target == null) return "no active object named " + arg;
 					Input.Tap(target);
-					Engine.Frames(2);
+					Frames(2);
 					return "tapped " + arg;
 				case "key":
 					Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
-					Engine.Frames(2);
+					Frames(2);
 					return "pressed " + arg;
 				case "scene":
 					return Application.loadedLevelName;
@@ -56,6 +57,22 @@ namespace Player
 					return string.Empty;
 				default:
 					return "commands: frames N, tap NAME, key NAME, scene, dump, quit";
+			}
+		}
+
+		public void Frames(int count)
+		{
+			for (int i = 0; i < count && !Engine.s_bQuit; i++)
+			{
+				Engine.Step();
+				// The Android activity hands the device's account to Orientation once it runs, as
+				// the device does at start-up (GAME_ACCOUNT, or a local one).
+				GameObject orientation = m_bAccountSent ? null : Engine.FindActive("Orientation");
+				if (orientation != null)
+				{
+					m_bAccountSent = true;
+					orientation.SendMessage("SetAccountName", Environment.GetEnvironmentVariable("GAME_ACCOUNT") ?? "player@localhost");
+				}
 			}
 		}
 
