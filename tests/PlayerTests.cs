@@ -13,6 +13,7 @@ public class PlayerTests
 		info.Environment["GAME_DATA_DIR"] = folder;
 		info.Environment["GAME_QUIET"] = "1";
 		info.Environment.Remove("GAME_SERVER_URL");
+		info.Environment.Remove("GAME_DEVICE_ID");
 		using (Process p = Process.Start(info))
 		{
 			p.StandardInput.Write(string.Join("\n", commands) + "\nquit\n");
