@@ -1850,7 +1850,7 @@ public class ZombieManagerScript : MonoBehaviour
                             fRate = 1.5f;
                         }
 
-                        tZombie.SendMessage("SetAttackDamage", tempInfoData.iAttackDamage * fRate);
+                        tZombie.SendMessage("SetAttackDamage", (int)(tempInfoData.iAttackDamage * fRate));
                     }
                     else
                     {

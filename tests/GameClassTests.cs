@@ -1,35 +1,239 @@
 using System;
 using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
+using Object = UnityEngine.Object;
 
+// The classes written for the game (issue 4), through the scripts that use them.
 public class GameClassTests
 {
-	readonly ITestOutputHelper m_out;
-	public GameClassTests(ITestOutputHelper o) { m_out = o; }
-
 	[Fact]
-	public void Explore()
+	public void LanguageSwitchChangesTheTextsAndTheOptionButtonCyclesIt()
 	{
 		TestEnv.Fresh();
 		Player.Tables.Register();
-		var sw = System.Diagnostics.Stopwatch.StartNew();
-		int frames = 0;
-		for (int st = 1; st <= 2; st++) {
-		Engine.Reset();
-		GameManager.instance.Set = 2; GameManager.instance.Stage = st;
-		int n = Regex.Matches(((TextAsset)Resources.Load("Scripts/Game/Set2/Stage" + st)).text, "<Zombie>").Count;
-		Engine.LoadFirstScene("Game1");
-		GameObject zm = Engine.FindActive("ZombieManager");
-		int i = 0;
-		for (; i < 600 && zm.GetComponentsInChildren<ZombieScript>().Length < n; i++) Engine.Step();
-		frames += i;
-		m_out.WriteLine(string.Join(", ", Engine.SceneObjects().Where(g => g.GetComponents(typeof(MonoBehaviour)).Length > 0).Select(g => g.name + ":" + string.Join("/", g.GetComponents(typeof(MonoBehaviour)).Select(c => c.GetType().Name + (((Behaviour)c).enabled ? "" : "(off)"))))));
-		m_out.WriteLine(st + " zombies " + zm.GetComponentsInChildren<ZombieScript>().Length + " of " + n + " after " + i + " exc " + Engine.s_listException.Count);
-		foreach (Exception e in Engine.s_listException.Take(2)) m_out.WriteLine(e.ToString());
+		Language.SwitchLanguage(LanguageCode.EN);
+		string strEn = Language.Get("ingame_kill");
+		Language.SwitchLanguage(LanguageCode.RU);
+		string strRu = Language.Get("ingame_kill");
+		Assert.NotEqual(strEn, strRu);
+		Assert.NotEqual("ingame_kill", strEn);
+		// The option pop-up's language button goes RU -> KO -> EN and relabels the texts tagged Local.
+		GameObject option = (GameObject)Object.Instantiate(Resources.Load("Common/PopUp/Common/Option"));
+		GameObject label = new GameObject("txtKill");
+		label.tag = "Local";
+		ExText text = label.AddComponent<ExText>();
+		text.strAddress = "ingame_kill";
+		Engine.Step();
+		Assert.Equal(strRu, text.text);
+		GameObject button = option.transform.Find("UI_popup_Language").gameObject;
+		Input.Tap(button);
+		Input.Tap(button);
+		Engine.Frames(4);
+		Assert.Equal(LanguageCode.EN, Language.CurrentLanguage());
+		Assert.Equal(strEn, text.text);
+		Assert.Equal("EN", PlayerPrefs.GetString("Language"));
+		Assert.Empty(Engine.s_listException);
+	}
+
+	[Fact]
+	public void ExTextShowsItsKeysTextInTheLanguagesFont()
+	{
+		TestEnv.Fresh();
+		Language.SwitchLanguage(LanguageCode.EN);
+		LocalizeManager.instance.SetFont();
+		GameObject go = new GameObject("txtTotalKill");
+		go.SetActive(false);
+		ExText text = go.AddComponent<ExText>();
+		text.strAddress = "ingame_totalkill";
+		text._defaultColor = Color.red;
+		go.SetActive(true);
+		Engine.Step();
+		string strEn = text.text;
+		Assert.Equal(Language.Get("ingame_totalkill"), strEn);
+		Assert.NotEqual("ingame_totalkill", strEn);
+		Assert.Equal("mat_font", go.renderer.material.name);
+		Assert.Equal(1f, go.renderer.material.color.r);
+		Assert.Equal(0f, go.renderer.material.color.g);
+		// A second-font label in a two-font language takes that language's second font.
+		Language.SwitchLanguage(LanguageCode.DE);
+		text._fontCount = ExText.FontCount.FontTwo;
+		text.SetLanguageText();
+		Assert.Equal(Language.Get("ingame_totalkill"), text.text);
+		Assert.NotEqual(strEn, text.text);
+		Assert.Equal("mat_font1", go.renderer.material.name);
+		Language.SwitchLanguage(LanguageCode.EN);
+	}
+
+	// A zombie of the stage's first kind, set up by the messages ZombieManagerScript.CreateZombie sends.
+	static ZombieScript Zombie(ZOMBIE_MOVE eMove, float fSpeed)
+	{
+		TestEnv.Fresh();
+		Player.Tables.Register();
+		GameSet.GameMode = GAMEMODE.GAME_MISSION;
+		GameObject prefab = (GameObject)Resources.Load("Game/ZombieTest/Group0/Zombie1");
+		GameObject go = (GameObject)Object.Instantiate(prefab, new Vector3(0f, 0f, 10f), prefab.transform.rotation);
+		go.SendMessage("SetMove", eMove);
+		go.SendMessage("SetMoveSpeed", fSpeed);
+		go.SendMessage("SetEndZombieLine", 4f);
+		return go.GetComponent<ZombieScript>();
+	}
+
+	[Fact]
+	public void ZombieMoverWalksToTheEndLineAndTheZombieAttacks()
+	{
+		ZombieScript zombie = Zombie(ZOMBIE_MOVE.MOVE_BASE, 3f);
+		Assert.IsType<MoveDirectScript>(zombie.GetComponent<MoveDirectScript>());
+		Engine.Frames(60);
+		Assert.Equal(7f, zombie.transform.position.z, 2);
+		Assert.False(zombie.animation.IsPlaying("Attack"));
+		// The mover calls SetMoveEnd at the line, which starts the attack clip.
+		TestEnv.FramesUntil(() => zombie.animation.IsPlaying("Attack"), 70);
+		Engine.Frames(30);
+		Assert.Equal(4f, zombie.transform.position.z, 3);
+		// Hidden (ZombieScript.Hide), the mover stops.
+		zombie = Zombie(ZOMBIE_MOVE.MOVE_BASE, 3f);
+		zombie.SendMessage("Hide");
+		Engine.Frames(30);
+		Assert.Equal(10f, zombie.transform.position.z, 3);
+		Assert.Empty(Engine.s_listException);
+	}
+
+	[Fact]
+	public void SideMoverTurnsBackAtTheEdge()
+	{
+		ZombieScript zombie = Zombie(ZOMBIE_MOVE.MOVE_LEFTSIDE, 1f);
+		Assert.IsType<MoveSideScript>(zombie.GetComponent<MoveDirectScript>());
+		float fMin = 0f;
+		for (int i = 0; i < 150; i++)
+		{
+			Engine.Step();
+			fMin = Math.Min(fMin, zombie.transform.position.x);
 		}
-		m_out.WriteLine("ms " + sw.ElapsedMilliseconds + " frames " + frames);
+		Assert.Equal(-GameSet.MAX_SIDE, fMin, 3);
+		Assert.True(zombie.transform.position.x > fMin + 0.4f);
+		Assert.Equal(7.5f, zombie.transform.position.z, 2);
+	}
+
+	[Fact]
+	public void TouchInputReportsAFedTapAndDragWithTheirPhases()
+	{
+		TouchPhase[] arrPhase = { TouchPhase.Began, TouchPhase.Ended, TouchPhase.Moved, TouchPhase.Moved, TouchPhase.Ended };
+		// On the device the touches, elsewhere the mouse.
+		try
+		{
+			foreach (RuntimePlatform ePlatform in new[] { RuntimePlatform.Android, RuntimePlatform.WindowsPlayer })
+			{
+				TestEnv.Fresh();
+				Application.platform = ePlatform;
+				Input.Tap(new GameObject("Button"));
+				Input.Drag(new Vector2(30f, 0f), 2);
+				Vector2 vStart = Vector2.zero;
+				for (int i = 0; i < arrPhase.Length; i++)
+				{
+					Engine.Step();
+					Assert.Equal(1, iPhoneToMouse.touchCount);
+					iPhoneToMouse.pos touch = iPhoneToMouse.GetTouch(0);
+					Assert.Equal(arrPhase[i], touch.phase);
+					if (0 == i) vStart = touch.position;
+					if (2 == i) Assert.Equal(15f, touch.deltaPosition.x, 3);
+					if (4 == i) Assert.Equal(vStart.x + 30f, touch.position.x, 3);
+				}
+				Engine.Step();
+				Assert.Equal(0, iPhoneToMouse.touchCount);
+			}
+		}
+		finally { Application.platform = RuntimePlatform.Android; }
+	}
+
+	[Fact]
+	public void ItemPurchaseAndEquipAreKeptForEveryCopyOfTheItem()
+	{
+		TestEnv.Fresh();
+		SItem bought = GameManager.instance.GetIdItem("damageup1");
+		Assert.False(bought.Purchased || bought.Equip);
+		bought.Purchased = true;
+		bought.Equip = true;
+		SItem copy = GameManager.instance.GetItem((int)ITEM.ITEM_GUNDAMAGEUP, 1);
+		Assert.True(copy.Purchased && copy.Equip);
+		// The store then offers the next level, and the gun (GunScript.SetGun) uses the bought one.
+		SItem shown = GameManager.instance.ItemData[(int)ITEM.ITEM_GUNDAMAGEUP];
+		Assert.Equal(2, shown.iId);
+		Assert.Equal(0.05f, GameSetting.instance.GetItemRate(shown), 3);
+		Assert.True(GameManager.instance.GetLevelUpItem(shown).Equip);
+		copy.Equip = false;
+		Assert.False(GameManager.instance.GetLevelUpItem(shown).Equip);
+		Assert.True(bought.Purchased);
+		TestEnv.Fresh();
+		Assert.False(GameManager.instance.GetIdItem("damageup1").Purchased);
+	}
+
+	[Fact]
+	public void HealthPickupRestoresTheGunsHealth()
+	{
+		TestEnv.Fresh();
+		Player.Tables.Register();
+		GameManager.instance.Set = 1;
+		GameManager.instance.Stage = 2;
+		GunManager.instance.GunName = "M1911";
+		Engine.LoadFirstScene(GameSetting.S_GAME);
+		Engine.Step();
+		GunScript gun = Engine.FindActive("M1911(Clone)").GetComponent<GunScript>();
+		TextMesh hp = GameObject.Find("txtCurrentHp").GetComponent<TextMesh>();
+		string strFull = hp.text;
+		Assert.Equal("105", strFull); // M1911 at level 1: 100 + 5
+		gun.Damage(30f, gun.transform.position, ZOMBIEGROUP.ZOMBIE_BASE);
+		Assert.Equal("75", hp.text);
+		// A shot that hits the pickup sends it the gun (GunScript: SendMessage("Damage", gameObject)).
+		GameObject item = new GameObject("Item");
+		item.AddComponent<ItemScript>();
+		item.SendMessage("Damage", gun.gameObject);
+		Engine.Step();
+		Assert.Equal(strFull, hp.text);
+		Assert.False(item);
+		Assert.Empty(Engine.s_listException);
+	}
+
+	[Fact]
+	public void StoreBuyOnAConsumableSlotOpensThatItemsPopUp()
+	{
+		foreach (Tuple<ITEM, Type> slot in new[] { Tuple.Create(ITEM.ITEM_BULLETTIME, typeof(PopUpBlitTimeScript)), Tuple.Create(ITEM.ITEM_GP, typeof(PopUpGpScript)),
+			Tuple.Create(ITEM.ITEM_GRENADE, typeof(PopUpGrenadeScript)), Tuple.Create(ITEM.ITEM_STAMINA, typeof(PopUpStaminaScript)) })
+		{
+			TestEnv.Fresh();
+			Player.Tables.Register();
+			new GameObject("AchievementManager").AddComponent<AchievementManager>();
+			Engine.LoadFirstScene(GameSetting.S_STORE);
+			Engine.Frames(2);
+			Input.Tap(Engine.FindActive("Slot" + (int)slot.Item1).transform.Find("Store_Buy").gameObject);
+			Engine.Frames(3);
+			Assert.True(Object.FindObjectsOfType(typeof(MonoBehaviour)).Count(o => o.GetType().Name.StartsWith("PopUp")) == 2, slot.Item1.ToString());
+			Assert.NotNull(Object.FindObjectOfType(slot.Item2));
+			Assert.Empty(Engine.s_listException);
+		}
+	}
+
+	[Fact]
+	public void HellGateZombiesGetTheHellGateAttackDamage()
+	{
+		TestEnv.Fresh();
+		Player.Tables.Register();
+		GameManager.instance.Set = 1;
+		GameManager.instance.Stage = GameSetting.HELLGATE_GAMESTAGE;
+		GameSet.GameMode = GAMEMODE.GAME_HELLGATE;
+		ZombieManagerScript.HellgateMode = HELLGATEMODE.NORMAL;
+		// FpsManagerScript's Awake, before the manager's, starts the hell gate score.
+		GameSet.instance.Init();
+		try
+		{
+			ZombieManagerScript manager = DataTests.ZombieManager(false);
+			Engine.Frames(10);
+			ZombieScript[] zombies = manager.GetComponentsInChildren<ZombieScript>();
+			Assert.NotEmpty(zombies);
+			// CreateZombie sends the info's attack damage times 1.5, a float (at least a bat's 4 x 1.5).
+			Assert.All(zombies, z => Assert.True(z.m_fAttackDamage >= 6f, z.name + " attack " + z.m_fAttackDamage));
+			Assert.Empty(Engine.s_listException);
+		}
+		finally { GameSet.GameMode = GAMEMODE.GAME_MISSION; }
 	}
 }

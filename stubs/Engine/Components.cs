@@ -136,8 +136,21 @@ namespace UnityEngine
 		public static float volume = 1f;
 	}
 
+	public sealed class AnimationEvent
+	{
+		public string functionName;
+		public float time;
+	}
+
+	public sealed class AnimationClip : Object
+	{
+		internal readonly List<AnimationEvent> m_listEvent = new List<AnimationEvent>();
+		public void AddEvent(AnimationEvent evt) { m_listEvent.Add(evt); }
+	}
+
 	public sealed class AnimationState
 	{
+		public AnimationClip clip = new AnimationClip();
 		public string name;
 		public float speed = 1f;
 		public float time;
@@ -147,12 +160,14 @@ namespace UnityEngine
 
 	public enum WrapMode { Default, Once, Loop, PingPong, ClampForever }
 
-	// Each animation plays for its length (half a second of game time) and then stops.
+	// Each animation plays for its length (half a second of game time) and then stops; the events of
+	// its clip (the host's prefab table adds them) are sent to the object as the time passes them.
 	public class Animation : Behaviour, IEnumerable
 	{
 		readonly List<AnimationState> m_listState = new List<AnimationState>();
+		Dictionary<string, AnimationClip> m_dicClip = new Dictionary<string, AnimationClip>();
 		AnimationState m_playing;
-		float m_fEnd;
+		float m_fEnd, m_fStart, m_fLastTime;
 		public WrapMode wrapMode;
 		public bool playAutomatically = true;
 
@@ -161,7 +176,14 @@ namespace UnityEngine
 			get
 			{
 				AnimationState s = m_listState.Find(a => a.name == name);
-				if (s == null) { s = new AnimationState { name = name }; m_listState.Add(s); }
+				if (s == null)
+				{
+					s = new AnimationState { name = name };
+					AnimationClip clip;
+					if (m_dicClip.TryGetValue(name, out clip)) s.clip = clip;
+					else m_dicClip[name] = s.clip;
+					m_listState.Add(s);
+				}
 				return s;
 			}
 		}
@@ -174,8 +196,26 @@ namespace UnityEngine
 			m_playing = this[name];
 			m_playing.time = 0f;
 			float speed = Math.Abs(m_playing.speed) < 0.0001f ? 1f : Math.Abs(m_playing.speed);
+			m_fStart = Time.time;
+			m_fLastTime = -1f;
 			m_fEnd = Time.time + m_playing.length / speed;
 			return true;
+		}
+		internal void Tick()
+		{
+			AnimationState state = m_playing;
+			if (state == null || state.clip.m_listEvent.Count == 0) return;
+			float now = (Time.time - m_fStart) * Math.Abs(state.speed);
+			if (wrapMode != WrapMode.Loop && now > state.length) { now = state.length; if (m_fLastTime >= now) return; }
+			float before = m_fLastTime;
+			m_fLastTime = now;
+			foreach (AnimationEvent evt in state.clip.m_listEvent.ToArray())
+			{
+				// A looping clip passes each event once a turn.
+				float t = evt.time;
+				while (wrapMode == WrapMode.Loop && t + state.length <= now) t += state.length;
+				if (before < t && t <= now && m_playing == state) gameObject.SendMessage(evt.functionName, null, SendMessageOptions.RequireReceiver);
+			}
 		}
 		public void CrossFade(string name) { Play(name); }
 		public void Stop() { m_playing = null; }

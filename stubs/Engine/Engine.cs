@@ -70,6 +70,9 @@ namespace UnityEngine
 			}
 			foreach (MonoBehaviour mb in Behaviours()) if (mb.m_bStarted && Runs(mb)) Call(mb, "Update", null, false);
 			ResumeCoroutines(false);
+			foreach (GameObject go in SceneObjects())
+				foreach (Component c in go.m_listComponent.ToArray())
+					if (c is Animation && go.activeInHierarchy && ((Animation)c).enabled) ((Animation)c).Tick();
 			foreach (MonoBehaviour mb in Behaviours()) if (mb.m_bStarted && Runs(mb)) Call(mb, "LateUpdate", null, false);
 			foreach (MonoBehaviour mb in Behaviours()) if (mb.m_bStarted && Runs(mb)) Call(mb, "OnGUI", null, false);
 			ResumeCoroutines(true);

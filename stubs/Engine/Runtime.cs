@@ -78,11 +78,28 @@ namespace UnityEngine
 			s_queue.Enqueue(() => SetTouch(pos, TouchPhase.Began));
 			s_queue.Enqueue(() => SetTouch(pos, TouchPhase.Ended));
 		}
-		// A drag by delta, from where the last tap was; a frame for each step.
-		public static void Drag(Vector2 delta, int steps)
+		// A touch held on a screen point for a number of frames (Began, Stationary..., Ended).
+		public static void Hold(Vector2 pos, int frames)
 		{
-			for (int i = 0; i < steps; i++) s_queue.Enqueue(() => { Touch t = Current(TouchPhase.Moved); t.deltaPosition = delta * (1f / steps); t.position = t.position + t.deltaPosition; Set(t); });
-			s_queue.Enqueue(() => Set(Current(TouchPhase.Ended)));
+			s_queue.Enqueue(() => SetTouch(pos, TouchPhase.Began));
+			for (int i = 1; i < frames; i++) s_queue.Enqueue(() => SetTouch(pos, TouchPhase.Stationary));
+			s_queue.Enqueue(() => SetTouch(pos, TouchPhase.Ended));
+		}
+		// A drag from a screen point by delta, a frame for each step.
+		public static void Drag(Vector2 from, Vector2 delta, int steps)
+		{
+			s_queue.Enqueue(() => SetTouch(from, TouchPhase.Began));
+			for (int i = 1; i <= steps; i++)
+			{
+				Vector2 pos = from + delta * ((float)i / steps);
+				s_queue.Enqueue(() => { Touch t = Current(TouchPhase.Moved); t.deltaPosition = delta * (1f / steps); t.position = pos; Set(t); });
+			}
+			s_queue.Enqueue(() => SetTouch(from + delta, TouchPhase.Ended));
+		}
+		// The crosshair: a ray from the centre of the screen hits target.
+		public static void Aim(GameObject target)
+		{
+			s_dicTarget[new Vector2(Screen.width / 2, Screen.height / 2)] = target;
 		}
 		public static void Press(KeyCode key)
 		{

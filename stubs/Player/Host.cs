@@ -1,6 +1,7 @@
 // Stand-in for the Unity player: the host's part. It registers the scene and prefab tables, starts the
 // game-server stand-in and points the scripts at it, loads the first scene, and carries out the commands
-// a user types: frames N, tap NAME, key NAME, scene, dump, quit.
+// a user types: frames N, tap NAME, aim NAME, touch X Y [FRAMES], drag X Y DX DY [STEPS], key NAME,
+// scene, dump, quit.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -42,6 +43,23 @@ namespace Player
 					Input.Tap(target);
 					Frames(2);
 					return "tapped " + arg;
+				case "aim":
+					GameObject aimed = Engine.FindActive(arg);
+					if (aimed == null) return "no active object named " + arg;
+					Input.Aim(aimed);
+					return "aiming at " + arg;
+				case "touch":
+					string[] t = arg.Split(' ');
+					int held = t.Length > 2 ? int.Parse(t[2]) : 1;
+					Input.Hold(new Vector2(float.Parse(t[0]), float.Parse(t[1])), held);
+					Frames(held + 1);
+					return "touched " + t[0] + " " + t[1];
+				case "drag":
+					string[] d = arg.Split(' ');
+					int steps = d.Length > 4 ? int.Parse(d[4]) : 10;
+					Input.Drag(new Vector2(float.Parse(d[0]), float.Parse(d[1])), new Vector2(float.Parse(d[2]), float.Parse(d[3])), steps);
+					Frames(steps + 2);
+					return "dragged";
 				case "key":
 					Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
 					Frames(2);
@@ -56,7 +74,7 @@ namespace Player
 				case "":
 					return string.Empty;
 				default:
-					return "commands: frames N, tap NAME, key NAME, scene, dump, quit";
+					return "commands: frames N, tap NAME, aim NAME, touch X Y [FRAMES], drag X Y DX DY [STEPS], key NAME, scene, dump, quit";
 			}
 		}
 

@@ -94,7 +94,7 @@ namespace Player
 		{
 			GameObject bar = Child(parent, "bar");
 			bar.AddComponent<SelectMenuScript>().m_objManager = objManager;
-			Buttons(bar, "UI_bar_store", "UI_bar_set", "UI_bar_stat");
+			Buttons(bar, "UI_bar_set", "UI_bar_stat");
 			return bar;
 		}
 
@@ -144,7 +144,7 @@ namespace Player
 			TitleScript s = title.AddComponent<TitleScript>();
 			s.m_objBadge = Child(title, "BadgePosition");
 			Buttons(title, "btnCampaignMode", "btnSurvivalMode", "btnStore", "title_leaderboards", "btnDailyMission",
-				"title_Notice", "title_Facebook", "UI_sim_option", "Icon_GameCenter", "Test");
+				"title_Notice", "title_Facebook", "UI_sim_option", "Test");
 		}
 
 		// The objective pages move sideways under SelectManager; each gun page holds its guns (tag
@@ -220,7 +220,8 @@ namespace Player
 			zombies.m_objUicamera = ui;
 			zombies.m_TxtNumTotalKill = Child(ui, "txtNumTotalKill");
 			zombies.m_objEffBomb = Asset("Tables/EffBomb");
-			zombies.arrRefItem = new[] { Asset("Tables/ItemHp"), Asset("Tables/SupplyZombie") };
+			// Only the second reference item is spawned (a supply carrier each hell gate wave).
+			zombies.arrRefItem = new[] { null, Asset("Tables/SupplyZombie") };
 		}
 
 		static void BuildResult()
@@ -240,7 +241,7 @@ namespace Player
 			s.RANK = Asset("Tables/Rank");
 			s.m_objFeedBonus = Asset("Tables/FeedBonus");
 			Buttons(result, "Bar_Lower/Revenge", "Bar_Lower/Quit", "Bar_Lower/LeaderBoard", "Bar_Lower/Berserk",
-				"Bar_Lower/Trophy", "back1/Btn_ShowOff");
+				"back1/Btn_ShowOff");
 		}
 
 		static void BuildStore()
@@ -305,6 +306,9 @@ namespace Player
 			Engine.RegisterPrefab("Game/ZombieTest/Group" + iGroup.ToString() + "/Zombie" + iId.ToString(), root =>
 			{
 				root.tag = type == typeof(ZombieBubbleScript) ? "Bubble" : "Enemy";
+				// Zombies spawn at the prefab's depth and walk toward END_ZOMBIE_LINE (3 to 9); the
+				// tutorial shows its boss at the same depth.
+				root.transform.position = new Vector3(0f, 0f, 14f);
 				Child(root, "Head").tag = "EnemyHead";
 				ZombieScript s = (ZombieScript)root.AddComponent(type);
 				s.m_sprite = Child(root, "Body").GetComponent<Sprite>();
@@ -315,6 +319,10 @@ namespace Player
 				s.m_strAniJump = new[] { "Jump" };
 				s.m_strAniDie = new[] { "Die" };
 				s.m_arrSndJump = new AudioClip[0];
+				// The move and speed a zombie keeps when it is spawned without the info data (the
+				// boss's summons): walk straight at the basic zombie's speed.
+				s.m_iTempMove = (int)ZOMBIE_MOVE.MOVE_BASE;
+				s.m_fTempSpeed = 1f;
 				if (s is ZombieThrowScript)
 				{
 					((ZombieThrowScript)s).m_objWeapon = Asset("Tables/Weapon");
@@ -394,13 +402,13 @@ namespace Player
 					"WeaponBar_Menu/Buy/UI_popup_unlock");
 			});
 			Engine.RegisterPrefab("Common/PopUp/Select/WeaponColor", root => PopUp(root, "UI_popup_Decal_quit").AddComponent<DecalControlScript>());
-			Engine.RegisterPrefab("Common/PopUp/Result/MedalPopUp", root => PopUp(root, "Ok", "Facebook", "Twitter").AddComponent<PopUpMedalScript>());
-			Engine.RegisterPrefab("Common/PopUp/Result/GunUpgrade", root => PopUp(root, "UI_popup_ok", "Facebook", "Twitter").AddComponent<ResultLevelUpScript>());
-			Engine.RegisterPrefab("Common/Popup/Result/GradeUpgrade", root => PopUp(root, "UI_popup_ok", "Facebook", "Twitter").AddComponent<GradePopUpScript>());
-			Engine.RegisterPrefab("Common/Popup/Store/BulletTime", root => PopUp(root, "Cancel", "Charge", "Store_Buy1", "Store_Buy2", "Store_Buy3").AddComponent<PopUpBlitTimeScript>());
-			Engine.RegisterPrefab("Common/Popup/Store/Gp", root => PopUp(root, "Cancel", "Store_Buy1", "Store_Buy2", "Store_Buy3", "Store_Buy4").AddComponent<PopUpGpScript>());
-			Engine.RegisterPrefab("Common/Popup/Store/Grenade", root => PopUp(root, "Cancel", "Charge", "Store_Buy1", "Store_Buy2", "Store_Buy3", "Store_Buy4").AddComponent<PopUpGrenadeScript>());
-			Engine.RegisterPrefab("Common/Popup/Store/Stamina", root => PopUp(root, "Cancel", "Charge", "Store_Buy1", "Store_Buy2", "Store_Buy3").AddComponent<PopUpStaminaScript>());
+			Engine.RegisterPrefab("Common/PopUp/Result/MedalPopUp", root => SocialFeed(root.AddComponent<PopUpMedalScript>()));
+			Engine.RegisterPrefab("Common/PopUp/Result/GunUpgrade", root => SocialFeed(root.AddComponent<ResultLevelUpScript>()));
+			Engine.RegisterPrefab("Common/Popup/Result/GradeUpgrade", root => SocialFeed(root.AddComponent<GradePopUpScript>()));
+			Engine.RegisterPrefab("Common/Popup/Store/BulletTime", root => PopUp(root, "Cancel", "Charge").AddComponent<PopUpBlitTimeScript>());
+			Engine.RegisterPrefab("Common/Popup/Store/Gp", root => PopUp(root, "Cancel").AddComponent<PopUpGpScript>());
+			Engine.RegisterPrefab("Common/Popup/Store/Grenade", root => PopUp(root, "Cancel", "Charge").AddComponent<PopUpGrenadeScript>());
+			Engine.RegisterPrefab("Common/Popup/Store/Stamina", root => PopUp(root, "Cancel", "Charge").AddComponent<PopUpStaminaScript>());
 			Engine.RegisterPrefab("Common/Popup/Game/PauseMenu", root =>
 			{
 				PauseScript s = root.AddComponent<PauseScript>();
@@ -411,9 +419,9 @@ namespace Player
 			Engine.RegisterPrefab("Common/PopUp/Select/DailyMissionPopUp", root => PopUp(root, "Ok").AddComponent<DailyMissionPopUpScript>());
 			Engine.RegisterPrefab("Common/PopUp/HellGate/DailyBuffPopUp", root => PopUp(root, "Ok").AddComponent<PopUpSurvivalDailyScript>());
 			Engine.RegisterPrefab("Common/PopUp/Common/SmallObjective", root => root.AddComponent<AddObjectiveScript>());
-			Engine.RegisterPrefab("Common/PopUp/UI_MessageBox", root => PopUp(root, "Ok", "Later", "buy").AddComponent<PopUpScript>());
+			Engine.RegisterPrefab("Common/PopUp/UI_MessageBox", root => root.AddComponent<PopUpScript>());
 			Engine.RegisterPrefab("Common/Popup/Common/RateBox", root => PopUp(root, "Rate", "Cancel").AddComponent<RatePopUpScript>());
-			Engine.RegisterPrefab("Common/Popup/Result/Supplies", root => PopUp(root, "Ok", "Facebook", "Twitter").AddComponent<SupplyPopUpScript>());
+			Engine.RegisterPrefab("Common/Popup/Result/Supplies", root => SocialFeed(root.AddComponent<SupplyPopUpScript>()));
 			Engine.RegisterPrefab("Common/Popup/Result/GameTip", root => PopUp(root, "Ok").AddComponent<GameTipScript>());
 			Engine.RegisterPrefab("Common/PopUp/Select/UI_updatenews", root => root.AddComponent<PopUpUpdateNewsScript>());
 			Engine.RegisterPrefab("Common/PopUp/UI_AppAD", root => PopUp(root, "UI_ADClose", "TextureAppAD").AddComponent<PopUpAppADScript>());
@@ -422,15 +430,15 @@ namespace Player
 			{
 				root.AddComponent<HellGateScript>();
 				MenuBar(root, root);
-				PopUp(root, "Quit", "UI_Trophy", "btn_WeeklyRank", "HellgateNormalMode", "HellgateNightmareMode", "HellgateHellMode",
-					"HellgateInfernoMode", "btnDailyBuff");
+				PopUp(root, "Quit", "btn_WeeklyRank", "HellgateNormalMode", "HellgateNightmareMode", "HellgateHellMode",
+					"HellgateInfernoMode");
 			});
 			Engine.RegisterPrefab("Common/Popup/Select/Rank_Survival", root =>
 			{
 				root.AddComponent<RankSurvivalScript>().RANK = Asset("Tables/Rank");
 				PopUp(root, "Quit", "Btn_ShowOff");
 			});
-			Engine.RegisterPrefab("Common/Popup/HellGate/Berserk", root => PopUp(root, "Quit", "Charge", "Berserk1", "Berserk2", "Berserk3").AddComponent<PopUpHellGateUpgradeScript>());
+			Engine.RegisterPrefab("Common/Popup/HellGate/Berserk", root => PopUp(root, "Quit", "Charge").AddComponent<PopUpHellGateUpgradeScript>());
 			Engine.RegisterPrefab("Common/Popup/Game/EndPopUp", root => root.AddComponent<EndScript>());
 			Engine.RegisterPrefab("Common/Popup/Game/ViewMissionPopUp", root => root.AddComponent<ViewMissionScript>());
 			Engine.RegisterPrefab("Common/Popup/Game/ControlSensitivity", root => PopUp(root, "Done").AddComponent<ControlSensitivityScript>());
@@ -449,13 +457,14 @@ namespace Player
 			Engine.RegisterPrefab("Common/Popup/Game/FailPopUp", root => root.AddComponent<FailedScript>());
 			Engine.RegisterPrefab("Common/Popup/Result/HellGateReward", root =>
 			{
-				root.AddComponent<HellGateRewardScript>().m_objSmallItem = Asset("Tables/SmallItem");
-				PopUp(root, "UI_popup_ok", "Facebook", "Twitter");
+				HellGateRewardScript s = root.AddComponent<HellGateRewardScript>();
+				s.m_objSmallItem = Asset("Tables/SmallItem");
+				SocialFeed(s);
 			});
-			Engine.RegisterPrefab("Common/Popup/Result/TrophyPopUp", root => PopUp(root, "Ok", "Facebook", "Twitter").AddComponent<PopUpTrophyScript>());
-			Engine.RegisterPrefab("Common/Popup/Result/AchievementReward", root => PopUp(root, "Ok", "Facebook", "Twitter").AddComponent<AchievementPopUpScript>());
+			Engine.RegisterPrefab("Common/Popup/Result/TrophyPopUp", root => SocialFeed(root.AddComponent<PopUpTrophyScript>()));
+			Engine.RegisterPrefab("Common/Popup/Result/AchievementReward", root => SocialFeed(root.AddComponent<AchievementPopUpScript>()));
 			Engine.RegisterPrefab("Common/Popup/Common/Test", root => root.AddComponent<TestSceneScript>());
-			Engine.RegisterPrefab("Common/PopUp/UI_ActSelect", root => PopUp(root, "Cancel", "Act1", "Act2", "Act3", "Act4", "Act5").AddComponent<PopUpActSelectScript>());
+			Engine.RegisterPrefab("Common/PopUp/UI_ActSelect", root => PopUp(root, "Cancel").AddComponent<PopUpActSelectScript>());
 			Engine.RegisterPrefab("Common/PopUp/UI_ActMedal", root => PopUp(root, "Cancel").AddComponent<PopUpProfileMedalScript>());
 			Engine.RegisterPrefab("Common/PopUp/Common/MyInfo", root => PopUp(root, "Ok").AddComponent<PopUpUserInfoScript>());
 			Engine.RegisterPrefab("Common/PopUp/TrophyListPopUp", root =>
@@ -466,8 +475,8 @@ namespace Player
 			Engine.RegisterPrefab("Common/Popup/Result/StageClearGuide", root => PopUp(root, "Ok").AddComponent<StageClearGuideScript>());
 			Engine.RegisterPrefab("Common/Popup/UI_StaminaInfo", root => PopUp(root, "Ok").AddComponent<PopUpIndicateStaminaScript>());
 			Engine.RegisterPrefab("Common/Popup/StartBonus", root => PopUp(root, "Ok").AddComponent<PopUpStartBonusScript>());
-			Engine.RegisterPrefab("Common/Popup/Result/MedalSupplyPopUp", root => PopUp(root, "Ok", "Facebook", "Twitter").AddComponent<PopupMedalSupplyScript>());
-			Engine.RegisterPrefab("Common/Popup/HellGate/Gun_CheckList_UI", root => PopUp(root, "UI_popup_Info_quit", "UpgradeHellGate", "btnHellGateEnter").AddComponent<PopUpGunListScript>());
+			Engine.RegisterPrefab("Common/Popup/Result/MedalSupplyPopUp", root => SocialFeed(root.AddComponent<PopupMedalSupplyScript>()));
+			Engine.RegisterPrefab("Common/Popup/HellGate/Gun_CheckList_UI", root => PopUp(root, "UI_popup_Info_quit", "btnHellGateEnter").AddComponent<PopUpGunListScript>());
 			Engine.RegisterPrefab("Common/Popup/Result/Gun_Unlock", root =>
 			{
 				root.AddComponent<GunUnlockScript>().UNLOCKGUN = Asset("Tables/UnlockGun");
@@ -476,6 +485,12 @@ namespace Player
 			foreach (string guide in new[] { "BatZombieGuide", "BossGuide", "BumbZombieGuide", "DogZombieGuide", "ShieldZombieGuide",
 				"SpeedchangeZombieGuide", "ThrowZombieGuide", "JumpZombieGuide", "MoveChangeZombieGuide", "OneJumpZombieGuide" })
 				Engine.RegisterPrefab("Common/PopUp/Game/" + guide, root => PopUp(root, "Ok").AddComponent<PopUpGuideScript>().m_arrAni = new[] { "Guide1", "Guide2" });
+		}
+
+		// The pop-ups that share to Facebook and Twitter show the feed bonus when a share completes.
+		static void SocialFeed(CommonSocialFeedScript s)
+		{
+			s.m_objFeedBonus = Asset("Tables/FeedBonus");
 		}
 
 		// OptionScript.SetButton: [0] and [1] the off and on labels (the buttons tapped), [2] and [3]
@@ -496,15 +511,15 @@ namespace Player
 			Engine.RegisterPrefab("Tables/MissionCleared", root => { root.tag = "MissionSlot"; root.AddComponent<MissionScript>(); });
 			Engine.RegisterPrefab("Tables/MissionPlay", root => { root.tag = "MissionSlot"; root.AddComponent<MissionScript>(); });
 			Engine.RegisterPrefab("Tables/Weapon", root => { root.tag = "Weapon"; root.AddComponent<WeaponScript>(); });
-			Engine.RegisterPrefab("Tables/ItemHp", root => { root.tag = "ItemHp"; root.AddComponent<ItemScript>(); });
-			// The supply carrier drops its item (ItemScript) when it is hit.
+			// The supply carrier drops its health item (ItemScript) when it is hit; both take a shot
+			// as Weapon targets do (GunScript sends them Damage).
 			Engine.RegisterPrefab("Tables/SupplyZombie", root =>
 			{
 				root.tag = "Weapon";
 				ZombieSupplyScript s = root.AddComponent<ZombieSupplyScript>();
 				s.m_strAniDie = new[] { "Die" };
 				s.m_gItem = Child(root, "Item");
-				s.m_gItem.tag = "ItemShell";
+				s.m_gItem.tag = "Weapon";
 				s.m_gItem.AddComponent<ItemScript>();
 			});
 		}
