@@ -201,8 +201,8 @@ public class DataTests
 	[Fact]
 	public void ZombieInfoGivesEachZombieItsStats()
 	{
-		ZombieInfoDataScript data = new ZombieInfoDataScript();
-		data.Init();
+		// GameManager holds the ZombieInfoDataScript and answers for it.
+		GameManager.instance.Stage = 1;
 		ZombieInfoData basic = GameManager.instance.GetZombieInfData(0, 1);
 		Assert.Equal(new object[] { ZOMBIE_MOVE.MOVE_BASE, 100, 5, 1f, 4f }, new object[] { basic.zMoveType, basic.iEnergy, basic.iAttackDamage, basic.fMoveSpeed, basic.fEndZombieLine });
 		// Every group and id a stage script names has its stats (ZombieManagerScript.CreateZombie looks each up);
@@ -215,7 +215,7 @@ public class DataTests
 				ZombieInfoData info = GameManager.instance.GetZombieInfData(iGroup, int.Parse(m.Groups[2].Value));
 				Assert.True(info.fMoveSpeed > 0 || 5 == iGroup || 0 == GameManager.instance.Stage, strFile + " " + m.Value);
 			}
-		Assert.Equal(Count("Scripts/Game/Zombieinfo", "Zombie"), data.AllZombiData.Count);
+		Assert.Equal(Count("Scripts/Game/Zombieinfo", "Zombie"), GameManager.instance.GetAllZombieInfoData.Count);
 	}
 
 	[Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -118,7 +117,7 @@ public class GameClassTests
 	[Fact]
 	public void TouchInputReportsAFedTapAndDragWithTheirPhases()
 	{
-		TouchPhase[] arrPhase = { TouchPhase.Began, TouchPhase.Ended, TouchPhase.Moved, TouchPhase.Moved, TouchPhase.Ended };
+		TouchPhase[] arrPhase = { TouchPhase.Began, TouchPhase.Ended, TouchPhase.Began, TouchPhase.Moved, TouchPhase.Moved, TouchPhase.Ended };
 		// On the device the touches, elsewhere the mouse.
 		try
 		{
@@ -127,17 +126,15 @@ public class GameClassTests
 				TestEnv.Fresh();
 				Application.platform = ePlatform;
 				Input.Tap(new GameObject("Button"));
-				Input.Drag(new Vector2(30f, 0f), 2);
-				Vector2 vStart = Vector2.zero;
+				Input.Drag(new Vector2(100f, 50f), new Vector2(30f, 0f), 2);
 				for (int i = 0; i < arrPhase.Length; i++)
 				{
 					Engine.Step();
 					Assert.Equal(1, iPhoneToMouse.touchCount);
 					iPhoneToMouse.pos touch = iPhoneToMouse.GetTouch(0);
 					Assert.Equal(arrPhase[i], touch.phase);
-					if (0 == i) vStart = touch.position;
-					if (2 == i) Assert.Equal(15f, touch.deltaPosition.x, 3);
-					if (4 == i) Assert.Equal(vStart.x + 30f, touch.position.x, 3);
+					if (3 == i) Assert.Equal(15f, touch.deltaPosition.x, 3);
+					if (5 == i) Assert.Equal(130f, touch.position.x, 3);
 				}
 				Engine.Step();
 				Assert.Equal(0, iPhoneToMouse.touchCount);
@@ -197,18 +194,19 @@ public class GameClassTests
 	[Fact]
 	public void StoreBuyOnAConsumableSlotOpensThatItemsPopUp()
 	{
-		foreach (Tuple<ITEM, Type> slot in new[] { Tuple.Create(ITEM.ITEM_BULLETTIME, typeof(PopUpBlitTimeScript)), Tuple.Create(ITEM.ITEM_GP, typeof(PopUpGpScript)),
-			Tuple.Create(ITEM.ITEM_GRENADE, typeof(PopUpGrenadeScript)), Tuple.Create(ITEM.ITEM_STAMINA, typeof(PopUpStaminaScript)) })
+		ITEM[] arrItem = { ITEM.ITEM_BULLETTIME, ITEM.ITEM_GP, ITEM.ITEM_GRENADE, ITEM.ITEM_STAMINA };
+		Type[] arrPopUp = { typeof(PopUpBlitTimeScript), typeof(PopUpGpScript), typeof(PopUpGrenadeScript), typeof(PopUpStaminaScript) };
+		for (int i = 0; i < arrItem.Length; i++)
 		{
 			TestEnv.Fresh();
 			Player.Tables.Register();
 			new GameObject("AchievementManager").AddComponent<AchievementManager>();
 			Engine.LoadFirstScene(GameSetting.S_STORE);
 			Engine.Frames(2);
-			Input.Tap(Engine.FindActive("Slot" + (int)slot.Item1).transform.Find("Store_Buy").gameObject);
+			Input.Tap(Engine.FindActive("Slot" + (int)arrItem[i]).transform.Find("Store_Buy").gameObject);
 			Engine.Frames(3);
-			Assert.True(Object.FindObjectsOfType(typeof(MonoBehaviour)).Count(o => o.GetType().Name.StartsWith("PopUp")) == 2, slot.Item1.ToString());
-			Assert.NotNull(Object.FindObjectOfType(slot.Item2));
+			for (int j = 0; j < arrPopUp.Length; j++)
+				Assert.True((i == j) == (null != Object.FindObjectOfType(arrPopUp[j])), arrItem[i] + " " + arrPopUp[j].Name);
 			Assert.Empty(Engine.s_listException);
 		}
 	}
