@@ -9,18 +9,20 @@ public class PlayerTests
 	public static string Play(string folder, params string[] commands)
 	{
 		ProcessStartInfo info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Player.dll"));
-		info.RedirectStandardInput = info.RedirectStandardOutput = true;
+		info.RedirectStandardInput = info.RedirectStandardOutput = info.RedirectStandardError = true;
 		info.Environment["GAME_DATA_DIR"] = folder;
 		info.Environment["GAME_QUIET"] = "1";
 		info.Environment.Remove("GAME_SERVER_URL");
 		info.Environment.Remove("GAME_DEVICE_ID");
 		using (Process p = Process.Start(info))
 		{
+			// The scripts' errors (stderr) come back with the screen's output.
+			System.Threading.Tasks.Task<string> errors = p.StandardError.ReadToEndAsync();
 			p.StandardInput.Write(string.Join("\n", commands) + "\nquit\n");
 			p.StandardInput.Close();
 			string output = p.StandardOutput.ReadToEnd();
 			Assert.True(p.WaitForExit(120000));
-			return output;
+			return output + errors.Result;
 		}
 	}
 
