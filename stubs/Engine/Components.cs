@@ -119,11 +119,12 @@ namespace UnityEngine
 		public bool mute;
 		float m_fEnd = -1f;
 		bool m_bPlaying;
-		public bool isPlaying { get { return m_bPlaying && (loop || Time.time < m_fEnd); } }
+		// Sound runs on real time, paused game time or not.
+		public bool isPlaying { get { return m_bPlaying && (loop || Time.realtimeSinceStartup < m_fEnd); } }
 		public void Play()
 		{
 			m_bPlaying = true;
-			m_fEnd = Time.time + (clip != null ? clip.length : 0f);
+			m_fEnd = Time.realtimeSinceStartup + (clip != null ? clip.length : 0f);
 		}
 		public void Stop() { m_bPlaying = false; }
 		public void Pause() { m_bPlaying = false; }
@@ -168,8 +169,11 @@ namespace UnityEngine
 		Dictionary<string, AnimationClip> m_dicClip = new Dictionary<string, AnimationClip>();
 		AnimationState m_playing;
 		float m_fEnd, m_fStart, m_fLastTime;
+		bool m_bAutoPlayed;
 		public WrapMode wrapMode;
 		public bool playAutomatically = true;
+		// The default clip, played by itself when the object first runs if playAutomatically is set.
+		public AnimationClip clip;
 
 		public AnimationState this[string name]
 		{
@@ -179,9 +183,9 @@ namespace UnityEngine
 				if (s == null)
 				{
 					s = new AnimationState { name = name };
-					AnimationClip clip;
-					if (m_dicClip.TryGetValue(name, out clip)) s.clip = clip;
-					else m_dicClip[name] = s.clip;
+					AnimationClip known;
+					if (m_dicClip.TryGetValue(name, out known)) s.clip = known;
+					else { s.clip.name = name; m_dicClip[name] = s.clip; }
 					m_listState.Add(s);
 				}
 				return s;
@@ -201,8 +205,20 @@ namespace UnityEngine
 			m_fEnd = Time.time + m_playing.length / speed;
 			return true;
 		}
+		// A copy keeps the clips' settings, each in a state of its own.
+		internal void CopyStates(Animation from)
+		{
+			foreach (AnimationState s in from.m_listState)
+			{
+				AnimationState mine = this[s.name];
+				mine.speed = s.speed;
+				mine.length = s.length;
+			}
+		}
 		internal void Tick()
 		{
+			if (playAutomatically && !m_bAutoPlayed && clip != null) Play(clip.name);
+			m_bAutoPlayed = true;
 			AnimationState state = m_playing;
 			if (state == null || state.clip.m_listEvent.Count == 0) return;
 			float now = (Time.time - m_fStart) * Math.Abs(state.speed);

@@ -441,6 +441,7 @@ namespace UnityEngine
 			for (Type t = from.GetType(); t != null && t.Assembly == typeof(Engine).Assembly && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (!f.IsInitOnly) f.SetValue(to, CopyValue(f.GetValue(from), map));
+			if (from is Animation) ((Animation)to).CopyStates((Animation)from);
 		}
 
 		static object CopyValue(object value, Dictionary<Object, Object> map)

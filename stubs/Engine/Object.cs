@@ -267,14 +267,16 @@ namespace UnityEngine
 			get { return m_parent == null ? m_vLocalPosition : m_parent.position + m_vLocalPosition; }
 			set { m_vLocalPosition = m_parent == null ? value : value - m_parent.position; }
 		}
-		public Vector3 localEulerAngles { get { return m_vLocalEuler; } set { m_vLocalEuler = value; } }
-		public Vector3 eulerAngles { get { return m_vLocalEuler; } set { m_vLocalEuler = value; } }
+		// Kept in 0..360, as Unity gives them back.
+		public Vector3 localEulerAngles { get { return m_vLocalEuler; } set { m_vLocalEuler = new Vector3(Wrap(value.x), Wrap(value.y), Wrap(value.z)); } }
+		public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
+		static float Wrap(float f) { f %= 360f; return f < 0f ? f + 360f : f; }
 		public Quaternion localRotation { get { return Quaternion.Euler(m_vLocalEuler); } set { m_vLocalEuler = value.eulerAngles; } }
 		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
 		public Vector3 localScale { get { return m_vLocalScale; } set { m_vLocalScale = value; } }
 		public void Translate(Vector3 translation) { m_vLocalPosition = m_vLocalPosition + translation; }
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-		public void Rotate(Vector3 eulerAngles) { m_vLocalEuler = m_vLocalEuler + eulerAngles; }
+		public void Rotate(Vector3 eulerAngles) { localEulerAngles = m_vLocalEuler + eulerAngles; }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
 		internal Transform FindExisting(string name)

@@ -1,9 +1,10 @@
 // Stand-in for the Unity project's scenes and prefabs, which are not here: the two minimal tables the
 // engine stand-in builds them from. A scene entry makes the scene's root objects with the scripts that
-// drive it, the tags, the Inspector fields the scripts need and the buttons they check by name; a
-// prefab entry does the same for a path Resources.Load loads. Everything else the scripts look up by
-// name is a blank placeholder the engine makes on lookup. Children made here with Child are such
-// placeholders too (Transform.Find makes them), so they get whatever engine component is asked of them.
+// drive it, the tags, the Inspector fields the scripts need, the buttons they check by name and the
+// events of the animation clips that call scripts; a prefab entry does the same for a path
+// Resources.Load loads. Everything else the scripts look up by name is a blank placeholder the engine
+// makes on lookup. Children made here with Child are such placeholders too (Transform.Find makes
+// them), so they get whatever engine component is asked of them.
 // Paths under "Tables/" are Inspector references to prefabs; the scripts never load them by path.
 using System;
 using System.Collections.Generic;
@@ -122,6 +123,13 @@ namespace Player
 			Buttons(root, buttons);
 			return root;
 		}
+
+		// An event of the clip named strClip on go's animation: the function is sent to go's
+		// scripts when the clip's time passes fTime (clips last half a second).
+		static void ClipEvent(GameObject go, string strClip, string strFunction, float fTime)
+		{
+			go.animation[strClip].clip.AddEvent(new AnimationEvent { functionName = strFunction, time = fTime });
+		}
 		#endregion
 
 		#region Scenes
@@ -231,6 +239,8 @@ namespace Player
 			s.m_arrGrade = Clips(5);
 			s.m_objSmallItem = Asset("Tables/SmallItem");
 			s.m_objFeedBonus = Asset("Tables/FeedBonus");
+			// The results slide in ("UI_result", also the default clip), then the exp gauge fills.
+			ClipEvent(result, "UI_result", "StartGaugeAnimation", 0.5f);
 			Buttons(result, "Result_Bar_Lower/Restart", "Result_Bar_Lower/Quit", "Result_Bar_Lower/Next");
 		}
 
@@ -240,6 +250,10 @@ namespace Player
 			ResultHellGateScript s = result.AddComponent<ResultHellGateScript>();
 			s.RANK = Asset("Tables/Rank");
 			s.m_objFeedBonus = Asset("Tables/FeedBonus");
+			// At the end of the slide-in (also the default clip) the exp gauge fills and the
+			// screen turns on with its resting clip.
+			ClipEvent(result, "UI_resulthellgate", "StartGaugeAnimation", 0.5f);
+			ClipEvent(result, "UI_resulthellgate", "LateSetPopUp", 0.5f);
 			Buttons(result, "Bar_Lower/Revenge", "Bar_Lower/Quit", "Bar_Lower/LeaderBoard", "Bar_Lower/Berserk",
 				"back1/Btn_ShowOff");
 		}
@@ -272,6 +286,11 @@ namespace Player
 					s.strReady = "Ready";
 					s.strShot = "Shot";
 					s.strReload = "Reload";
+					// The fire and reload clips end back at the ready pose, through the relay on
+					// the gun's model.
+					s.objGun.AddComponent<GunAnimationScript>();
+					ClipEvent(s.objGun, s.strShot, "DefaultAnimation", 0.5f);
+					ClipEvent(s.objGun, s.strReload, "DefaultAnimation", 0.5f);
 				});
 				Engine.RegisterPrefab("Sim_Guns/" + gun[0], root => root.AddComponent<SelectSmallGunScript>());
 			}
@@ -319,10 +338,15 @@ namespace Player
 				s.m_strAniJump = new[] { "Jump" };
 				s.m_strAniDie = new[] { "Die" };
 				s.m_arrSndJump = new AudioClip[0];
-				// The move and speed a zombie keeps when it is spawned without the info data (the
-				// boss's summons): walk straight at the basic zombie's speed.
+				// The blow lands half-way through the attack clip; the thrower throws instead.
+				ClipEvent(root, s.m_strAniAttack, type == typeof(ZombieThrowScript) ? "Throw" : "AttackUser", 0.25f);
+				// What a zombie keeps when it is spawned without the info data (the boss's
+				// summons): the basic zombie's walk, speed, energy and attack.
 				s.m_iTempMove = (int)ZOMBIE_MOVE.MOVE_BASE;
 				s.m_fTempSpeed = 1f;
+				s.Energy = 100f;
+				s.m_fAttackTime = 2f;
+				s.m_fAttackDamage = 5f;
 				if (s is ZombieThrowScript)
 				{
 					((ZombieThrowScript)s).m_objWeapon = Asset("Tables/Weapon");
@@ -361,8 +385,17 @@ namespace Player
 			});
 			// GunScript moves the hit effect's first child.
 			Engine.RegisterPrefab("Game/ZombieDamage2", root => Child(root, "Effect"));
-			Engine.RegisterPrefab("Game/HellGateOver", root => root.AddComponent<HellGateOverScript>());
-			Engine.RegisterPrefab("Common/Popup/Select/DailyMissionSlot", root => root.AddComponent<DailyMissionSlotRewardScript>());
+			// The game-over board plays its clip by itself; a new best score sounds half-way, and
+			// at the end it moves on to the hell gate results.
+			Engine.RegisterPrefab("Game/HellGateOver", root =>
+			{
+				root.AddComponent<HellGateOverScript>();
+				root.animation.clip = root.animation["HellGateOver"].clip;
+				ClipEvent(root, "HellGateOver", "PlayNewHightSound", 0.25f);
+				ClipEvent(root, "HellGateOver", "SetPopUp", 0.5f);
+			});
+			// The game-over board: FailedScript waits for its clip, which Unity plays by itself.
+			Engine.RegisterPrefab("Game/Failed/Failed", root => root.animation.clip = root.animation["Failed"].clip);
 		}
 
 		static void RegisterPopUps()
@@ -416,7 +449,19 @@ namespace Player
 				PopUp(root, "UI_pause_restart", "UI_pause_mission", "UI_pause_resume", "UI_pause_option", "UI_pause_soundoff");
 			});
 			Engine.RegisterPrefab("Common/PopUp/Select/DailyMission", root => PopUp(root, "Ok").AddComponent<DailyMissionScript>());
-			Engine.RegisterPrefab("Common/PopUp/Select/DailyMissionPopUp", root => PopUp(root, "Ok").AddComponent<DailyMissionPopUpScript>());
+			// The kill reward slot and the streak slot tell the pop-up (EndAnimation, EndReward) when
+			// their clips end.
+			Engine.RegisterPrefab("Common/PopUp/Select/DailyMissionPopUp", root =>
+			{
+				PopUp(root, "Ok").AddComponent<DailyMissionPopUpScript>();
+				GameObject slot = Child(root, "SlotReward");
+				slot.AddComponent<DailyMissionSlotRewardScript>();
+				ClipEvent(slot, "UI_dailymission_reward", "EndAnimation", 0.5f);
+				slot = Child(root, "SlotReward_10");
+				slot.AddComponent<DailyMissionSlotRewardScript>();
+				ClipEvent(slot, "UI_dailymission_reward_10", "EndAnimation", 0.5f);
+				ClipEvent(slot, "UI_dailymission_reward_20", "EndAnimation", 0.5f);
+			});
 			Engine.RegisterPrefab("Common/PopUp/HellGate/DailyBuffPopUp", root => PopUp(root, "Ok").AddComponent<PopUpSurvivalDailyScript>());
 			Engine.RegisterPrefab("Common/PopUp/Common/SmallObjective", root => root.AddComponent<AddObjectiveScript>());
 			Engine.RegisterPrefab("Common/PopUp/UI_MessageBox", root => root.AddComponent<PopUpScript>());
@@ -484,7 +529,12 @@ namespace Player
 			});
 			foreach (string guide in new[] { "BatZombieGuide", "BossGuide", "BumbZombieGuide", "DogZombieGuide", "ShieldZombieGuide",
 				"SpeedchangeZombieGuide", "ThrowZombieGuide", "JumpZombieGuide", "MoveChangeZombieGuide", "OneJumpZombieGuide" })
-				Engine.RegisterPrefab("Common/PopUp/Game/" + guide, root => PopUp(root, "Ok").AddComponent<PopUpGuideScript>().m_arrAni = new[] { "Guide1", "Guide2" });
+				Engine.RegisterPrefab("Common/PopUp/Game/" + guide, root =>
+				{
+					// The first guide clip hands over to the second at its end.
+					PopUp(root, "Ok").AddComponent<PopUpGuideScript>().m_arrAni = new[] { "Guide1", "Guide2" };
+					ClipEvent(root, "Guide1", "NextAni", 0.5f);
+				});
 		}
 
 		// The pop-ups that share to Facebook and Twitter show the feed bonus when a share completes.

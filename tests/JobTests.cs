@@ -1,0 +1,194 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.Json;
+using UnityEngine;
+using Xunit;
+
+// The game's jobs, each played through the player as a user plays it: taps, aims, touches and drags,
+// then what the screen shows (dump, scene), what is kept (PlayerPrefs.json) and what the server keeps.
+public class JobTests
+{
+	static readonly string[] TITLE = { "frames 400", "tap UI_ADClose", "tap Ok", "frames 30" };
+	static readonly string[] SELECT = TITLE.Concat(new[] { "tap btnCampaignMode", "frames 30", "tap Act1", "frames 100" }).ToArray();
+	static readonly string[] MISSION = SELECT.Concat(new[] { "tap M1911", "frames 30", "tap UI_popup_play", "frames 30",
+		"tap UI_popup_WeaponInfo_quit", "frames 100" }).ToArray();
+	// Stage 1 of act 1: past the sensitivity pop-up, the six zombies come in two waves.
+	static readonly string[] STAGE = MISSION.Concat(new[] { "tap MissionPlay(Clone)", "frames 200", "tap Done", "tap Done", "frames 120" }).ToArray();
+	// Three head shots kill a zombie; the magazine holds three kills, then a reload.
+	static readonly string[] THREE_KILLS = { "aim Head", "touch 700 300 55", "frames 70", "aim Head", "touch 700 300 55", "frames 70",
+		"aim Head", "touch 700 300 55", "frames 70" };
+	static readonly string[] CLEARED = STAGE.Concat(THREE_KILLS).Concat(new[] { "tap reload", "frames 120" }).Concat(THREE_KILLS)
+		.Concat(new[] { "frames 300", "dump", "tap Ok" }).ToArray();
+
+	// The player's output, standard error included (where Debug.LogError writes "Error:" lines).
+	// The player run as a user does, with no error from the scripts.
+	static string Play(string folder, params string[] commands)
+	{
+		string output = PlayerTests.Play(folder, commands);
+		Assert.DoesNotContain("Error:", output);
+		return output;
+	}
+
+	// A player back after the tutorial; with iTodayKill, the zombies killed so far today.
+	static string Returning(int iTodayKill)
+	{
+		string folder = PlayerTests.NewFolder();
+		PlayerPrefs.Folder = folder;
+		PlayerPrefs.SetInt("CompleteTutorial", 1);
+		PlayerPrefs.SetInt("MissionPlayCount", 2);
+		PlayerPrefs.SetInt("Stamina", 5);
+		if (iTodayKill > 0)
+		{
+			EncryptedPlayerPrefs.SetInt("TodayTotalKill", iTodayKill);
+			EncryptedPlayerPrefs.SetInt("DailyQuestTime", int.Parse(DateTime.Now.ToString("yyyyMMdd")));
+			EncryptedPlayerPrefs.SetInt("DailyQuestDayVaule", 1);
+		}
+		return folder;
+	}
+
+	static JsonElement Kept(string folder, string key)
+	{
+		return JsonDocument.Parse(File.ReadAllText(Path.Combine(folder, "PlayerPrefs.json"))).RootElement.GetProperty(key);
+	}
+
+	// An EncryptedPlayerPrefs value, as kept.
+	static int Encrypted(string folder, string key)
+	{
+		return int.Parse(Encoding.UTF8.GetString(Convert.FromBase64String(Kept(folder, key).GetString())));
+	}
+
+	static string Last(string output, string from) { return output.Substring(output.LastIndexOf(from)); }
+
+	[Fact]
+	public void TitleShowsTheStartPopUpsAndClosesThem()
+	{
+		string output = Play(PlayerTests.NewFolder(), "frames 400", "dump", "tap UI_ADClose", "tap Ok", "frames 30", "dump");
+		Assert.Contains("StartBonus(Clone)", output);
+		string screen = Last(output, "scene Title");
+		Assert.Contains("btnCampaignMode", screen);
+		Assert.DoesNotContain("StartBonus(Clone)", screen);
+		Assert.DoesNotContain("UI_AppAD(Clone)", screen);
+	}
+
+	[Fact]
+	public void WeaponShopBuysAGunWithGp()
+	{
+		string folder = PlayerTests.NewFolder();
+		string output = Play(folder, SELECT.Concat(new[] { "tap G18", "frames 30", "tap UI_popup_unlock", "frames 30", "dump" }).ToArray());
+		Assert.Contains("Text_WeaponName \"G18\"", output);
+		Assert.Contains("Text_NumUserMp \"28000\"", output);
+		Assert.Equal(28000, Encrypted(folder, "Gp"));
+	}
+
+	[Fact]
+	public void StorePurchaseStaysUnpaid()
+	{
+		string folder = PlayerTests.NewFolder();
+		string output = Play(folder, TITLE.Concat(new[] { "tap btnStore", "frames 200", "tap Store_Buy", "frames 60", "dump" }).ToArray());
+		Assert.Contains("scene store", output);
+		Assert.Contains("Text_ItemName \"Iron Bullet\"", output);
+		Assert.Equal(0, Encrypted(folder, "Item0_1Purchase"));
+		Assert.Equal(30000, Encrypted(folder, "Gp"));
+	}
+
+	[Fact]
+	public void CampaignStageClearedByShootingEndsInAResultWithGrade()
+	{
+		string folder = Returning(0);
+		string output = Play(folder, CLEARED.Concat(new[] { "frames 60", "tap Quit", "frames 100", "dump" }).ToArray());
+		string result = Last(output, "scene Result");
+		Assert.Contains("Text_NumKills \"6\"", result);
+		Assert.Contains("Text_NumGpPlus \"+400\"", result);
+		// S grade, kept for the stage; the next stage opens on the mission screen.
+		Assert.Equal(4, Kept(folder, "1Grade1").GetInt32());
+		Assert.Contains("Text_NumArea \"2\"", Last(output, "scene mission"));
+	}
+
+	[Fact]
+	public void CampaignStageFailsWhenZombiesWearTheGunDown()
+	{
+		string folder = Returning(0);
+		string output = Play(folder, STAGE.Concat(new[] { "frames 900", "dump", "frames 600", "scene" }).ToArray());
+		Assert.Matches("txtCurrentHp \"[1-9][0-9]?\"", output);
+		Assert.EndsWith("store\nbye", output.Trim());
+		Assert.Equal(1, Kept(folder, "MissionFailCount").GetInt32());
+		Assert.DoesNotContain("1Grade1", File.ReadAllText(Path.Combine(folder, "PlayerPrefs.json")));
+	}
+
+	[Fact]
+	public void ResultGoesToTheStoreAndBackThenToTheNextStage()
+	{
+		string output = Play(Returning(0), CLEARED.Concat(new[] { "frames 60", "tap Store", "frames 100", "scene", "tap Quit", "frames 100", "scene",
+			"tap Next", "frames 100", "dump" }).ToArray());
+		Assert.Contains("tapped Store\nstore", output);
+		Assert.Contains("tapped Quit\nResult", output);
+		Assert.Contains("txtMission \"Special Stage\"", Last(output, "scene Game1"));
+	}
+
+	[Fact]
+	public void HellGateEndsInItsResultWithTheScoreOnTheServer()
+	{
+		string folder = PlayerTests.NewFolder();
+		string output = Play(folder, TITLE.Concat(new[] { "tap btnSurvivalMode", "frames 100", "tap HellgateNormalMode", "frames 100",
+			"tap btnHellGateEnter", "frames 500", "tap Bomb", "frames 1000", "dump" }).ToArray());
+		string result = Last(output, "scene ResultHellGate");
+		Assert.Contains("Num_rank \"1 st\"", result);
+		string score = System.Text.RegularExpressions.Regex.Match(result, "Text_HellGateOver \"([0-9,]+)\"").Groups[1].Value.Replace(",", "");
+		Assert.True(int.Parse(score) > 0);
+		string server = File.ReadAllText(Path.Combine(folder, "server", "GameServerState.json"));
+		Assert.Contains("\"m_iScore\":" + score, server);
+	}
+
+	[Fact]
+	public void AchievementIsReachedAndShown()
+	{
+		string folder = PlayerTests.NewFolder();
+		string output = Play(folder, TITLE.Concat(new[] { "tap btnDailyMission", "frames 30", "tap Ok", "frames 200", "dump" }).ToArray());
+		Assert.Contains("txtObjective \"Daily Duty\"", output);
+		Assert.Equal(1, Kept(folder, "AS4").GetInt32());
+	}
+
+	[Fact]
+	public void DailyMissionRewardPlaysOutAfterTheStage()
+	{
+		// 298 kills earlier today: the stage's six pass the 300 goal.
+		string folder = Returning(298);
+		string output = Play(folder, CLEARED.Concat(new[] { "frames 10", "dump", "frames 60", "dump", "tap Ok", "frames 30", "scene" }).ToArray());
+		Assert.Contains("Text_Kill \"Kill 300 zombies\"", output);
+		Assert.DoesNotContain("DailyMissionPopUp(Clone)", Last(output, "scene Result"));
+		Assert.Contains("tapped Ok\nResult", Last(output, "scene Result"));
+		Assert.Equal(304, Encrypted(folder, "TodayTotalKill"));
+	}
+
+	[Fact]
+	public void OptionsSwitchTheLanguageAndTheSound()
+	{
+		string folder = PlayerTests.NewFolder();
+		string output = Play(folder, TITLE.Concat(new[] { "tap UI_sim_option", "frames 30", "tap UI_popup_SoundOff2", "tap UI_popup_Language",
+			"tap UI_popup_quit", "frames 30", "tap btnCampaignMode", "frames 30", "tap Act1", "frames 100", "dump" }).ToArray());
+		Assert.Contains("Text_Lv \"二等兵\"", output);
+		Assert.Equal("JA", Kept(folder, "Language").GetString());
+		Assert.Equal(0, Kept(folder, "SoundOnOFF").GetInt32());
+	}
+
+	[Fact]
+	public void TutorialIsFinishedByPlay()
+	{
+		string folder = PlayerTests.NewFolder();
+		// Drag to look around; shoot, reload and kill the first zombie; the next wave in bullet time;
+		// a grenade for the third.
+		string output = Play(folder, MISSION.Concat(new[] { "tap MissionPlay(Clone)", "frames 600", "dump", "drag 10 300 460 0 2", "frames 60",
+			"aim Head", "touch 700 300 10", "tap Indicator_Reload", "frames 60", "aim Head", "touch 700 300 60", "frames 70",
+			"tap Indicator_Reload", "frames 60", "tap Indicator_BulletTime", "frames 100", "aim Head", "touch 700 300 120", "frames 140",
+			"aim Head", "touch 700 300 120", "frames 240", "tap Indicator_Grenade", "frames 500", "dump" }).ToArray());
+		Assert.Contains("Text_Tutorial \"Look around to find zombies.\"", output);
+		Assert.Equal(1, Kept(folder, "CompleteTutorial").GetInt32());
+		// On to stage 1 of act 1.
+		string stage = Last(output, "scene Game1");
+		Assert.DoesNotContain("Tutorial(Clone)", stage);
+		Assert.Contains("BackGround01(Clone)", stage);
+	}
+}
