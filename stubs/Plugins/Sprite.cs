@@ -1,5 +1,5 @@
 // Stand-in for the sprite component of the 2D sprite package the scenes use (global Sprite class).
-// Nothing is drawn: it keeps what scripts set and read (colour, offset, pixel size, width, height, hidden).
+// Nothing is drawn: it keeps what scripts set and read (colour, offset, pixel size, width, height); hiding turns its renderer off.
 using UnityEngine;
 
 public class Sprite : MonoBehaviour
@@ -9,8 +9,6 @@ public class Sprite : MonoBehaviour
 	public Vector2 pixelDimensions = Vector2.zero;
 	public float width;
 	public float height;
-
-	bool m_bHidden;
 
 	public void SetColor(Color c)
 	{
@@ -35,13 +33,7 @@ public class Sprite : MonoBehaviour
 	// true hides the sprite, false shows it again.
 	public void Hide(bool tf)
 	{
-		m_bHidden = tf;
 		if (renderer)
 			renderer.enabled = !tf;
-	}
-
-	public bool IsHidden()
-	{
-		return m_bHidden;
 	}
 }
