@@ -315,6 +315,7 @@ namespace Player
 			RegisterZombie(4, 1, typeof(ZombieBatScript));
 			RegisterZombie(5, 1, typeof(ZombieBossBigScript));
 			RegisterZombie(6, 1, typeof(ZombieSmallScript));
+			RegisterZombie(7, 1, typeof(ZombieRespawnScript));
 			RegisterZombie(8, 1, typeof(ZombieBubbleScript));
 			RegisterZombie(8, 2, typeof(ZombieBubbleScript));
 			RegisterZombie(9, 1, typeof(ZombieTutorialScript));
@@ -351,6 +352,18 @@ namespace Player
 				{
 					((ZombieThrowScript)s).m_objWeapon = Asset("Tables/Weapon");
 					((ZombieThrowScript)s).m_fTargetAttackTime = 3f;
+				}
+				if (s is ZombieRespawnScript)
+				{
+					// The big zombie drops small ones once it passes z 12, stands still through its
+					// clip, and walks on at the clip's end.
+					ZombieRespawnScript big = (ZombieRespawnScript)s;
+					big.m_objRespawnZombie = Asset("Game/ZombieTest/Group6/Zombie1");
+					big.m_iCount = 3;
+					big.m_fRespawnZ = 12f;
+					big.m_strRespawn = "Respawn";
+					big.m_strTargetRespawn = "Move";
+					ClipEvent(root, big.m_strRespawn, "CompleteRespawn", 0.5f);
 				}
 				if (s is ZombieBossBigScript)
 				{
