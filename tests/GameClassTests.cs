@@ -234,4 +234,27 @@ public class GameClassTests
 		}
 		finally { GameSet.GameMode = GAMEMODE.GAME_MISSION; }
 	}
+
+	[Fact]
+	public void BigZombieDropsSmallOnesThenWalksOnAtItsClipsEnd()
+	{
+		TestEnv.Fresh();
+		Player.Tables.Register();
+		GameManager.instance.Set = 3;
+		GameManager.instance.Stage = 5;
+		GunManager.instance.GunName = "M1911";
+		Engine.LoadFirstScene(GameSetting.S_GAME);
+		Func<Type, Component[]> all = t => Array.ConvertAll(Object.FindObjectsOfType(t), o => (Component)o);
+		TestEnv.FramesUntil(() => all(typeof(ZombieRespawnScript)).Length == 1, 400);
+		int iSmall = all(typeof(ZombieSmallScript)).Length;
+		Transform big = all(typeof(ZombieRespawnScript))[0].transform;
+		TestEnv.FramesUntil(() => all(typeof(ZombieSmallScript)).Length == iSmall + 3, 400);
+		Engine.Frames(2);
+		float z = big.position.z;
+		Engine.Frames(15);
+		Assert.Equal(z, big.position.z);
+		Engine.Frames(40);
+		Assert.True(big.position.z < z);
+		Assert.Empty(Engine.s_listException);
+	}
 }
