@@ -23,7 +23,6 @@ public class JobTests
 	static readonly string[] CLEARED = STAGE.Concat(THREE_KILLS).Concat(new[] { "tap reload", "frames 120" }).Concat(THREE_KILLS)
 		.Concat(new[] { "frames 300", "dump", "tap Ok" }).ToArray();
 
-	// The player's output, standard error included (where Debug.LogError writes "Error:" lines).
 	// The player run as a user does, with no error from the scripts.
 	static string Play(string folder, params string[] commands)
 	{
