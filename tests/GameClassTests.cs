@@ -165,15 +165,21 @@ public class GameClassTests
 		Assert.False(GameManager.instance.GetIdItem("damageup1").Purchased);
 	}
 
-	[Fact]
-	public void HealthPickupRestoresTheGunsHealth()
+	// A campaign stage started as the mission screen starts it, with the M1911.
+	static void PlayStage(int iSet, int iStage)
 	{
 		TestEnv.Fresh();
 		Player.Tables.Register();
-		GameManager.instance.Set = 1;
-		GameManager.instance.Stage = 2;
+		GameManager.instance.Set = iSet;
+		GameManager.instance.Stage = iStage;
 		GunManager.instance.GunName = "M1911";
 		Engine.LoadFirstScene(GameSetting.S_GAME);
+	}
+
+	[Fact]
+	public void HealthPickupRestoresTheGunsHealth()
+	{
+		PlayStage(1, 2);
 		Engine.Step();
 		GunScript gun = Engine.FindActive("M1911(Clone)").GetComponent<GunScript>();
 		TextMesh hp = GameObject.Find("txtCurrentHp").GetComponent<TextMesh>();
@@ -238,12 +244,7 @@ public class GameClassTests
 	[Fact]
 	public void BigZombieDropsSmallOnesThenWalksOnAtItsClipsEnd()
 	{
-		TestEnv.Fresh();
-		Player.Tables.Register();
-		GameManager.instance.Set = 3;
-		GameManager.instance.Stage = 5;
-		GunManager.instance.GunName = "M1911";
-		Engine.LoadFirstScene(GameSetting.S_GAME);
+		PlayStage(3, 5);
 		Func<Type, Component[]> all = t => Array.ConvertAll(Object.FindObjectsOfType(t), o => (Component)o);
 		TestEnv.FramesUntil(() => all(typeof(ZombieRespawnScript)).Length == 1, 400);
 		int iSmall = all(typeof(ZombieSmallScript)).Length;
