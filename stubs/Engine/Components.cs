@@ -18,7 +18,6 @@ namespace UnityEngine
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 		public void ReadPixels(Rect source, int destX, int destY) { }
 		public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
-		public void Apply() { }
 		public byte[] EncodeToPNG() { return new byte[0]; }
 	}
 
@@ -80,7 +79,6 @@ namespace UnityEngine
 	public class BoxCollider : Collider
 	{
 		public Vector3 size = Vector3.one;
-		public Vector3 center;
 	}
 
 	public class Camera : Behaviour
@@ -116,7 +114,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool loop;
 		public float volume = 1f;
-		public bool mute;
 		float m_fEnd = -1f;
 		bool m_bPlaying;
 		// Sound runs on real time, paused game time or not.
@@ -127,7 +124,6 @@ namespace UnityEngine
 			m_fEnd = Time.realtimeSinceStartup + (clip != null ? clip.length : 0f);
 		}
 		public void Stop() { m_bPlaying = false; }
-		public void Pause() { m_bPlaying = false; }
 		public void PlayOneShot(AudioClip clip) { }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: the part of the engine that runs the scripts. It keeps the scene,
 // calls the scripts' messages (Awake, OnEnable, Start, Update, LateUpdate, OnGUI, OnDisable, OnDestroy,
-// OnApplicationPause, OnApplicationQuit) and coroutines frame by frame at a fixed 1/60 s, destroys
+// OnApplicationQuit) and coroutines frame by frame at a fixed 1/60 s, destroys
 // objects at the end of the frame, loads scenes from the host's scene table, and builds prefabs from its
 // prefab table. The host (the player, or a test) registers those tables and feeds touches and keys.
 using System;
@@ -87,7 +87,6 @@ namespace UnityEngine
 			Time.EndFrame();
 		}
 
-		public static void Pause(bool pause) { foreach (MonoBehaviour mb in Behaviours()) Call(mb, "OnApplicationPause", pause, false); }
 		public static void Quit()
 		{
 			foreach (MonoBehaviour mb in Behaviours()) Call(mb, "OnApplicationQuit", null, false);
@@ -277,12 +276,6 @@ namespace UnityEngine
 			owner.m_listCoroutine.Add(co);
 			Advance(co);
 			return co;
-		}
-
-		internal static IEnumerator InvokeLater(MonoBehaviour mb, string methodName, float time)
-		{
-			yield return new WaitForSeconds(time);
-			Call(mb, methodName, null, false);
 		}
 
 		// Runs the coroutine to its next yield and keeps what it waits for.

@@ -342,9 +342,7 @@ namespace UnityEngine
 		public void StopCoroutine(string methodName) { m_listCoroutine.RemoveAll(c => c.m_strMethod == methodName); }
 		public void StopCoroutine(Coroutine routine) { m_listCoroutine.Remove(routine); }
 		public void StopAllCoroutines() { m_listCoroutine.Clear(); }
-		public void Invoke(string methodName, float time) { StartCoroutine(Engine.InvokeLater(this, methodName, time)); }
 		public bool useGUILayout { get; set; }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class ScriptableObject : Object

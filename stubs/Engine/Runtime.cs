@@ -106,7 +106,6 @@ namespace UnityEngine
 			s_queue.Enqueue(() => { s_setDown.Add(key); s_setHeld.Add(key); });
 			s_queue.Enqueue(() => s_setUp.Add(key));
 		}
-		public static bool pending { get { return s_queue.Count > 0; } }
 
 		static Touch Current(TouchPhase phase)
 		{
@@ -413,7 +412,6 @@ namespace UnityEngine
 	{
 		public static void Box(Rect position, string text) { }
 		public static bool Button(Rect position, string text) { return false; }
-		public static void Label(Rect position, string text) { }
 	}
 
 	public class AndroidJavaObject : IDisposable
