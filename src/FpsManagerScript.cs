@@ -577,18 +577,6 @@ public class FpsManagerScript : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Counts are written back when the component is disabled, including by Pause and EndGame.
-	/// Tutorial counts are fixed at 1 and are never saved.
-	/// </summary>
-	void OnDisable()
-	{
-		if(GameSet.STAGE_TUTORIAL) return;
-		
-		GameManager.instance.Grenade = m_iBomb;
-		GameManager.instance.BlitTime = m_iBlitTime;
-	}
-	
-	/// <summary>
 	/// Firing opens the crosshair, to ±4 on both axes for shotguns or ±3 on one axis otherwise.
 	/// UpdateCrossFire then closes it at speed 5 per unit time.
 	/// </summary>
@@ -1182,6 +1170,9 @@ public class FpsManagerScript : MonoBehaviour
 		
 		m_fBulletTime = 0.0f;
 		m_iBlitTime--;
+		// Spent from GameManager at once, so a reward granted there during the stage is kept.
+		// Tutorial counts are fixed at 1 and are never saved.
+		if(false == GameSet.STAGE_TUTORIAL) GameManager.instance.BlitTime--;
 		
 		SetBlitTime(m_iBlitTime);
 		
@@ -1274,6 +1265,7 @@ public class FpsManagerScript : MonoBehaviour
 		
 		// The stock may reach 0 here. PressBomb only calls this while m_iBomb is above zero.
 		m_iBomb--;
+		if(false == GameSet.STAGE_TUTORIAL) GameManager.instance.Grenade--;
 		SetBomb(m_iBomb);
 		
 		if(false == GameSet.instance.m_baAttack)
@@ -1426,13 +1418,11 @@ public class FpsManagerScript : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Counts are saved to GameManager before the shop popup opens, so the purchase adds to the
-	/// current values. Time is frozen until Resume reloads them.
+	/// GameManager holds the current counts, so the purchase adds to them. Time is frozen until
+	/// Resume reloads them.
 	/// </summary>
 	void BuyItem(ITEM eITEM)
 	{
-		GameManager.instance.Grenade = m_iBomb;
-		GameManager.instance.BlitTime = m_iBlitTime;
 		POPUP_CATEGORY ePopUp = (eITEM == ITEM.ITEM_BULLETTIME) ? POPUP_CATEGORY.BULLETTIME : POPUP_CATEGORY.GRENADE;
 		PopUpManager.instance.CreatePopUp(ePopUp, gameObject, string.Empty);
 		Time.timeScale = 0.0f;

@@ -104,6 +104,8 @@ public class JobTests
 		// S grade, kept for the stage; the next stage opens on the mission screen.
 		Assert.Equal(4, Kept(folder, "1Grade1").GetInt32());
 		Assert.Contains("Text_NumArea \"2\"", Last(output, "scene mission"));
+		// Bullet time: the five-head-shot combo's reward in the stage, kept, then the S grade's and ACT 1's.
+		Assert.Equal(3, Encrypted(folder, "BlitTime"));
 	}
 
 	[Fact]
