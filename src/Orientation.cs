@@ -253,6 +253,7 @@ public class Orientation : MonoBehaviour {
             GameManager.instance.Stamina--;
         }
         GameManager.instance.GpDissemination = 0;
+        NetworkManager.instance.LogOut();
     }
     void alertButtonClickedEvent(string positiveButton)
     {

@@ -36,6 +36,9 @@ public class PlayerTests
 		Assert.Contains("scene Title", output);
 		Assert.Contains("btnCampaignMode", output);
 		Assert.DoesNotContain("Error:", output);
-		Assert.Contains("standin-device-0001", File.ReadAllText(Path.Combine(folder, "server", "GameServerState.json")));
+		string state = File.ReadAllText(Path.Combine(folder, "server", "GameServerState.json"));
+		Assert.Contains("standin-device-0001", state);
+		// The run ends with quit, which logs the player out.
+		Assert.Contains("\"m_bLoggedIn\":false", state);
 	}
 }

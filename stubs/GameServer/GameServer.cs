@@ -1,6 +1,6 @@
 // Stand-in for the game's web server (Game.aspx, HellGate.aspx and the HalloweenAppAD pages) and
 // for the my-IP page: a small HTTP server on 127.0.0.1 that answers each call in the form its
-// caller in src parses, keeping logins, push IDs and hell-gate scores in a JSON file.
+// caller in src parses, keeping logins and logouts, push IDs and hell-gate scores in a JSON file.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -51,6 +51,8 @@ public class GameServer
 	{
 		public string m_strNick = string.Empty;
 		public string m_strPushId;
+		// Set by a login, cleared by a logout.
+		public bool m_bLoggedIn;
 	}
 
 	class SScore
@@ -226,6 +228,7 @@ public class GameServer
 			{
 				iErrorCode = m_state.m_dicUser.ContainsKey(strGuid) ? ERROR_LOGIN_EXISTING : ERROR_LOGIN_NEWUSER;
 				GetUser(strGuid).m_strNick = msg.GetProperty("NICKNAME").GetString() ?? string.Empty;
+				GetUser(strGuid).m_bLoggedIn = true;
 
 				SScore score = m_state.m_listScore.Find(s => s.m_strGuid == strGuid);
 				dicResult["REMAINMIN"] = (int)(dtWeekStart.AddDays(7) - DateTime.Now).TotalMinutes;
@@ -234,6 +237,7 @@ public class GameServer
 			}
 
 			case TYPE_LOGOUT:
+				GetUser(strGuid).m_bLoggedIn = false;
 				break;
 
 			case TYPE_HELLGATE_SCORE:
