@@ -788,6 +788,7 @@ public class ResultHellGateScript : MonoBehaviour {
 			}
 
 			SetBerSerkBadge();
+			ChangeGp();
 
 			animation.Play();
 		}

@@ -134,8 +134,12 @@ public class JobTests
 	{
 		string folder = PlayerTests.NewFolder();
 		string output = Play(folder, TITLE.Concat(new[] { "tap btnSurvivalMode", "frames 100", "tap HellgateNormalMode", "frames 100",
-			"tap btnHellGateEnter", "frames 500", "tap Bomb", "frames 1000", "dump" }).ToArray());
+			"tap btnHellGateEnter", "frames 500", "tap Bomb", "frames 1000", "dump", "tap UI_ADClose", "frames 30", "tap Berserk", "frames 60",
+			"tap Berserk1", "tap Berserk1", "tap Quit", "frames 30", "dump" }).ToArray());
 		string result = Last(output, "scene ResultHellGate");
+		// Two Berserk levels (500 + 1,000 GP) bought from the result; the bar shows the GP left.
+		Assert.DoesNotContain("Berserk(Clone)", result);
+		Assert.Contains("Text_NumGp \"28,500\"", result);
 		Assert.Contains("Num_rank \"1 st\"", result);
 		string score = System.Text.RegularExpressions.Regex.Match(result, "Text_HellGateOver \"([0-9,]+)\"").Groups[1].Value.Replace(",", "");
 		Assert.True(int.Parse(score) > 0);
