@@ -190,4 +190,33 @@ public class JobTests
 		Assert.DoesNotContain("Tutorial(Clone)", stage);
 		Assert.Contains("BackGround01(Clone)", stage);
 	}
+
+	[Fact]
+	public void StoreSellsGrenadesForGpFromTheirSlotTillTheGpRunsShort()
+	{
+		// Five grenades for 15000 GP: twice from the 30000, then refused.
+		string folder = PlayerTests.NewFolder();
+		Play(folder, TITLE.Concat(new[] { "tap btnStore", "frames 200", "tap Slot7/Store_Buy", "frames 30", "tap Store_Buy1", "tap Store_Buy1",
+			"tap Store_Buy1" }).ToArray());
+		Assert.Equal(0, Encrypted(folder, "Gp"));
+		Assert.Equal(20, Encrypted(folder, "Grenade"));
+	}
+
+	[Fact]
+	public void MissionScreenRefusesALockedStage()
+	{
+		string output = Play(PlayerTests.NewFolder(), MISSION.Concat(new[] { "tap MissionPlay(Clone)#3", "frames 100", "tap MissionPlay(Clone)#1",
+			"frames 100" }).ToArray());
+		Assert.Contains("tapped MissionPlay(Clone)#3\nmission\ntapped MissionPlay(Clone)#1\nGame1", output);
+	}
+
+	[Fact]
+	public void OptionsSensitivityFollowsADragOnItsKnob()
+	{
+		// The knob rests at 227 of the 147 to 307 track (4.5 of 9); 40 to the left is 2.25.
+		string folder = PlayerTests.NewFolder();
+		Play(folder, TITLE.Concat(new[] { "tap UI_sim_option", "frames 30", "tap UI_popup_tab32", "drag UI_popup_scrollbar_Control -40 0",
+			"tap UI_popup_quit" }).ToArray());
+		Assert.Equal(2.25f, Kept(folder, "Sensitivity").GetSingle());
+	}
 }

@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine: time, input, screen, application, physics picking, player prefs,
 // resources, logging and HTTP. Time runs a fixed 1/60 s a frame scaled by timeScale. Touches and keys
-// are fed by the host; a tap names the object it lands on, and Physics.Raycast from that point hits it.
+// are fed by the host; a tap names the object it lands on, and Physics.Raycast from that point hits it;
+// a drag that starts on an object hits it all the way, the hit point following the finger (a screen
+// pixel is a world unit, as the cameras map them).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -54,6 +56,8 @@ namespace UnityEngine
 		static readonly List<Touch> s_listTouch = new List<Touch>();
 		static readonly HashSet<KeyCode> s_setDown = new HashSet<KeyCode>(), s_setHeld = new HashSet<KeyCode>(), s_setUp = new HashSet<KeyCode>();
 		static readonly Dictionary<Vector2, GameObject> s_dicTarget = new Dictionary<Vector2, GameObject>();
+		// The hit points of a drag's touches; other touches hit where the object is.
+		static readonly Dictionary<Vector2, Vector3> s_dicHit = new Dictionary<Vector2, Vector3>();
 		static int s_iTaps;
 		static bool s_bMouseDown, s_bMouseHeld, s_bMouseUp;
 
@@ -72,11 +76,16 @@ namespace UnityEngine
 		// A touch on target: the screen point it is given hits target in Physics.Raycast.
 		public static void Tap(GameObject target)
 		{
-			s_iTaps++;
-			Vector2 pos = new Vector2(8 + (s_iTaps * 8) % (Screen.width - 16), 8 + (s_iTaps / 118 * 8) % (Screen.height - 16));
+			Vector2 pos = NewPoint();
 			s_dicTarget[pos] = target;
+			s_dicHit.Remove(pos);
 			s_queue.Enqueue(() => SetTouch(pos, TouchPhase.Began));
 			s_queue.Enqueue(() => SetTouch(pos, TouchPhase.Ended));
+		}
+		static Vector2 NewPoint()
+		{
+			s_iTaps++;
+			return new Vector2(8 + (s_iTaps * 8) % (Screen.width - 16), 8 + (s_iTaps / 118 * 8) % (Screen.height - 16));
 		}
 		// A touch held on a screen point for a number of frames (Began, Stationary..., Ended).
 		public static void Hold(Vector2 pos, int frames)
@@ -96,10 +105,23 @@ namespace UnityEngine
 			}
 			s_queue.Enqueue(() => SetTouch(from + delta, TouchPhase.Ended));
 		}
+		// A drag from target by delta: every touch of it hits target, at target's place moved as the finger moved.
+		public static void Drag(GameObject target, Vector2 delta, int steps)
+		{
+			Vector2 from = NewPoint();
+			for (int i = 0; i <= steps; i++)
+			{
+				Vector2 pos = from + delta * ((float)i / steps);
+				s_dicTarget[pos] = target;
+				s_dicHit[pos] = target.transform.position + (Vector3)(pos - from);
+			}
+			Drag(from, delta, steps);
+		}
 		// The crosshair: a ray from the centre of the screen hits target.
 		public static void Aim(GameObject target)
 		{
 			s_dicTarget[new Vector2(Screen.width / 2, Screen.height / 2)] = target;
+			s_dicHit.Remove(new Vector2(Screen.width / 2, Screen.height / 2));
 		}
 		public static void Press(KeyCode key)
 		{
@@ -145,12 +167,18 @@ namespace UnityEngine
 			s_listTouch.Clear();
 			s_setDown.Clear(); s_setHeld.Clear(); s_setUp.Clear();
 			s_dicTarget.Clear();
+			s_dicHit.Clear();
 			s_bMouseDown = s_bMouseHeld = s_bMouseUp = false;
 		}
 		internal static GameObject TargetAt(Vector3 point)
 		{
 			GameObject go;
 			return s_dicTarget.TryGetValue(new Vector2(point.x, point.y), out go) ? go : null;
+		}
+		internal static Vector3 HitPointAt(Vector3 point, GameObject go)
+		{
+			Vector3 v;
+			return s_dicHit.TryGetValue(new Vector2(point.x, point.y), out v) ? v : go.transform.position;
 		}
 	}
 
@@ -164,8 +192,8 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		// The ray from a tapped screen point hits the object the tap named, while it is active and its
-		// collider is on.
+		// The ray from a tapped or dragged screen point hits the object the touch named, while it is
+		// active and its collider is on.
 		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.PositiveInfinity); }
 		public static bool Raycast(Ray ray, out RaycastHit hit, float distance)
 		{
@@ -175,7 +203,7 @@ namespace UnityEngine
 			Collider c = go.collider;
 			if (c == null || !c.enabled) return false;
 			hit.collider = c;
-			hit.point = go.transform.position;
+			hit.point = Input.HitPointAt(ray.origin, go);
 			hit.distance = 1f;
 			return true;
 		}

@@ -1,7 +1,8 @@
 // Stand-in for the Unity player: the host's part. It registers the scene and prefab tables, starts the
 // game-server stand-in and points the scripts at it, loads the first scene, and carries out the commands
-// a user types: frames N, tap NAME, aim NAME, touch X Y [FRAMES], drag X Y DX DY [STEPS], key NAME,
-// scene, dump, quit.
+// a user types: frames N, tap NAME, aim NAME, touch X Y [FRAMES], drag X Y DX DY [STEPS],
+// drag NAME DX DY [STEPS], key NAME, scene, dump, quit. NAME is an object's name or a path of names,
+// ancestors first, split at '/' (Slot6/Store_Buy); NAME#N is the N-th such object in dump order.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -38,13 +39,13 @@ namespace Player
 					Frames(int.Parse(arg));
 					return Application.loadedLevelName;
 				case "tap":
-					GameObject target = Engine.FindActive(arg);
+					GameObject target = Touched(arg);
 					if (target == null) return "no active object named " + arg;
 					Input.Tap(target);
 					Frames(2);
 					return "tapped " + arg;
 				case "aim":
-					GameObject aimed = Engine.FindActive(arg);
+					GameObject aimed = Touched(arg);
 					if (aimed == null) return "no active object named " + arg;
 					Input.Aim(aimed);
 					return "aiming at " + arg;
@@ -56,8 +57,15 @@ namespace Player
 					return "touched " + t[0] + " " + t[1];
 				case "drag":
 					string[] d = arg.Split(' ');
-					int steps = d.Length > 4 ? int.Parse(d[4]) : 10;
-					Input.Drag(new Vector2(float.Parse(d[0]), float.Parse(d[1])), new Vector2(float.Parse(d[2]), float.Parse(d[3])), steps);
+					// From a point (X Y) or from the object NAME, which the drag then keeps hitting.
+					float fX;
+					int iAt = float.TryParse(d[0], out fX) ? 2 : 1;
+					int steps = d.Length > iAt + 2 ? int.Parse(d[iAt + 2]) : 10;
+					Vector2 delta = new Vector2(float.Parse(d[iAt]), float.Parse(d[iAt + 1]));
+					GameObject dragged = iAt == 2 ? null : Touched(d[0]);
+					if (iAt == 2) Input.Drag(new Vector2(fX, float.Parse(d[1])), delta, steps);
+					else if (dragged == null) return "no active object named " + d[0];
+					else Input.Drag(dragged, delta, steps);
 					Frames(steps + 2);
 					return "dragged";
 				case "key":
@@ -74,8 +82,27 @@ namespace Player
 				case "":
 					return string.Empty;
 				default:
-					return "commands: frames N, tap NAME, aim NAME, touch X Y [FRAMES], drag X Y DX DY [STEPS], key NAME, scene, dump, quit";
+					return "commands: frames N, tap NAME, aim NAME, touch X Y [FRAMES], drag X Y DX DY [STEPS], drag NAME DX DY [STEPS], key NAME, scene, dump, quit";
 			}
+		}
+
+		// What a ray on the object arg names hits: with #N the N-th object the path names in dump order,
+		// else the first active one whose collider is on; null when the ray would miss it.
+		static GameObject Touched(string arg)
+		{
+			string[] parts = arg.Split('#');
+			string[] path = parts[0].Split('/');
+			int n = parts.Length > 1 ? int.Parse(parts[1]) : 0;
+			foreach (GameObject go in Engine.SceneObjects())
+			{
+				Transform t = go.transform;
+				int i = path.Length;
+				while (i > 0 && t != null && t.name == path[i - 1]) { t = t.parent; i--; }
+				if (i > 0) continue;
+				bool bHit = go.activeInHierarchy && go.collider.enabled;
+				if (n == 0 ? bHit : --n == 0) return bHit ? go : null;
+			}
+			return null;
 		}
 
 		public void Frames(int count)

@@ -422,6 +422,11 @@ namespace Player
 				s.m_arrGameVibration = OptionButtons(ingame, "UI_popup_GameVibrationOff2", "UI_popup_GameVibrationOn2");
 				s.m_arrGameHandle = OptionButtons(ingame, "UI_popup_HandlerLeft2", "UI_popup_HandlerRight2");
 				s.m_arrGameVibrationReload = OptionButtons(ingame, "UI_popup_ReloadOff2", "UI_popup_ReloadOn2");
+				// The sensitivity knob follows a drag on it (tag Scroll); it rests mid-track (147 to 307),
+				// where the default 4.5 maps.
+				GameObject knob = Child(ingame, "UI_popup_scrollbar_Control");
+				knob.tag = "Scroll";
+				knob.transform.localPosition = new Vector3(227f, 0f, 0f);
 				PopUp(root, "UI_popup_quit", "UI_popup_Language", "UI_popup_Feed");
 			});
 			Engine.RegisterPrefab("Common/PopUp/Select/Profile", root =>
@@ -499,7 +504,11 @@ namespace Player
 			Engine.RegisterPrefab("Common/Popup/HellGate/Berserk", root => PopUp(root, "Quit", "Charge").AddComponent<PopUpHellGateUpgradeScript>());
 			Engine.RegisterPrefab("Common/Popup/Game/EndPopUp", root => root.AddComponent<EndScript>());
 			Engine.RegisterPrefab("Common/Popup/Game/ViewMissionPopUp", root => root.AddComponent<ViewMissionScript>());
-			Engine.RegisterPrefab("Common/Popup/Game/ControlSensitivity", root => PopUp(root, "Done").AddComponent<ControlSensitivityScript>());
+			Engine.RegisterPrefab("Common/Popup/Game/ControlSensitivity", root =>
+			{
+				PopUp(root, "Done").AddComponent<ControlSensitivityScript>();
+				Child(root, "Control/UI_popup_scrollbar_Control").tag = "Scroll";
+			});
 			Engine.RegisterPrefab("Common/Popup/Game/Tutorial", root =>
 			{
 				TutorialScript s = root.AddComponent<TutorialScript>();
