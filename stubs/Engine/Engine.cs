@@ -33,7 +33,7 @@ namespace UnityEngine
 		public static void RegisterPrefab(string path, Action<GameObject> build) { s_dicPrefab[path] = build; }
 		internal static bool HasPrefab(string path) { return s_dicPrefab.ContainsKey(path); }
 
-		// Back to a fresh start: no objects, time zero, no input. PlayerPrefs stay where they are kept.
+		// Back to a fresh start: no objects, time zero, the first random numbers, no input. PlayerPrefs stay where they are kept.
 		public static void Reset()
 		{
 			foreach (GameObject go in s_listRoot.ToArray()) DestroyTree(go);
@@ -44,6 +44,7 @@ namespace UnityEngine
 			s_pendingLoad = null;
 			s_bQuit = false;
 			Time.Reset();
+			Random.Reset();
 			Input.Reset();
 			Application.s_strLoadedLevel = string.Empty;
 			Resources.s_dicCache.Clear();

@@ -119,6 +119,7 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random s_random = new System.Random(0);
+		internal static void Reset() { s_random = new System.Random(0); }
 		// The int form excludes max; the float form includes it, as in Unity.
 		public static int Range(int min, int max) { return max <= min ? min : s_random.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)s_random.NextDouble() * (max - min); }
