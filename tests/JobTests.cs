@@ -190,4 +190,16 @@ public class JobTests
 		Assert.DoesNotContain("Tutorial(Clone)", stage);
 		Assert.Contains("BackGround01(Clone)", stage);
 	}
+
+	[Fact]
+	public void MessageBoxAndUpdateNewsCloseOnTheirButtons()
+	{
+		// The update news closes on Ok and the title goes on; act 2 is locked: its message box
+		// closes on Ok and the act select goes on to act 1.
+		string output = Play(PlayerTests.NewFolder(), TITLE.Concat(new[] { "tap title_Notice", "frames 10", "dump", "tap Ok", "frames 10",
+			"tap btnCampaignMode", "frames 30", "tap Act2", "frames 10", "dump", "tap Ok", "frames 10", "tap Act1", "frames 100" }).ToArray());
+		Assert.Contains("Text_Text1 \"Hell Gate weekly ranking is open.\"", output);
+		Assert.Contains("Text_Message \"ACT 1\"", output);
+		Assert.Contains("tapped Act1\nSelect", output);
+	}
 }

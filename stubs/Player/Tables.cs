@@ -477,11 +477,11 @@ namespace Player
 			});
 			Engine.RegisterPrefab("Common/PopUp/HellGate/DailyBuffPopUp", root => PopUp(root, "Ok").AddComponent<PopUpSurvivalDailyScript>());
 			Engine.RegisterPrefab("Common/PopUp/Common/SmallObjective", root => root.AddComponent<AddObjectiveScript>());
-			Engine.RegisterPrefab("Common/PopUp/UI_MessageBox", root => root.AddComponent<PopUpScript>());
+			Engine.RegisterPrefab("Common/PopUp/UI_MessageBox", root => PopUp(root, "Ok", "buy", "Later").AddComponent<PopUpScript>());
 			Engine.RegisterPrefab("Common/Popup/Common/RateBox", root => PopUp(root, "Rate", "Cancel").AddComponent<RatePopUpScript>());
 			Engine.RegisterPrefab("Common/Popup/Result/Supplies", root => SocialFeed(root.AddComponent<SupplyPopUpScript>()));
 			Engine.RegisterPrefab("Common/Popup/Result/GameTip", root => PopUp(root, "Ok").AddComponent<GameTipScript>());
-			Engine.RegisterPrefab("Common/PopUp/Select/UI_updatenews", root => root.AddComponent<PopUpUpdateNewsScript>());
+			Engine.RegisterPrefab("Common/PopUp/Select/UI_updatenews", root => PopUp(root, "Ok").AddComponent<PopUpUpdateNewsScript>());
 			Engine.RegisterPrefab("Common/PopUp/UI_AppAD", root => PopUp(root, "UI_ADClose", "TextureAppAD").AddComponent<PopUpAppADScript>());
 			Engine.RegisterPrefab("Common/PopUp/ZooZooBubbleEvent", root => PopUp(root, "UI_ADClose", "TextureAppAD").AddComponent<PopUpZooZooBubbleADScript>());
 			Engine.RegisterPrefab("Common/Popup/Select/HellGate", root =>
