@@ -202,4 +202,20 @@ public class JobTests
 		Assert.Contains("Text_Message \"ACT 1\"", output);
 		Assert.Contains("tapped Act1\nSelect", output);
 	}
+
+	[Fact]
+	public void ActOneBossIsBeatenByShotsOnItsWeakPoint()
+	{
+		// Stages 1 to 9 cleared and a G3A4 (opened by stage 20 of act 3): the first slot to play
+		// is the boss stage. Ten hits in its first window knock it back; the second window ends it.
+		string folder = Returning(0);
+		for (int i = 1; i < 10; i++) PlayerPrefs.SetInt("1Grade" + i, 4);
+		PlayerPrefs.SetInt("3Grade20", 4);
+		EncryptedPlayerPrefs.SetInt("G3A4Purchase", 1);
+		string[] shots = Enumerable.Repeat(new[] { "aim WeakPoint(Clone)", "touch 700 300 180", "tap reload", "frames 70" }, 5).SelectMany(a => a).ToArray();
+		string output = Play(folder, SELECT.Concat(new[] { "tap G3A4", "frames 30", "tap UI_popup_play", "frames 30",
+			"tap MissionPlay(Clone)", "frames 200", "tap Ok", "frames 100" }).Concat(shots).Concat(new[] { "frames 100" }).ToArray());
+		Assert.EndsWith("Result\nbye", output.Trim());
+		Assert.True(Kept(folder, "1Grade10").GetInt32() >= 0);
+	}
 }

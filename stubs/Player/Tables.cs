@@ -369,6 +369,7 @@ namespace Player
 				{
 					ZombieBossBigScript boss = (ZombieBossBigScript)s;
 					boss.m_objWeakPoint = Asset("Tables/WeakPoint");
+					boss.m_strAniFail = "Fail";
 					boss.m_arrRespawn10 = new[] { Asset("Game/ZombieTest/Group0/Zombie1") };
 					boss.m_arrRespawn20 = new[] { Asset("Game/ZombieTest/Group0/Zombie1") };
 					boss.m_arrRespawn30 = new[] { Asset("Game/ZombieTest/Group0/Zombie1") };
@@ -573,6 +574,8 @@ namespace Player
 			Engine.RegisterPrefab("Tables/CrossHair_ShotGun", root => root.AddComponent<CrossHairScript>());
 			Engine.RegisterPrefab("Tables/MissionCleared", root => { root.tag = "MissionSlot"; root.AddComponent<MissionScript>(); });
 			Engine.RegisterPrefab("Tables/MissionPlay", root => { root.tag = "MissionSlot"; root.AddComponent<MissionScript>(); });
+			// The boss's weak point, a child of the boss: a shot on it is a head shot on the boss.
+			Engine.RegisterPrefab("Tables/WeakPoint", root => root.tag = "EnemyHead");
 			Engine.RegisterPrefab("Tables/Weapon", root => { root.tag = "Weapon"; root.AddComponent<WeaponScript>(); });
 			// The supply carrier drops its health item (ItemScript) when it is hit; both take a shot
 			// as Weapon targets do (GunScript sends them Damage).
