@@ -218,4 +218,14 @@ public class JobTests
 		Assert.EndsWith("Result\nbye", output.Trim());
 		Assert.True(Kept(folder, "1Grade10").GetInt32() >= 0);
 	}
+
+	[Fact]
+	public void TitleShowsTheNextDailyRewardForTodaysKills()
+	{
+		// No kills today: bullet time at 300 is next; 700 kills: GP at 1000.
+		string none = Play(Returning(0), "frames 400", "dump");
+		string many = Play(Returning(700), "frames 400", "dump");
+		Assert.Contains("btnDailyMission\n    DailyBulletTime\n    DailyGrenade (hidden)\n    DailyGP (hidden)\n    DailyClear (hidden)\n    x1\n", none);
+		Assert.Contains("btnDailyMission\n    DailyBulletTime (hidden)\n    DailyGrenade (hidden)\n    DailyGP\n    DailyClear (hidden)\n    x1 (hidden)\n", many);
+	}
 }

@@ -108,6 +108,8 @@ namespace Player
 		{
 			GameObject go = t.gameObject;
 			sb.Append(' ', depth * 2).Append(go.name).Append(go.activeInHierarchy ? "" : " (inactive)");
+			// A renderer switched off (GameManager.SetView) leaves the object unseen.
+			if (Array.Exists(go.GetComponents(typeof(Renderer)), c => !((Renderer)c).enabled)) sb.Append(" (hidden)");
 			string text = Text(go);
 			if (!string.IsNullOrEmpty(text)) sb.Append(" \"").Append(text.Replace("\n", "\\n")).Append('"');
 			sb.AppendLine();

@@ -153,6 +153,8 @@ namespace Player
 			s.m_objBadge = Child(title, "BadgePosition");
 			Buttons(title, "btnCampaignMode", "btnSurvivalMode", "btnStore", "title_leaderboards", "btnDailyMission",
 				"title_Notice", "title_Facebook", "UI_sim_option", "Test");
+			// The daily-mission button shows the next reward for today's kills.
+			Child(title, "btnDailyMission").AddComponent<DailyMissionTitleScript>();
 		}
 
 		// The objective pages move sideways under SelectManager; each gun page holds its guns (tag
