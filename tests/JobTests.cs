@@ -228,4 +228,17 @@ public class JobTests
 		Assert.Contains("btnDailyMission\n    DailyBulletTime\n    DailyGrenade (hidden)\n    DailyGP (hidden)\n    DailyClear (hidden)\n    x1\n", none);
 		Assert.Contains("btnDailyMission\n    DailyBulletTime (hidden)\n    DailyGrenade (hidden)\n    DailyGP\n    DailyClear (hidden)\n    x1 (hidden)\n", many);
 	}
+
+	[Fact]
+	public void TitlePaysThePackageBonusOnceWithTheSettingOn()
+	{
+		// Off: no bonus. On: 20000 GP on the title, and none the next time the title shows.
+		string folder = Returning(0);
+		Play(folder, TITLE);
+		Assert.DoesNotContain("\"Gp\"", File.ReadAllText(Path.Combine(folder, "PlayerPrefs.json")));
+		Environment.SetEnvironmentVariable("GAME_BUBBLE_APP", "True");
+		try { Play(folder, TITLE.Concat(new[] { "tap btnCampaignMode", "frames 30", "tap Act1", "frames 100", "tap Quit", "frames 400" }).ToArray()); }
+		finally { Environment.SetEnvironmentVariable("GAME_BUBBLE_APP", null); }
+		Assert.Equal(20000, Encrypted(folder, "Gp"));
+	}
 }

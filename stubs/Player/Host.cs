@@ -84,12 +84,14 @@ namespace Player
 			{
 				Engine.Step();
 				// The Android activity hands the device's account to Orientation once it runs, as
-				// the device does at start-up (GAME_ACCOUNT, or a local one).
+				// the device does at start-up (GAME_ACCOUNT, or a local one), and whether the other
+				// game's app is installed (GAME_BUBBLE_APP, "True" or "False").
 				GameObject orientation = m_bAccountSent ? null : Engine.FindActive("Orientation");
 				if (orientation != null)
 				{
 					m_bAccountSent = true;
 					orientation.SendMessage("SetAccountName", Environment.GetEnvironmentVariable("GAME_ACCOUNT") ?? "player@localhost");
+					orientation.SendMessage("isAvailableIntent", Environment.GetEnvironmentVariable("GAME_BUBBLE_APP") ?? "False");
 				}
 			}
 		}

@@ -151,6 +151,7 @@ namespace Player
 			GameObject title = new GameObject("Title");
 			TitleScript s = title.AddComponent<TitleScript>();
 			s.m_objBadge = Child(title, "BadgePosition");
+			s.m_objFeedBonus = Asset("Tables/FeedBonus");
 			Buttons(title, "btnCampaignMode", "btnSurvivalMode", "btnStore", "title_leaderboards", "btnDailyMission",
 				"title_Notice", "title_Facebook", "UI_sim_option", "Test");
 			// The daily-mission button shows the next reward for today's kills.
