@@ -241,4 +241,12 @@ public class JobTests
 		finally { Environment.SetEnvironmentVariable("GAME_BUBBLE_APP", null); }
 		Assert.Equal(20000, Encrypted(folder, "Gp"));
 	}
+
+	[Fact]
+	public void EquipmentExampleEquipsItemsAtStartAndOnATap()
+	{
+		string output = Play(PlayerTests.NewFolder(), "scene Equipment", "frames 2", "dump", "tap EquipRandom", "dump");
+		Assert.Contains("Character\n  Weapon \"Axe\"\n  Shield \"Tower Shield\"", output);
+		Assert.Contains("Character\n  Weapon \"Sword\"\n  Shield \"Tower Shield\"", Last(output, "tapped EquipRandom"));
+	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: time, input, screen, application, physics picking, player prefs,
 // resources, logging and HTTP. Time runs a fixed 1/60 s a frame scaled by timeScale. Touches and keys
-// are fed by the host; a tap names the object it lands on, and Physics.Raycast from that point hits it.
+// are fed by the host; a tap names the object it lands on, Physics.Raycast from that point hits it, and
+// the object gets OnClick when the touch ends (NGUI's camera).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -69,14 +70,20 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_bMouseDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_bMouseUp; }
 
-		// A touch on target: the screen point it is given hits target in Physics.Raycast.
+		// A touch on target: the screen point it is given hits target in Physics.Raycast. When the
+		// touch ends, the object the point hits gets OnClick, as NGUI's camera sends it.
 		public static void Tap(GameObject target)
 		{
 			s_iTaps++;
 			Vector2 pos = new Vector2(8 + (s_iTaps * 8) % (Screen.width - 16), 8 + (s_iTaps / 118 * 8) % (Screen.height - 16));
 			s_dicTarget[pos] = target;
 			s_queue.Enqueue(() => SetTouch(pos, TouchPhase.Began));
-			s_queue.Enqueue(() => SetTouch(pos, TouchPhase.Ended));
+			s_queue.Enqueue(() =>
+			{
+				SetTouch(pos, TouchPhase.Ended);
+				RaycastHit hit;
+				if (Physics.Raycast(new Ray(pos, Vector3.forward), out hit)) hit.collider.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			});
 		}
 		// A touch held on a screen point for a number of frames (Began, Stationary..., Ended).
 		public static void Hold(Vector2 pos, int frames)

@@ -1,7 +1,7 @@
 // Stand-in for the Unity player: the host's part. It registers the scene and prefab tables, starts the
 // game-server stand-in and points the scripts at it, loads the first scene, and carries out the commands
 // a user types: frames N, tap NAME, aim NAME, touch X Y [FRAMES], drag X Y DX DY [STEPS], key NAME,
-// scene, dump, quit.
+// scene [NAME], dump, quit.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -65,6 +65,12 @@ namespace Player
 					Frames(2);
 					return "pressed " + arg;
 				case "scene":
+					// With a name, that scene loads (Application.LoadLevel) at the end of a frame.
+					if (arg != string.Empty)
+					{
+						Application.LoadLevel(arg);
+						Frames(1);
+					}
 					return Application.loadedLevelName;
 				case "dump":
 					return Dump();
@@ -74,7 +80,7 @@ namespace Player
 				case "":
 					return string.Empty;
 				default:
-					return "commands: frames N, tap NAME, aim NAME, touch X Y [FRAMES], drag X Y DX DY [STEPS], key NAME, scene, dump, quit";
+					return "commands: frames N, tap NAME, aim NAME, touch X Y [FRAMES], drag X Y DX DY [STEPS], key NAME, scene [NAME], dump, quit";
 			}
 		}
 

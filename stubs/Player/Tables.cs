@@ -31,6 +31,7 @@ namespace Player
 			Engine.RegisterScene(GameSetting.S_RESULT, BuildResult);
 			Engine.RegisterScene(GameSetting.S_RESULTHELLAGATE, BuildResultHellGate);
 			Engine.RegisterScene(GameSetting.S_STORE, BuildStore);
+			Engine.RegisterScene("Equipment", BuildEquipment);
 
 			RegisterGuns();
 			RegisterZombies();
@@ -271,6 +272,28 @@ namespace Player
 			GameObject ui = new GameObject("StoreUi");
 			s.m_objBarScroll = BarScroll(ui, 12);
 			Buttons(ui, "Arrow_Left", "Arrow_Right", "Revenge", "Quit");
+		}
+
+		// NGUI's equipment example, no scene of the game: an item database, a character that
+		// equips two items at start, a button that equips a random item on a click, and a slot for
+		// each kind of item the database holds.
+		static void BuildEquipment()
+		{
+			InvDatabase db = new GameObject("ItemDatabase").AddComponent<InvDatabase>();
+			db.items.Add(new InvBaseItem { id16 = 0, name = "Sword", slot = InvBaseItem.Slot.Weapon });
+			db.items.Add(new InvBaseItem { id16 = 1, name = "Buckler", slot = InvBaseItem.Slot.Shield });
+			db.items.Add(new InvBaseItem { id16 = 2, name = "Axe", slot = InvBaseItem.Slot.Weapon });
+			db.items.Add(new InvBaseItem { id16 = 3, name = "Tower Shield", slot = InvBaseItem.Slot.Shield });
+			GameObject character = new GameObject("Character");
+			InvEquipment equipment = character.AddComponent<InvEquipment>();
+			character.AddComponent<EquipItems>().itemIDs = new[] { 2, 3 };
+			new GameObject("EquipRandom").AddComponent<EquipRandomItem>().equipment = equipment;
+			foreach (InvBaseItem.Slot slot in new[] { InvBaseItem.Slot.Weapon, InvBaseItem.Slot.Shield })
+			{
+				UIEquipmentSlot s = Child(character, slot.ToString()).AddComponent<UIEquipmentSlot>();
+				s.equipment = equipment;
+				s.slot = slot;
+			}
 		}
 		#endregion
 

@@ -1,5 +1,6 @@
 // Stand-in for the NGUI inventory example (InvBaseItem, InvGameItem, InvEquipment, InvDatabase, UIItemSlot)
-// and NGUITools.RandomRange: item look-up by id and equipping into slots, as NGUI's example does it.
+// and NGUITools.RandomRange: item look-up by id and equipping into slots, as NGUI's example does it; a
+// slot shows the name of its item as its text.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -21,6 +22,7 @@ public class InvBaseItem
 
 	// Item id within its database (the low 16 bits of a full id).
 	public int id16;
+	public string name;
 	public Slot slot = Slot.None;
 	public int minItemLevel = 1;
 	public int maxItemLevel = 50;
@@ -154,6 +156,13 @@ public abstract class UIItemSlot : MonoBehaviour
 	protected abstract InvGameItem observedItem { get; }
 
 	protected abstract InvGameItem Replace(InvGameItem item);
+
+	// The slot's label shows the name of the item in the slot, or nothing.
+	void Update()
+	{
+		InvGameItem item = observedItem;
+		GetComponent<TextMesh>().text = item != null ? item.baseItem.name : string.Empty;
+	}
 }
 
 public static class NGUITools
