@@ -225,4 +225,63 @@ public class JobTests
 			"tap UI_popup_quit" }).ToArray());
 		Assert.Equal(2.25f, Kept(folder, "Sensitivity").GetSingle());
 	}
+
+	[Fact]
+	public void MessageBoxAndUpdateNewsCloseOnTheirButtons()
+	{
+		// The update news closes on Ok and the title goes on; act 2 is locked: its message box
+		// closes on Ok and the act select goes on to act 1.
+		string output = Play(PlayerTests.NewFolder(), TITLE.Concat(new[] { "tap title_Notice", "frames 10", "dump", "tap Ok", "frames 10",
+			"tap btnCampaignMode", "frames 30", "tap Act2", "frames 10", "dump", "tap Ok", "frames 10", "tap Act1", "frames 100" }).ToArray());
+		Assert.Contains("Text_Text1 \"Hell Gate weekly ranking is open.\"", output);
+		Assert.Contains("Text_Message \"ACT 1\"", output);
+		Assert.Contains("tapped Act1\nSelect", output);
+	}
+
+	[Fact]
+	public void ActOneBossIsBeatenByShotsOnItsWeakPoint()
+	{
+		// Stages 1 to 9 cleared and a G3A4 (opened by stage 20 of act 3): the first slot to play
+		// is the boss stage. Ten hits in its first window knock it back; the second window ends it.
+		string folder = Returning(0);
+		for (int i = 1; i < 10; i++) PlayerPrefs.SetInt("1Grade" + i, 4);
+		PlayerPrefs.SetInt("3Grade20", 4);
+		EncryptedPlayerPrefs.SetInt("G3A4Purchase", 1);
+		string[] shots = Enumerable.Repeat(new[] { "aim WeakPoint(Clone)", "touch 700 300 180", "tap reload", "frames 70" }, 5).SelectMany(a => a).ToArray();
+		string output = Play(folder, SELECT.Concat(new[] { "tap G3A4", "frames 30", "tap UI_popup_play", "frames 30",
+			"tap MissionPlay(Clone)", "frames 200", "tap Ok", "frames 100" }).Concat(shots).Concat(new[] { "frames 100" }).ToArray());
+		Assert.EndsWith("Result\nbye", output.Trim());
+		Assert.True(Kept(folder, "1Grade10").GetInt32() >= 0);
+	}
+
+	[Fact]
+	public void TitleShowsTheNextDailyRewardForTodaysKills()
+	{
+		// No kills today: bullet time at 300 is next; 700 kills: GP at 1000.
+		string none = Play(Returning(0), "frames 400", "dump");
+		string many = Play(Returning(700), "frames 400", "dump");
+		Assert.Contains("btnDailyMission\n    DailyBulletTime\n    DailyGrenade (hidden)\n    DailyGP (hidden)\n    DailyClear (hidden)\n    x1\n", none);
+		Assert.Contains("btnDailyMission\n    DailyBulletTime (hidden)\n    DailyGrenade (hidden)\n    DailyGP\n    DailyClear (hidden)\n    x1 (hidden)\n", many);
+	}
+
+	[Fact]
+	public void TitlePaysThePackageBonusOnceWithTheSettingOn()
+	{
+		// Off: no bonus. On: 20000 GP on the title, and none the next time the title shows.
+		string folder = Returning(0);
+		Play(folder, TITLE);
+		Assert.DoesNotContain("\"Gp\"", File.ReadAllText(Path.Combine(folder, "PlayerPrefs.json")));
+		Environment.SetEnvironmentVariable("GAME_BUBBLE_APP", "True");
+		try { Play(folder, TITLE.Concat(new[] { "tap btnCampaignMode", "frames 30", "tap Act1", "frames 100", "tap Quit", "frames 400" }).ToArray()); }
+		finally { Environment.SetEnvironmentVariable("GAME_BUBBLE_APP", null); }
+		Assert.Equal(20000, Encrypted(folder, "Gp"));
+	}
+
+	[Fact]
+	public void EquipmentExampleEquipsItemsAtStartAndOnATap()
+	{
+		string output = Play(PlayerTests.NewFolder(), "scene Equipment", "frames 2", "dump", "tap EquipRandom", "dump");
+		Assert.Contains("Character\n  Weapon \"Axe\"\n  Shield \"Tower Shield\"", output);
+		Assert.Contains("Character\n  Weapon \"Sword\"\n  Shield \"Tower Shield\"", Last(output, "tapped EquipRandom"));
+	}
 }

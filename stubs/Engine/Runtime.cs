@@ -1,8 +1,9 @@
 // Stand-in for the Unity engine: time, input, screen, application, physics picking, player prefs,
 // resources, logging and HTTP. Time runs a fixed 1/60 s a frame scaled by timeScale. Touches and keys
-// are fed by the host; a tap names the object it lands on, and Physics.Raycast from that point hits it;
-// a drag that starts on an object hits it all the way, the hit point following the finger (a screen
-// pixel is a world unit, as the cameras map them).
+// are fed by the host; a tap names the object it lands on, Physics.Raycast from that point hits it, and
+// the object gets OnClick when the touch ends (NGUI's camera); a drag that starts on an object hits it
+// all the way, the hit point following the finger (a screen pixel is a world unit, as the cameras map
+// them).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -73,14 +74,20 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return button == 0 && s_bMouseDown; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && s_bMouseUp; }
 
-		// A touch on target: the screen point it is given hits target in Physics.Raycast.
+		// A touch on target: the screen point it is given hits target in Physics.Raycast. When the
+		// touch ends, the object the point hits gets OnClick, as NGUI's camera sends it.
 		public static void Tap(GameObject target)
 		{
 			Vector2 pos = NewPoint();
 			s_dicTarget[pos] = target;
 			s_dicHit.Remove(pos);
 			s_queue.Enqueue(() => SetTouch(pos, TouchPhase.Began));
-			s_queue.Enqueue(() => SetTouch(pos, TouchPhase.Ended));
+			s_queue.Enqueue(() =>
+			{
+				SetTouch(pos, TouchPhase.Ended);
+				RaycastHit hit;
+				if (Physics.Raycast(new Ray(pos, Vector3.forward), out hit)) hit.collider.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+			});
 		}
 		static Vector2 NewPoint()
 		{

@@ -1,7 +1,7 @@
 // Stand-in for the Unity player: the host's part. It registers the scene and prefab tables, starts the
 // game-server stand-in and points the scripts at it, loads the first scene, and carries out the commands
 // a user types: frames N, tap NAME, aim NAME, touch X Y [FRAMES], drag X Y DX DY [STEPS],
-// drag NAME DX DY [STEPS], key NAME, scene, dump, quit. NAME is an object's name or a path of names,
+// drag NAME DX DY [STEPS], key NAME, scene [NAME], dump, quit. NAME is an object's name or a path of names,
 // ancestors first, split at '/' (Slot6/Store_Buy); NAME#N is the N-th such object in dump order.
 using System;
 using System.Collections.Generic;
@@ -73,6 +73,12 @@ namespace Player
 					Frames(2);
 					return "pressed " + arg;
 				case "scene":
+					// With a name, that scene loads (Application.LoadLevel) at the end of a frame.
+					if (arg != string.Empty)
+					{
+						Application.LoadLevel(arg);
+						Frames(1);
+					}
 					return Application.loadedLevelName;
 				case "dump":
 					return Dump();
@@ -82,7 +88,7 @@ namespace Player
 				case "":
 					return string.Empty;
 				default:
-					return "commands: frames N, tap NAME, aim NAME, touch X Y [FRAMES], drag X Y DX DY [STEPS], drag NAME DX DY [STEPS], key NAME, scene, dump, quit";
+					return "commands: frames N, tap NAME, aim NAME, touch X Y [FRAMES], drag X Y DX DY [STEPS], drag NAME DX DY [STEPS], key NAME, scene [NAME], dump, quit";
 			}
 		}
 
@@ -111,12 +117,14 @@ namespace Player
 			{
 				Engine.Step();
 				// The Android activity hands the device's account to Orientation once it runs, as
-				// the device does at start-up (GAME_ACCOUNT, or a local one).
+				// the device does at start-up (GAME_ACCOUNT, or a local one), and whether the other
+				// game's app is installed (GAME_BUBBLE_APP, "True" or "False").
 				GameObject orientation = m_bAccountSent ? null : Engine.FindActive("Orientation");
 				if (orientation != null)
 				{
 					m_bAccountSent = true;
 					orientation.SendMessage("SetAccountName", Environment.GetEnvironmentVariable("GAME_ACCOUNT") ?? "player@localhost");
+					orientation.SendMessage("isAvailableIntent", Environment.GetEnvironmentVariable("GAME_BUBBLE_APP") ?? "False");
 				}
 			}
 		}
@@ -135,6 +143,8 @@ namespace Player
 		{
 			GameObject go = t.gameObject;
 			sb.Append(' ', depth * 2).Append(go.name).Append(go.activeInHierarchy ? "" : " (inactive)");
+			// A renderer switched off (GameManager.SetView) leaves the object unseen.
+			if (Array.Exists(go.GetComponents(typeof(Renderer)), c => !((Renderer)c).enabled)) sb.Append(" (hidden)");
 			string text = Text(go);
 			if (!string.IsNullOrEmpty(text)) sb.Append(" \"").Append(text.Replace("\n", "\\n")).Append('"');
 			sb.AppendLine();

@@ -31,6 +31,7 @@ namespace Player
 			Engine.RegisterScene(GameSetting.S_RESULT, BuildResult);
 			Engine.RegisterScene(GameSetting.S_RESULTHELLAGATE, BuildResultHellGate);
 			Engine.RegisterScene(GameSetting.S_STORE, BuildStore);
+			Engine.RegisterScene("Equipment", BuildEquipment);
 
 			RegisterGuns();
 			RegisterZombies();
@@ -151,8 +152,11 @@ namespace Player
 			GameObject title = new GameObject("Title");
 			TitleScript s = title.AddComponent<TitleScript>();
 			s.m_objBadge = Child(title, "BadgePosition");
+			s.m_objFeedBonus = Asset("Tables/FeedBonus");
 			Buttons(title, "btnCampaignMode", "btnSurvivalMode", "btnStore", "title_leaderboards", "btnDailyMission",
 				"title_Notice", "title_Facebook", "UI_sim_option", "Test");
+			// The daily-mission button shows the next reward for today's kills.
+			Child(title, "btnDailyMission").AddComponent<DailyMissionTitleScript>();
 		}
 
 		// The objective pages move sideways under SelectManager; each gun page holds its guns (tag
@@ -269,6 +273,28 @@ namespace Player
 			s.m_objBarScroll = BarScroll(ui, 12);
 			Buttons(ui, "Arrow_Left", "Arrow_Right", "Revenge", "Quit");
 		}
+
+		// NGUI's equipment example, no scene of the game: an item database, a character that
+		// equips two items at start, a button that equips a random item on a click, and a slot for
+		// each kind of item the database holds.
+		static void BuildEquipment()
+		{
+			InvDatabase db = new GameObject("ItemDatabase").AddComponent<InvDatabase>();
+			db.items.Add(new InvBaseItem { id16 = 0, name = "Sword", slot = InvBaseItem.Slot.Weapon });
+			db.items.Add(new InvBaseItem { id16 = 1, name = "Buckler", slot = InvBaseItem.Slot.Shield });
+			db.items.Add(new InvBaseItem { id16 = 2, name = "Axe", slot = InvBaseItem.Slot.Weapon });
+			db.items.Add(new InvBaseItem { id16 = 3, name = "Tower Shield", slot = InvBaseItem.Slot.Shield });
+			GameObject character = new GameObject("Character");
+			InvEquipment equipment = character.AddComponent<InvEquipment>();
+			character.AddComponent<EquipItems>().itemIDs = new[] { 2, 3 };
+			new GameObject("EquipRandom").AddComponent<EquipRandomItem>().equipment = equipment;
+			foreach (InvBaseItem.Slot slot in new[] { InvBaseItem.Slot.Weapon, InvBaseItem.Slot.Shield })
+			{
+				UIEquipmentSlot s = Child(character, slot.ToString()).AddComponent<UIEquipmentSlot>();
+				s.equipment = equipment;
+				s.slot = slot;
+			}
+		}
 		#endregion
 
 		#region Prefabs
@@ -369,6 +395,7 @@ namespace Player
 				{
 					ZombieBossBigScript boss = (ZombieBossBigScript)s;
 					boss.m_objWeakPoint = Asset("Tables/WeakPoint");
+					boss.m_strAniFail = "Fail";
 					boss.m_arrRespawn10 = new[] { Asset("Game/ZombieTest/Group0/Zombie1") };
 					boss.m_arrRespawn20 = new[] { Asset("Game/ZombieTest/Group0/Zombie1") };
 					boss.m_arrRespawn30 = new[] { Asset("Game/ZombieTest/Group0/Zombie1") };
@@ -482,11 +509,11 @@ namespace Player
 			});
 			Engine.RegisterPrefab("Common/PopUp/HellGate/DailyBuffPopUp", root => PopUp(root, "Ok").AddComponent<PopUpSurvivalDailyScript>());
 			Engine.RegisterPrefab("Common/PopUp/Common/SmallObjective", root => root.AddComponent<AddObjectiveScript>());
-			Engine.RegisterPrefab("Common/PopUp/UI_MessageBox", root => root.AddComponent<PopUpScript>());
+			Engine.RegisterPrefab("Common/PopUp/UI_MessageBox", root => PopUp(root, "Ok", "buy", "Later").AddComponent<PopUpScript>());
 			Engine.RegisterPrefab("Common/Popup/Common/RateBox", root => PopUp(root, "Rate", "Cancel").AddComponent<RatePopUpScript>());
 			Engine.RegisterPrefab("Common/Popup/Result/Supplies", root => SocialFeed(root.AddComponent<SupplyPopUpScript>()));
 			Engine.RegisterPrefab("Common/Popup/Result/GameTip", root => PopUp(root, "Ok").AddComponent<GameTipScript>());
-			Engine.RegisterPrefab("Common/PopUp/Select/UI_updatenews", root => root.AddComponent<PopUpUpdateNewsScript>());
+			Engine.RegisterPrefab("Common/PopUp/Select/UI_updatenews", root => PopUp(root, "Ok").AddComponent<PopUpUpdateNewsScript>());
 			Engine.RegisterPrefab("Common/PopUp/UI_AppAD", root => PopUp(root, "UI_ADClose", "TextureAppAD").AddComponent<PopUpAppADScript>());
 			Engine.RegisterPrefab("Common/PopUp/ZooZooBubbleEvent", root => PopUp(root, "UI_ADClose", "TextureAppAD").AddComponent<PopUpZooZooBubbleADScript>());
 			Engine.RegisterPrefab("Common/Popup/Select/HellGate", root =>
@@ -582,6 +609,8 @@ namespace Player
 			Engine.RegisterPrefab("Tables/CrossHair_ShotGun", root => root.AddComponent<CrossHairScript>());
 			Engine.RegisterPrefab("Tables/MissionCleared", root => { root.tag = "MissionSlot"; root.AddComponent<MissionScript>(); });
 			Engine.RegisterPrefab("Tables/MissionPlay", root => { root.tag = "MissionSlot"; root.AddComponent<MissionScript>(); });
+			// The boss's weak point, a child of the boss: a shot on it is a head shot on the boss.
+			Engine.RegisterPrefab("Tables/WeakPoint", root => root.tag = "EnemyHead");
 			Engine.RegisterPrefab("Tables/Weapon", root => { root.tag = "Weapon"; root.AddComponent<WeaponScript>(); });
 			// The supply carrier drops its health item (ItemScript) when it is hit; both take a shot
 			// as Weapon targets do (GunScript sends them Damage).
