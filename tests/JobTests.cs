@@ -110,8 +110,10 @@ public class JobTests
 	public void CampaignStageFailsWhenZombiesWearTheGunDown()
 	{
 		string folder = Returning(0);
-		string output = Play(folder, STAGE.Concat(new[] { "frames 900", "dump", "frames 600", "scene" }).ToArray());
+		string output = Play(folder, STAGE.Concat(new[] { "frames 900", "dump", "frames 490", "dump", "frames 110", "scene" }).ToArray());
 		Assert.Matches("txtCurrentHp \"[1-9][0-9]?\"", output);
+		// The game-over board plays before the store opens.
+		Assert.Contains("Failed(Clone)", Last(output, "scene Game1"));
 		Assert.EndsWith("store\nbye", output.Trim());
 		Assert.Equal(1, Kept(folder, "MissionFailCount").GetInt32());
 		Assert.DoesNotContain("1Grade1", File.ReadAllText(Path.Combine(folder, "PlayerPrefs.json")));

@@ -168,7 +168,8 @@ namespace UnityEngine
 		bool m_bAutoPlayed;
 		public WrapMode wrapMode;
 		public bool playAutomatically = true;
-		// The default clip, played by itself when the object first runs if playAutomatically is set.
+		// The default clip, played by itself if playAutomatically is set: from when the object is made
+		// (Instantiate), else when it first runs.
 		public AnimationClip clip;
 
 		public AnimationState this[string name]
@@ -211,10 +212,14 @@ namespace UnityEngine
 				mine.length = s.length;
 			}
 		}
-		internal void Tick()
+		internal void AutoPlay()
 		{
 			if (playAutomatically && !m_bAutoPlayed && clip != null) Play(clip.name);
 			m_bAutoPlayed = true;
+		}
+		internal void Tick()
+		{
+			AutoPlay();
 			AnimationState state = m_playing;
 			if (state == null || state.clip.m_listEvent.Count == 0) return;
 			float now = (Time.time - m_fStart) * Math.Abs(state.speed);

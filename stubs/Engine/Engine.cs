@@ -386,6 +386,7 @@ namespace UnityEngine
 			foreach (Transform t in copy.transform.AllDescendants())
 				foreach (Component c in t.gameObject.m_listComponent)
 					if (c is MonoBehaviour) s_listDeferred.Add((MonoBehaviour)c);
+					else if (c is Animation && t.gameObject.activeInHierarchy) ((Animation)c).AutoPlay();
 			EndDefer();
 			return original is GameObject ? copy : map[original];
 		}
