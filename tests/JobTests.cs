@@ -192,4 +192,14 @@ public class JobTests
 		Assert.DoesNotContain("Tutorial(Clone)", stage);
 		Assert.Contains("BackGround01(Clone)", stage);
 	}
+
+	[Fact]
+	public void GoingToTheBackgroundSchedulesTheNotifications()
+	{
+		string folder = Returning(0);
+		PlayerPrefs.SetInt("Stamina", 3);
+		string output = Play(folder, TITLE.Concat(new[] { "pause", "dump" }).ToArray());
+		Assert.Contains("| Your stamina is full. Time to fight! | 0", output);
+		Assert.Contains("| Your daily reward is ready! | 1", output);
+	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: the part of the engine that runs the scripts. It keeps the scene,
 // calls the scripts' messages (Awake, OnEnable, Start, Update, LateUpdate, OnGUI, OnDisable, OnDestroy,
-// OnApplicationQuit) and coroutines frame by frame at a fixed 1/60 s, destroys
+// OnApplicationPause, OnApplicationQuit) and coroutines frame by frame at a fixed 1/60 s, destroys
 // objects at the end of the frame, loads scenes from the host's scene table, and builds prefabs from its
 // prefab table. The host (the player, or a test) registers those tables and feeds touches and keys.
 using System;
@@ -85,6 +85,12 @@ namespace UnityEngine
 				if (s_pendingLoad != null) { s_pendingLoad.isDone = true; s_pendingLoad.progress = 1f; s_pendingLoad = null; }
 			}
 			Time.EndFrame();
+		}
+
+		// The app going to the background (true) and back (false), as Android tells the scripts.
+		public static void Pause(bool bPause)
+		{
+			foreach (MonoBehaviour mb in Behaviours()) Call(mb, "OnApplicationPause", bPause, false);
 		}
 
 		public static void Quit()

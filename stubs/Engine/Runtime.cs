@@ -417,8 +417,16 @@ namespace UnityEngine
 	public class AndroidJavaObject : IDisposable
 	{
 		readonly string m_strClass;
+		// The notifications the game's activity has scheduled (Alarm) and not cancelled (cancelNotification);
+		// the host's dump lists them.
+		public static readonly List<string> s_listAlarm = new List<string>();
 		public AndroidJavaObject(string className, params object[] args) { m_strClass = className; }
-		public void Call(string methodName, params object[] args) { Debug.Log("Android " + m_strClass + "." + methodName); }
+		public void Call(string methodName, params object[] args)
+		{
+			Debug.Log("Android " + m_strClass + "." + methodName);
+			if (methodName == "Alarm") s_listAlarm.Add(string.Join(" | ", args));
+			if (methodName == "cancelNotification") s_listAlarm.Clear();
+		}
 		public T Call<T>(string methodName, params object[] args) { Debug.Log("Android " + m_strClass + "." + methodName); return Default<T>(methodName); }
 		public void CallStatic(string methodName, params object[] args) { Debug.Log("Android " + m_strClass + "." + methodName); }
 		public T CallStatic<T>(string methodName, params object[] args) { Debug.Log("Android " + m_strClass + "." + methodName); return Default<T>(methodName); }
