@@ -202,4 +202,15 @@ public class JobTests
 		Assert.Contains("| Your stamina is full. Time to fight! | 0", output);
 		Assert.Contains("| Your daily reward is ready! | 1", output);
 	}
+
+	[Fact]
+	public void TitleTestPanelRaisesGpAndCloses()
+	{
+		string folder = PlayerTests.NewFolder();
+		string output = Play(folder, TITLE.Concat(new[] { "tap Test", "frames 5", "gui GpUp", "gui Quit", "tap btnCampaignMode", "frames 30", "dump" }).ToArray());
+		Assert.Equal(80000, Encrypted(folder, "Gp"));
+		// The panel is gone and the Title runs again: the act selection opens.
+		Assert.DoesNotContain("gui \"", Last(output, "scene Title"));
+		Assert.Contains("Act1", Last(output, "scene Title"));
+	}
 }

@@ -74,7 +74,9 @@ namespace UnityEngine
 				foreach (Component c in go.m_listComponent.ToArray())
 					if (c is Animation && go.activeInHierarchy && ((Animation)c).enabled) ((Animation)c).Tick();
 			foreach (MonoBehaviour mb in Behaviours()) if (mb.m_bStarted && Runs(mb)) Call(mb, "LateUpdate", null, false);
+			GUI.s_listLabel.Clear();
 			foreach (MonoBehaviour mb in Behaviours()) if (mb.m_bStarted && Runs(mb)) Call(mb, "OnGUI", null, false);
+			GUI.s_strPress = null;
 			ResumeCoroutines(true);
 			FlushDestroy();
 			if (s_strPendingScene != null)

@@ -408,10 +408,20 @@ namespace UnityEngine
 		public void Dispose() { }
 	}
 
+	// Nothing is drawn: the labels of the last OnGUI pass are kept (the host's dump lists them), and the
+	// host's press (s_strPress) makes the next pass's Button with that label return true, once.
 	public static class GUI
 	{
-		public static void Box(Rect position, string text) { }
-		public static bool Button(Rect position, string text) { return false; }
+		public static readonly List<string> s_listLabel = new List<string>();
+		public static string s_strPress;
+		public static void Box(Rect position, string text) { s_listLabel.Add(text); }
+		public static bool Button(Rect position, string text)
+		{
+			s_listLabel.Add(text);
+			if (text != s_strPress) return false;
+			s_strPress = null;
+			return true;
+		}
 	}
 
 	public class AndroidJavaObject : IDisposable

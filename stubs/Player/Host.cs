@@ -1,7 +1,8 @@
 // Stand-in for the Unity player: the host's part. It registers the scene and prefab tables, starts the
 // game-server stand-in and points the scripts at it, loads the first scene, and carries out the commands
 // a user types: frames N, tap NAME, aim NAME, touch X Y [FRAMES], drag X Y DX DY [STEPS], key NAME,
-// pause, resume (the app going to the background and back), scene, dump, quit.
+// pause, resume (the app going to the background and back), gui LABEL (press an OnGUI button),
+// scene, dump, quit.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -68,6 +69,11 @@ namespace Player
 				case "resume":
 					Engine.Pause(parts[0] == "pause");
 					return parts[0] == "pause" ? "paused" : "resumed";
+				case "gui":
+					if (!GUI.s_listLabel.Contains(arg)) return "no GUI button " + arg;
+					GUI.s_strPress = arg;
+					Frames(2);
+					return "pressed " + arg;
 				case "scene":
 					return Application.loadedLevelName;
 				case "dump":
@@ -78,7 +84,7 @@ namespace Player
 				case "":
 					return string.Empty;
 				default:
-					return "commands: frames N, tap NAME, aim NAME, touch X Y [FRAMES], drag X Y DX DY [STEPS], key NAME, pause, resume, scene, dump, quit";
+					return "commands: frames N, tap NAME, aim NAME, touch X Y [FRAMES], drag X Y DX DY [STEPS], key NAME, pause, resume, gui LABEL, scene, dump, quit";
 			}
 		}
 
@@ -98,14 +104,15 @@ namespace Player
 			}
 		}
 
-		// The screen, in words: every object of the scene with its state and the text it shows, and the
-		// notifications scheduled.
+		// The screen, in words: every object of the scene with its state and the text it shows, the labels
+		// of the last OnGUI pass, and the notifications scheduled.
 		public static string Dump()
 		{
 			StringBuilder sb = new StringBuilder();
 			sb.AppendLine("scene " + Application.loadedLevelName);
 			foreach (GameObject go in Engine.SceneObjects())
 				if (go.transform.parent == null) Dump(sb, go.transform, 0);
+			foreach (string label in GUI.s_listLabel) sb.AppendLine("gui \"" + label.Replace("\n", "\\n") + "\"");
 			foreach (string alarm in AndroidJavaObject.s_listAlarm) sb.AppendLine("notification " + alarm);
 			return sb.ToString();
 		}
