@@ -213,4 +213,25 @@ public class JobTests
 		Assert.DoesNotContain("gui \"", Last(output, "scene Title"));
 		Assert.Contains("Act1", Last(output, "scene Title"));
 	}
+
+	[Fact]
+	public void QuitPromptEndsTheGameOnQuitNotOnCancel()
+	{
+		string output = Play(PlayerTests.NewFolder(), TITLE.Concat(new[] { "key Escape", "answer Cancel", "scene", "key Escape", "answer Quit", "scene" }).ToArray());
+		Assert.Contains("answered Cancel\nTitle", output);
+		Assert.EndsWith("answered Quit", output.Trim());
+	}
+
+	[Fact]
+	public void ResultSharesPayTheDaysFeedBonusOnce()
+	{
+		string folder = Returning(0);
+		Play(folder, CLEARED.Concat(new[] { "frames 60", "tap Facebook", "answer Share", "tap Facebook", "answer Share",
+			"tap Twitter", "answer Sign in", "tap Twitter", "tap Twitter" }).ToArray());
+		Assert.Equal(2, Kept(folder, "FacebookFeedCount").GetInt32());
+		Assert.Equal(2, Kept(folder, "TwitterFeedCount").GetInt32());
+		// Once each: 2 grenades for Facebook on the 1 held, 500 GP for Twitter on the stage's 400.
+		Assert.Equal(3, Encrypted(folder, "Grenade"));
+		Assert.Equal(900, Encrypted(folder, "Gp"));
+	}
 }

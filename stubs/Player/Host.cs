@@ -2,7 +2,7 @@
 // game-server stand-in and points the scripts at it, loads the first scene, and carries out the commands
 // a user types: frames N, tap NAME, aim NAME, touch X Y [FRAMES], drag X Y DX DY [STEPS], key NAME,
 // pause, resume (the app going to the background and back), gui LABEL (press an OnGUI button),
-// scene, dump, quit.
+// answer BUTTON (answer the open alert, Facebook dialog or Twitter sign-in), scene, dump, quit.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -74,6 +74,10 @@ namespace Player
 					GUI.s_strPress = arg;
 					Frames(2);
 					return "pressed " + arg;
+				case "answer":
+					if (!EtceteraAndroidManager.Answer(arg) && !FacebookAndroid.Answer(arg) && !TwitterAndroid.Answer(arg)) return "no open dialog has the button " + arg;
+					Frames(2);
+					return "answered " + arg;
 				case "scene":
 					return Application.loadedLevelName;
 				case "dump":
@@ -84,7 +88,7 @@ namespace Player
 				case "":
 					return string.Empty;
 				default:
-					return "commands: frames N, tap NAME, aim NAME, touch X Y [FRAMES], drag X Y DX DY [STEPS], key NAME, pause, resume, gui LABEL, scene, dump, quit";
+					return "commands: frames N, tap NAME, aim NAME, touch X Y [FRAMES], drag X Y DX DY [STEPS], key NAME, pause, resume, gui LABEL, answer BUTTON, scene, dump, quit";
 			}
 		}
 

@@ -1,19 +1,25 @@
 // Stand-in for the Prime31 Etcetera plug-ins (Android and iOS alerts, dialogs, web view, mail, gallery, review).
 // Nothing is shown: each call writes what it was asked with Debug.Log. The events are public static
 // fields, so a test can raise a button press: EtceteraAndroidManager.alertButtonClickedEvent("Yes").
+// An Android alert stays open until the user answers it with one of its buttons (the player's answer).
 using System;
 using UnityEngine;
 
 public static class EtceteraAndroid
 {
+	// The buttons of the open alert.
+	internal static string[] s_arrButton;
+
 	public static void showAlert(string title, string message, string positiveButton)
 	{
 		Debug.Log("EtceteraAndroid.showAlert: " + title + " | " + message + " | " + positiveButton);
+		s_arrButton = new[] { positiveButton };
 	}
 
 	public static void showAlert(string title, string message, string positiveButton, string negativeButton)
 	{
 		Debug.Log("EtceteraAndroid.showAlert: " + title + " | " + message + " | " + positiveButton + " | " + negativeButton);
+		s_arrButton = new[] { positiveButton, negativeButton };
 	}
 
 	// No gallery here: nothing is saved.
@@ -58,6 +64,15 @@ public static class EtceteraAndroidManager
 {
 	// Raised with the text of the pressed button.
 	public static Action<string> alertButtonClickedEvent;
+
+	// The user presses the open alert's button; false when no open alert has it.
+	public static bool Answer(string button)
+	{
+		if (EtceteraAndroid.s_arrButton == null || Array.IndexOf(EtceteraAndroid.s_arrButton, button) < 0) return false;
+		EtceteraAndroid.s_arrButton = null;
+		if (alertButtonClickedEvent != null) alertButtonClickedEvent(button);
+		return true;
+	}
 }
 
 public static class EtceteraBinding
