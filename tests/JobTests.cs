@@ -112,8 +112,10 @@ public class JobTests
 	public void CampaignStageFailsWhenZombiesWearTheGunDown()
 	{
 		string folder = Returning(0);
-		string output = Play(folder, STAGE.Concat(new[] { "frames 900", "dump", "frames 600", "scene" }).ToArray());
+		string output = Play(folder, STAGE.Concat(new[] { "frames 900", "dump", "frames 490", "dump", "frames 110", "scene" }).ToArray());
 		Assert.Matches("txtCurrentHp \"[1-9][0-9]?\"", output);
+		// The game-over board plays before the store opens.
+		Assert.Contains("Failed(Clone)", Last(output, "scene Game1"));
 		Assert.EndsWith("store\nbye", output.Trim());
 		Assert.Equal(1, Kept(folder, "MissionFailCount").GetInt32());
 		Assert.DoesNotContain("1Grade1", File.ReadAllText(Path.Combine(folder, "PlayerPrefs.json")));
@@ -283,5 +285,47 @@ public class JobTests
 		string output = Play(PlayerTests.NewFolder(), "scene Equipment", "frames 2", "dump", "tap EquipRandom", "dump");
 		Assert.Contains("Character\n  Weapon \"Axe\"\n  Shield \"Tower Shield\"", output);
 		Assert.Contains("Character\n  Weapon \"Sword\"\n  Shield \"Tower Shield\"", Last(output, "tapped EquipRandom"));
+	}
+
+	[Fact]
+	public void GoingToTheBackgroundSchedulesTheNotifications()
+	{
+		string folder = Returning(0);
+		PlayerPrefs.SetInt("Stamina", 3);
+		string output = Play(folder, TITLE.Concat(new[] { "pause", "dump" }).ToArray());
+		Assert.Contains("| Your stamina is full. Time to fight! | 0", output);
+		Assert.Contains("| Your daily reward is ready! | 1", output);
+	}
+
+	[Fact]
+	public void TitleTestPanelRaisesGpAndCloses()
+	{
+		string folder = PlayerTests.NewFolder();
+		string output = Play(folder, TITLE.Concat(new[] { "tap Test", "frames 5", "gui GpUp", "gui Quit", "tap btnCampaignMode", "frames 30", "dump" }).ToArray());
+		Assert.Equal(80000, Encrypted(folder, "Gp"));
+		// The panel is gone and the Title runs again: the act selection opens.
+		Assert.DoesNotContain("gui \"", Last(output, "scene Title"));
+		Assert.Contains("Act1", Last(output, "scene Title"));
+	}
+
+	[Fact]
+	public void QuitPromptEndsTheGameOnQuitNotOnCancel()
+	{
+		string output = Play(PlayerTests.NewFolder(), TITLE.Concat(new[] { "key Escape", "answer Cancel", "scene", "key Escape", "answer Quit", "scene" }).ToArray());
+		Assert.Contains("answered Cancel\nTitle", output);
+		Assert.EndsWith("answered Quit", output.Trim());
+	}
+
+	[Fact]
+	public void ResultSharesPayTheDaysFeedBonusOnce()
+	{
+		string folder = Returning(0);
+		Play(folder, CLEARED.Concat(new[] { "frames 60", "tap Facebook", "answer Share", "tap Facebook", "answer Share",
+			"tap Twitter", "answer Sign in", "tap Twitter", "tap Twitter" }).ToArray());
+		Assert.Equal(2, Kept(folder, "FacebookFeedCount").GetInt32());
+		Assert.Equal(2, Kept(folder, "TwitterFeedCount").GetInt32());
+		// Once each: 2 grenades for Facebook on the 1 held, 500 GP for Twitter on the stage's 400.
+		Assert.Equal(3, Encrypted(folder, "Grenade"));
+		Assert.Equal(900, Encrypted(folder, "Gp"));
 	}
 }

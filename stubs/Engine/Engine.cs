@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: the part of the engine that runs the scripts. It keeps the scene,
 // calls the scripts' messages (Awake, OnEnable, Start, Update, LateUpdate, OnGUI, OnDisable, OnDestroy,
-// OnApplicationQuit) and coroutines frame by frame at a fixed 1/60 s, destroys
+// OnApplicationPause, OnApplicationQuit) and coroutines frame by frame at a fixed 1/60 s, destroys
 // objects at the end of the frame, loads scenes from the host's scene table, and builds prefabs from its
 // prefab table. The host (the player, or a test) registers those tables and feeds touches and keys.
 using System;
@@ -75,7 +75,9 @@ namespace UnityEngine
 				foreach (Component c in go.m_listComponent.ToArray())
 					if (c is Animation && go.activeInHierarchy && ((Animation)c).enabled) ((Animation)c).Tick();
 			foreach (MonoBehaviour mb in Behaviours()) if (mb.m_bStarted && Runs(mb)) Call(mb, "LateUpdate", null, false);
+			GUI.s_listLabel.Clear();
 			foreach (MonoBehaviour mb in Behaviours()) if (mb.m_bStarted && Runs(mb)) Call(mb, "OnGUI", null, false);
+			GUI.s_strPress = null;
 			ResumeCoroutines(true);
 			FlushDestroy();
 			if (s_strPendingScene != null)
@@ -86,6 +88,12 @@ namespace UnityEngine
 				if (s_pendingLoad != null) { s_pendingLoad.isDone = true; s_pendingLoad.progress = 1f; s_pendingLoad = null; }
 			}
 			Time.EndFrame();
+		}
+
+		// The app going to the background (true) and back (false), as Android tells the scripts.
+		public static void Pause(bool bPause)
+		{
+			foreach (MonoBehaviour mb in Behaviours()) Call(mb, "OnApplicationPause", bPause, false);
 		}
 
 		public static void Quit()
@@ -387,6 +395,7 @@ namespace UnityEngine
 			foreach (Transform t in copy.transform.AllDescendants())
 				foreach (Component c in t.gameObject.m_listComponent)
 					if (c is MonoBehaviour) s_listDeferred.Add((MonoBehaviour)c);
+					else if (c is Animation && t.gameObject.activeInHierarchy) ((Animation)c).AutoPlay();
 			EndDefer();
 			return original is GameObject ? copy : map[original];
 		}

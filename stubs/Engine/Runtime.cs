@@ -443,17 +443,35 @@ namespace UnityEngine
 		public void Dispose() { }
 	}
 
+	// Nothing is drawn: the labels of the last OnGUI pass are kept (the host's dump lists them), and the
+	// host's press (s_strPress) makes the next pass's Button with that label return true, once.
 	public static class GUI
 	{
-		public static void Box(Rect position, string text) { }
-		public static bool Button(Rect position, string text) { return false; }
+		public static readonly List<string> s_listLabel = new List<string>();
+		public static string s_strPress;
+		public static void Box(Rect position, string text) { s_listLabel.Add(text); }
+		public static bool Button(Rect position, string text)
+		{
+			s_listLabel.Add(text);
+			if (text != s_strPress) return false;
+			s_strPress = null;
+			return true;
+		}
 	}
 
 	public class AndroidJavaObject : IDisposable
 	{
 		readonly string m_strClass;
+		// The notifications the game's activity has scheduled (Alarm) and not cancelled (cancelNotification);
+		// the host's dump lists them.
+		public static readonly List<string> s_listAlarm = new List<string>();
 		public AndroidJavaObject(string className, params object[] args) { m_strClass = className; }
-		public void Call(string methodName, params object[] args) { Debug.Log("Android " + m_strClass + "." + methodName); }
+		public void Call(string methodName, params object[] args)
+		{
+			Debug.Log("Android " + m_strClass + "." + methodName);
+			if (methodName == "Alarm") s_listAlarm.Add(string.Join(" | ", args));
+			if (methodName == "cancelNotification") s_listAlarm.Clear();
+		}
 		public T Call<T>(string methodName, params object[] args) { Debug.Log("Android " + m_strClass + "." + methodName); return Default<T>(methodName); }
 		public void CallStatic(string methodName, params object[] args) { Debug.Log("Android " + m_strClass + "." + methodName); }
 		public T CallStatic<T>(string methodName, params object[] args) { Debug.Log("Android " + m_strClass + "." + methodName); return Default<T>(methodName); }

@@ -1,7 +1,9 @@
 // Stand-in for the Unity player: the host's part. It registers the scene and prefab tables, starts the
 // game-server stand-in and points the scripts at it, loads the first scene, and carries out the commands
 // a user types: frames N, tap NAME, aim NAME, touch X Y [FRAMES], drag X Y DX DY [STEPS],
-// drag NAME DX DY [STEPS], key NAME, scene [NAME], dump, quit. NAME is an object's name or a path of names,
+// drag NAME DX DY [STEPS], key NAME, pause, resume (the app going to the background and back),
+// gui LABEL (press an OnGUI button), answer BUTTON (answer the open alert, Facebook dialog or Twitter
+// sign-in), scene [NAME], dump, quit. NAME is an object's name or a path of names,
 // ancestors first, split at '/' (Slot6/Store_Buy); NAME#N is the N-th such object in dump order.
 using System;
 using System.Collections.Generic;
@@ -72,6 +74,19 @@ namespace Player
 					Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), arg, true));
 					Frames(2);
 					return "pressed " + arg;
+				case "pause":
+				case "resume":
+					Engine.Pause(parts[0] == "pause");
+					return parts[0] == "pause" ? "paused" : "resumed";
+				case "gui":
+					if (!GUI.s_listLabel.Contains(arg)) return "no GUI button " + arg;
+					GUI.s_strPress = arg;
+					Frames(2);
+					return "pressed " + arg;
+				case "answer":
+					if (!EtceteraAndroidManager.Answer(arg) && !FacebookAndroid.Answer(arg) && !TwitterAndroid.Answer(arg)) return "no open dialog has the button " + arg;
+					Frames(2);
+					return "answered " + arg;
 				case "scene":
 					// With a name, that scene loads (Application.LoadLevel) at the end of a frame.
 					if (arg != string.Empty)
@@ -88,7 +103,7 @@ namespace Player
 				case "":
 					return string.Empty;
 				default:
-					return "commands: frames N, tap NAME, aim NAME, touch X Y [FRAMES], drag X Y DX DY [STEPS], drag NAME DX DY [STEPS], key NAME, scene [NAME], dump, quit";
+					return "commands: frames N, tap NAME, aim NAME, touch X Y [FRAMES], drag X Y DX DY [STEPS], drag NAME DX DY [STEPS], key NAME, pause, resume, gui LABEL, answer BUTTON, scene [NAME], dump, quit";
 			}
 		}
 
@@ -129,13 +144,16 @@ namespace Player
 			}
 		}
 
-		// The screen, in words: every object of the scene with its state and the text it shows.
+		// The screen, in words: every object of the scene with its state and the text it shows, the labels
+		// of the last OnGUI pass, and the notifications scheduled.
 		public static string Dump()
 		{
 			StringBuilder sb = new StringBuilder();
 			sb.AppendLine("scene " + Application.loadedLevelName);
 			foreach (GameObject go in Engine.SceneObjects())
 				if (go.transform.parent == null) Dump(sb, go.transform, 0);
+			foreach (string label in GUI.s_listLabel) sb.AppendLine("gui \"" + label.Replace("\n", "\\n") + "\"");
+			foreach (string alarm in AndroidJavaObject.s_listAlarm) sb.AppendLine("notification " + alarm);
 			return sb.ToString();
 		}
 
