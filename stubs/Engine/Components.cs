@@ -126,6 +126,16 @@ namespace UnityEngine
 		public void Stop() { m_bPlaying = false; }
 		public void PlayOneShot(AudioClip clip) { }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
+		// A sound that outlives its caller: a source of its own, gone when the clip ends.
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+		{
+			GameObject go = new GameObject("One shot audio");
+			go.transform.position = position;
+			AudioSource source = go.AddComponent<AudioSource>();
+			source.clip = clip;
+			source.Play();
+			Object.Destroy(go, clip != null ? clip.length : 0f);
+		}
 	}
 
 	public static class AudioListener
