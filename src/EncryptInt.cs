@@ -59,6 +59,7 @@ public class EncryptInt {
 	
 	public EncryptInt() {
 		Init();
+		encValue = 0;
 	}
 	
 	private void Init() {

@@ -43,6 +43,11 @@ public class CoreTests
 		a.encValue = 9;
 		Assert.Equal(9, (int)a);
 		Assert.True(b < a);
+		// A counter made without a value counts from zero, not from the fallback.
+		EncryptInt count = new EncryptInt();
+		count.exceptValue = -1;
+		count++;
+		Assert.Equal(1, (int)count);
 	}
 
 	[Fact]
