@@ -58,7 +58,10 @@ public class JSON : MonoBehaviour
 			else if(inquote)
 			{
 				// Inside quotes every character, including braces, colons and commas, is kept as
-				// text.
+				// text; a backslash keeps the character after it too, so an escaped quote does not
+				// end the string.
+				if(json[i]=='\\')
+					content+=json[i++];
 				content+=json[i];
 				continue;
 			}
@@ -115,7 +118,7 @@ public class JSON : MonoBehaviour
 			else if(json[i]==']' || json[i]=='}')
 			{
 				//end of object/array
-				if(incontent || content!=null)
+				if(incontent || content!=string.Empty)
 				{
 					//no more content
 					if(arrayOfArrays)
@@ -157,7 +160,7 @@ public class JSON : MonoBehaviour
 			}
 			else if(json[i]==',')
 			{
-				if(incontent || content!=null)
+				if(incontent || content!=string.Empty)
 				{
 					//no more content
 					if(arrayOfArrays)
@@ -183,7 +186,7 @@ public class JSON : MonoBehaviour
 		
 		// Stores the last pending value, because the loop never reaches the final closing
 		// character.
-		if(incontent || content!=null)
+		if(incontent || content!=string.Empty)
 		{
 			//no more content
 			if(arrayOfArrays)

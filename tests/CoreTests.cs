@@ -70,6 +70,13 @@ public class CoreTests
 		ArrayList list = (ArrayList)hash["list"];
 		Assert.Equal("1", list[0]);
 		Assert.Equal("two", list[1]);
+		Assert.Equal(3, hash.Count);
+		// Objects in an array, a nested object last, and an escaped quote inside a string.
+		hash = JSON.ParseJSON("{\"rows\":[{\"a\":\"1\"},{\"b\":\"2\"}],\"say\":\"a \\\"b\\\" c\",\"last\":{\"c\":\"3\"}}");
+		Assert.Equal(2, ((ArrayList)hash["rows"]).Count);
+		Assert.Equal("a \\\"b\\\" c", hash["say"]);
+		Assert.Equal("3", ((Hashtable)hash["last"])["c"]);
+		Assert.Equal(3, hash.Count);
 	}
 
 	[Fact]
