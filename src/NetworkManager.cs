@@ -155,7 +155,7 @@ public class NetworkManager : MonoBehaviour
 		get 
 		{
 			TimeSpan span = ResetTime - DateTime.Now;
-			if(1 > span.Hours)
+			if(1 > span.TotalHours)
 				span = DateTime.Now.AddMinutes(65) - DateTime.Now;
 
 			return span;
@@ -323,8 +323,9 @@ public class NetworkManager : MonoBehaviour
 				SelectHellGateScoreRank( );
 			}
 		}
-		catch (System.Exception)
+		catch (System.Exception e)
 		{
+			Debug.Log(e.Message);
 		}
 	}
 
@@ -504,7 +505,9 @@ public class SortClassCompare : IComparer, IComparer<RANKHELLGATE> // IComparer<
 {
 	public int Compare(RANKHELLGATE a, RANKHELLGATE b) 
 	{
-		if (a.m_iRank >= b.m_iRank)
+		if (a.m_iRank == b.m_iRank)
+			return 0; // equal ranks compare equal
+		else if (a.m_iRank > b.m_iRank)
 			return 1; //A가 크다면 1반환 
 		else
 			return -1; //B가 크다면 -1반환 

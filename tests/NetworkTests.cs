@@ -46,6 +46,8 @@ public class NetworkTests
 			RANKHELLGATE mine = (RANKHELLGATE)manager.ArrHellRank[manager.ArrHellRank.Count - 1];
 			Assert.Equal(2, mine.m_iRank);
 			Assert.Equal(3, mine.m_iRankType);
+			// The rank sort's comparer finds an entry equal to itself.
+			Assert.Equal(0, new SortClassCompare().Compare(mine, mine));
 		}
 		finally { server.Stop(); }
 	}
