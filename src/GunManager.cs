@@ -193,7 +193,7 @@ public class GunManager
                     }
 					if (xml.tagName == "damage" && xml.isOpeningTag == true)
 					{
-                        gunData.fDamage = (float)System.Convert.ToDouble(xml.content);
+                        gunData.fDamage = (float)System.Convert.ToDouble(xml.content, System.Globalization.CultureInfo.InvariantCulture);
 					}
                     if (xml.tagName == "bullet" && xml.isOpeningTag == true)
                     {
@@ -205,15 +205,15 @@ public class GunManager
                     }
 					if (xml.tagName == "shootingspeed" && xml.isOpeningTag == true)
 					{
-                        gunData.Speed  = (float)System.Convert.ToDouble(xml.content);
+                        gunData.Speed  = (float)System.Convert.ToDouble(xml.content, System.Globalization.CultureInfo.InvariantCulture);
 					}
 					if (xml.tagName == "duration" && xml.isOpeningTag == true)
 					{
-                        gunData.fDuration = (float)System.Convert.ToDouble(xml.content);
+                        gunData.fDuration = (float)System.Convert.ToDouble(xml.content, System.Globalization.CultureInfo.InvariantCulture);
 					}
                     if (xml.tagName == "UpgradeDamage" && xml.isOpeningTag == true)
                     {
-                        gunData.fUpgradeDamage = (float)System.Convert.ToDouble(xml.content);
+                        gunData.fUpgradeDamage = (float)System.Convert.ToDouble(xml.content, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     if (xml.tagName == "UpgradeBullet" && xml.isOpeningTag == true)
                     {
@@ -221,11 +221,11 @@ public class GunManager
                     }
                     if (xml.tagName == "UpgradeSpeed" && xml.isOpeningTag == true)
                     {
-                        gunData.fUpgradeShootingSpeed = (float)System.Convert.ToDouble(xml.content);
+                        gunData.fUpgradeShootingSpeed = (float)System.Convert.ToDouble(xml.content, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     if (xml.tagName == "UpgradeDuration" && xml.isOpeningTag == true)
                     {
-                        gunData.fUpgradeDuration = (float)System.Convert.ToDouble(xml.content);
+                        gunData.fUpgradeDuration = (float)System.Convert.ToDouble(xml.content, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     if (xml.tagName == "UpgradeTotalBullet" && xml.isOpeningTag == true)
                     {
@@ -253,7 +253,7 @@ public class GunManager
 					}
                     if (xml.tagName == "CashPrice" && xml.isOpeningTag == true)
                     {
-                        gunData.iCashPrice = (float)System.Convert.ToDouble(xml.content);
+                        gunData.iCashPrice = (float)System.Convert.ToDouble(xml.content, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     if (xml.tagName == strLv && xml.isOpeningTag == true)
 					{
@@ -297,13 +297,13 @@ public class GunManager
 	}
 
 	/// <summary>
-	/// Sums mastered guns over sets 0..5; GetGunMaxLevel compares its set number with Tier + 1, so
-	/// set 0 matches no gun and tier-5 guns are not counted.
+	/// Sums mastered guns over sets 1..6; GetGunMaxLevel compares its set number with Tier + 1, so
+	/// tiers 0..5 are all counted.
 	/// </summary>
 	public int GetGunMasterCount()
 	{
 		int iGunMaster = 0;
-		for (int iCount = 0; iCount < 6; iCount++)
+		for (int iCount = 1; iCount <= 6; iCount++)
 		{
 			int iCount2 = GetGunMaxLevel(iCount);
 			iGunMaster += iCount2;
@@ -675,12 +675,11 @@ public struct GunData
 			}
 			
 			int iLastKill = (int)arrLeveData[iMaxLevel-1];
-			if (TotalKill > iLastKill)
+			if (TotalKill >= iLastKill)
 			{
 				return iMaxLevel;
 			}
-			// Reached when TotalKill exactly equals the last threshold and no threshold lies above
-			// it.
+			// Reached only when the thresholds are not in ascending order.
 			return 0;
 		}
 	}
@@ -743,7 +742,7 @@ public struct GunData
 		}
 
 		int iLastKill = (int)arrLeveData[arrLeveData.Count - 1];
-		if (iKill > iLastKill)
+		if (iKill >= iLastKill)
 		{
 			return iMaxLevel;
 		}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -63,6 +64,16 @@ public class DataTests
 		Assert.Equal("Pistol", GunManager.instance.GetGunWiki("M1911")[0]);
 		m1911.TotalKill = 150;
 		Assert.Equal(2, m1911.Level);
+		// A gun whose last threshold is its max level's is maxed at exactly that many kills.
+		GunData maxed = new GunData { iMaxLevel = 3, arrLeveData = new ArrayList { 0, 100, 300 }, TotalKill = 300 };
+		Assert.Equal(3, maxed.Level);
+		// The data's decimals read the same where the decimal separator is a comma.
+		CultureInfo culture = CultureInfo.CurrentCulture, comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		try { Assert.Equal(0.35f, ((GunManager)Activator.CreateInstance(typeof(GunManager), true)).GetGunData("M1911").Speed); }
+		finally { CultureInfo.CurrentCulture = culture; }
 		Assert.Equal("M1014", GunManager.instance.GetCashGunData(2).strName);
 	}
 
