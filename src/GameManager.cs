@@ -960,9 +960,9 @@ public class GameManager
 			int iSaveDate = PlayerPrefs.GetInt("TwitterBonusDay", 0);
 			
 			//	트위터 초기시간이 경과되었으면 보너스 리셋
-			if ( iSaveDate != InitTwitterDay )
+			if ( iDate != InitTwitterDay )
 			{
-				InitTwitterDay = iSaveDate;
+				InitTwitterDay = iDate;
 				InitTwitterBonus();
 			}
 			
@@ -1155,9 +1155,9 @@ public class GameManager
 			int iSaveDate = PlayerPrefs.GetInt("FaceBookBonusDay",1);
 
 			//	페이스북 초기시간이 경과되었으면 보너스 리셋
-			if ( iSaveDate != InitFacebookDay )
+			if ( iDate != InitFacebookDay )
 			{
-				InitFacebookDay = iSaveDate;
+				InitFacebookDay = iDate;
 				InitFacebookBonus();
 			}
 			
@@ -1185,7 +1185,8 @@ public class GameManager
 			{ "link", GameSetting.instance.FACEBOOK_LINK},
 			{ "name" , strTitle},
 			{ "picture", strPicture },
-			{ "caption", strCaption}
+			{ "caption", strCaption},
+			{ "description", strDescription}
 		};
 		
 		FacebookAndroid.showDialog("stream.publish", dicFeedProperty);
@@ -1761,14 +1762,14 @@ public class GameManager
 
 					Stamina = iStamina;
 				}
+				// The countdown shown is the one to the new goal.
+				sTimeSpan = GoalTime - System.DateTime.Now;
 			}
 
 			string strTime = string.Empty;
 
 			if (5 > Stamina)
 			{
-				// sTimeSpan was taken before the goal was reset. On the tick where refill happens,
-				// this shows the overdue (negative) span, not the new countdown.
 				strTime = string.Format("{0:00}:{1:00}", sTimeSpan.Minutes, sTimeSpan.Seconds);
 			}
 			else

@@ -594,20 +594,21 @@ public class GameSetting
     }
 
     /// <summary>
-    /// Gives only the suffix; 11, 12 and 13 get "th", but so do 21, 22 and 23.
+    /// Gives only the suffix, from the last digit: 21st, 22nd, 23rd; 11, 12 and 13 get "th".
     /// </summary>
     public string GetRankString(int iRank)
     {
         string strRank = string.Empty;
-        if(iRank == 1)
+        int iLastDigit = (iRank % 100 / 10 == 1) ? 0 : iRank % 10;
+        if(iLastDigit == 1)
         {
             strRank = "st";
         }
-        else if(iRank == 2)
+        else if(iLastDigit == 2)
         {
             strRank = "nd";
         }
-        else if(iRank == 3)
+        else if(iLastDigit == 3)
         {
             strRank = "rd";
         }
@@ -635,6 +636,7 @@ public class GameSetting
     bool CheckStamina(GameObject objCamera, string strScene, GameObject objControl = null)
     {
         bool bReturn = true;
+        int iStamina = GameManager.instance.Stamina;
 
         // Stamina is charged when leaving the game scene, except in the tutorial and except when
         // heading to the result scene, so a finished run reaches the result screen without paying.
@@ -652,9 +654,11 @@ public class GameSetting
 
         // Entering the game scene is refused at zero or less stamina for every stage but the
         // tutorial; the charge above runs first, so leaving one game for another can spend the
-        // last point and then be refused.
+        // last point and then be refused. A refused change is not made, so its charge is given
+        // back and the run is paid once, when the game scene is really left.
         if (GameSetting.S_GAME == strScene && GameManager.instance.Stage != GameSetting.TUTORIAL_GAMESTAGE && GameManager.instance.Stamina <= 0)
         {
+            GameManager.instance.Stamina = iStamina;
             GameObject objPopUp = PopUpManager.instance.CreatePopUp(POPUP_CATEGORY.MESSAGE, objControl, string.Empty);
             objPopUp.GetComponent<PopUpScript>().SetMessage(PopUpScript.eMessagePopUp.NeedStamina, "popup_text07");
             bReturn = false;

@@ -52,6 +52,8 @@ public class PopUpMedalScript :CommonSocialFeedScript
 
 	void SetObjective( ObjectiveData oData ){
 	  m_oData = oData;
+	  m_iSet = oData.iSet;
+	  m_iObjective = oData.iGroup;
 	}
 
 	void SetTitle( ){
@@ -84,8 +86,6 @@ public class PopUpMedalScript :CommonSocialFeedScript
 
 	void PressedFacebook(){
 		string strCaption = "I've Got Objective Medal" + GameSetting.instance.FACEBOOK_MENT;
-		// m_iSet and m_iObjective are never assigned in this class, so both numbers stay 0 unless
-		// set elsewhere.
 		string strDescription = "I Cleared Objective " + m_iObjective.ToString() +" in the Set " + m_iSet.ToString() + ".";
 
 		string strImageSrc = string.Empty;
@@ -107,8 +107,7 @@ public class PopUpMedalScript :CommonSocialFeedScript
 	void Update(){
 
 		if( Input.GetKeyDown( KeyCode.Escape ) ){
-			audio.clip = m_sndSelect;
-			audio.Play();	
+			AudioSource.PlayClipAtPoint(m_sndSelect, transform.position);
 			Quit();
 			return;
 		}
@@ -125,8 +124,7 @@ public class PopUpMedalScript :CommonSocialFeedScript
 				if (Physics.Raycast( ray, out hit)) {
 					// The select sound plays for any collider hit, including ones that are not
 					// buttons.
-					audio.clip = m_sndSelect;
-					audio.Play();	
+					AudioSource.PlayClipAtPoint(m_sndSelect, transform.position);
 					if( "Ok" == hit.collider.gameObject.name ){
 						Quit();
 					}

@@ -100,8 +100,7 @@ public class PopUpProfileMedalScript : MonoBehaviour {
 				Ray ray = m_cCamera.ScreenPointToRay( (Vector3)touch.position );
 				if (Physics.Raycast( ray, out hit)) {
 					if( "Cancel" == hit.collider.name ){
-						audio.clip = m_sndSelect;
-						audio.Play();	
+						AudioSource.PlayClipAtPoint(m_sndSelect, transform.position);
 						Quit();
 					}
 				}

@@ -38,8 +38,7 @@ public class PopUpStartBonusScript : MonoBehaviour {
 				if (Physics.Raycast (pos, out hit)) {
 					if ("Ok" == hit.collider.gameObject.name) {
 
-						audio.clip = m_sndSelect;
-						audio.Play ();
+						AudioSource.PlayClipAtPoint(m_sndSelect, transform.position);
 					
 						// Needs SetControl to have run first; the controller is resumed before
 						// this popup is destroyed.

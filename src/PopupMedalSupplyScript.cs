@@ -167,8 +167,7 @@ public class PopupMedalSupplyScript : CommonSocialFeedScript {
 
         m_bEnd = true;
 
-        audio.clip = m_sndSelect;
-        audio.Play ();
+        AudioSource.PlayClipAtPoint(m_sndSelect, transform.position);
 
         // The advert shown in Start is removed before control goes back.
         GameSetting.instance.DestoryAd ();

@@ -38,8 +38,8 @@ public class ResultLevelUpScript : CommonSocialFeedScript {
 	}
 
 	/// <summary>
-	/// Public, so a caller can rerun it; the animation restarts from the beginning. Each call adds
-	/// another gun model under WeaponImage.
+	/// Public, so a caller can rerun it; the animation restarts from the beginning. Each call
+	/// replaces the gun model under WeaponImage.
 	/// </summary>
 	public void OnStart()
 	{
@@ -51,6 +51,7 @@ public class ResultLevelUpScript : CommonSocialFeedScript {
 		GunData gun = GunManager.instance.GetGunData(string.Empty);
 		gun.LoadKill();
 
+		Destroy(m_objSmallGun);
 		m_objSmallGun = (GameObject)Instantiate(Resources.Load("Sim_Guns/"+GunManager.instance.GunName));
 		m_objSmallGun.transform.parent = transform.FindChild("WeaponImage").transform;
 		m_objSmallGun.transform.localPosition = Vector3.zero;
@@ -110,20 +111,20 @@ public class ResultLevelUpScript : CommonSocialFeedScript {
 					objRay = m_cCamera.ScreenPointToRay(objTouches.position);
 					if (Physics.Raycast(objRay, out objRayHit)) {
 						
-						audio.clip = m_sndSelect;
-						audio.Play();
+						AudioSource.PlayClipAtPoint(m_sndSelect, transform.position);
 						
 						if("UI_popup_ok" == objRayHit.collider.gameObject.name) {
 							Quit();
+							return;
 						} else if("Facebook" == objRayHit.collider.gameObject.name) {
 							// The gun data is fetched again and LoadKill is called, with no
-							// upgrade math applied. The shared damage and Speed can therefore
-							// differ from the values shown on screen.
+							// upgrade math applied. The shared damage and rate of fire can
+							// therefore differ from the values shown on screen.
 							GunData gun = GunManager.instance.GetGunData(string.Empty);
 							gun.LoadKill();
 							string title =      "Gun Level Up" + GameSetting.instance.FACEBOOK_MENT;
 							string subtitle =   gun.strName + " Level: " + gun.Level.ToString();
-							string caption =    "Damage: " + gun.fDamage.ToString() + " / Rate of Fire: " + gun.Speed.ToString();
+							string caption =    "Damage: " + gun.fDamage.ToString() + " / Rate of Fire: " + gun.ShootingSpeed().ToString();
 							GameManager.instance.FacebookFeed(FEEDMESSAGE.FEED_GUNLEVEL, title, subtitle, caption, "1");
 							if( GameManager.instance.Test() ) {
 								CompleteFaceBookFeed();

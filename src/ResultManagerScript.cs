@@ -638,6 +638,7 @@ public class ResultManagerScript : MonoBehaviour
 				m_iAfterExp = m_iScore + m_iPreExp;
 				if(m_iAfterExp > preLevel.iScore)
 				{
+					m_iAfterExp = preLevel.iScore;
 					AddPopUp(POPUP_CATEGORY.LEVELUP);
 				}
 			}

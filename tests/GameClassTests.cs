@@ -165,6 +165,60 @@ public class GameClassTests
 		Assert.False(GameManager.instance.GetIdItem("damageup1").Purchased);
 	}
 
+	[Fact]
+	public void FeedBonusesArePaidOnceADayAndAgainTheNextDay()
+	{
+		string folder = TestEnv.Fresh();
+		GameManager gm = GameManager.instance;
+		for (int iDay = 1; iDay <= 2; iDay++)
+		{
+			int iTotal = gm.Gp + gm.Grenade + gm.BlitTime;
+			Assert.False(gm.HasTwitterDayBonus || gm.HasFacebookDayBonus, "day " + iDay);
+			// Two posts on each: the first pays the day's bonus, the second nothing.
+			for (int i = 0; i < 2; i++)
+			{
+				gm.CompleteTwitterFeed();
+				gm.CompleteFaceBookFeed();
+			}
+			Assert.Equal(iDay, gm.TwitterBonusCount);
+			Assert.Equal(iDay, gm.FacebookBonusCount);
+			Assert.True(gm.Gp + gm.Grenade + gm.BlitTime > iTotal);
+			// A day passes: the dates kept today become yesterday's.
+			string strPath = System.IO.Path.Combine(folder, "PlayerPrefs.json");
+			string strToday = DateTime.Now.ToString("yyyyMMdd"), strYesterday = DateTime.Now.AddDays(-1).ToString("yyyyMMdd");
+			System.IO.File.WriteAllText(strPath, System.IO.File.ReadAllText(strPath).Replace(":" + strToday, ":" + strYesterday));
+			PlayerPrefs.Folder = folder;
+		}
+	}
+
+	[Fact]
+	public void MedalPopUpSharesTheMedalsSetAndObjective()
+	{
+		TestEnv.Fresh();
+		Player.Tables.Register();
+		GameObject popUp = PopUpManager.instance.CreatePopUp(POPUP_CATEGORY.MEDAL, new GameObject("Control"), string.Empty);
+		popUp.SendMessage("SetObjective", new ObjectiveData { iSet = 2, iGroup = 3 });
+		Engine.Step();
+		System.IO.TextWriter console = Console.Out;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			Input.Tap(popUp.transform.Find("Facebook/Facebook").gameObject);
+			Engine.Frames(2);
+			// Twitter posts once the user is signed in.
+			Input.Tap(popUp.transform.Find("Twitter/Twitter").gameObject);
+			Engine.Frames(2);
+			TwitterAndroid.Answer("Sign in");
+			Input.Tap(popUp.transform.Find("Twitter/Twitter").gameObject);
+			Engine.Frames(2);
+		}
+		finally { Console.SetOut(console); }
+		Assert.Contains("I Cleared Objective 3 in the Set 2.", log.ToString());
+		Assert.Contains("I Cleared Act 3 in the Group 2.", log.ToString());
+		Assert.Empty(Engine.s_listException);
+	}
+
 	// A campaign stage started as the mission screen starts it, with the M1911.
 	static void PlayStage(int iSet, int iStage)
 	{

@@ -317,6 +317,22 @@ public class JobTests
 	}
 
 	[Fact]
+	public void RefusedRestartLeavesTheRunPaidOnce()
+	{
+		string folder = Returning(0);
+		PlayerPrefs.SetInt("Stamina", 1);
+		EncryptedPlayerPrefs.SetInt("Gp", 1000);
+		// The restart is refused for want of stamina; one is bought with GP, then the player leaves.
+		string output = Play(folder, STAGE.Concat(new[] { "key Escape", "frames 10", "tap UI_pause_restart", "frames 30", "dump", "tap buy", "frames 10",
+			"tap UI_StaminaInfo(Clone)/Ok", "frames 5", "tap Store_Buy1", "frames 5", "tap Cancel", "frames 5", "tap Later", "frames 5", "tap UI_pause_mission", "frames 200", "scene" }).ToArray());
+		Assert.Contains("Not enough stamina.", output);
+		Assert.Contains("tapped UI_pause_mission\nmission", output);
+		Assert.Equal(0, Encrypted(folder, "Gp"));
+		// 1 held + 1 bought - 1 for the one run played.
+		Assert.Equal(1, Kept(folder, "Stamina").GetInt32());
+	}
+
+	[Fact]
 	public void ResultSharesPayTheDaysFeedBonusOnce()
 	{
 		string folder = Returning(0);
