@@ -398,10 +398,10 @@ public class StoreManagerScript : MonoBehaviour
 		tText.text = GameManager.instance.ViewGp.ToString();
 	}
 	
-	void OnDisable()
+	void OnDestroy()
 	{
-		// Handlers are added in Start but removed on every disable. Once Pause disables the
-		// script, purchase events stop arriving after a resume.
+		// Handlers are added in Start and removed only when the store goes away, so a Pause
+		// (disable) and Resume keeps purchase events arriving.
 		GoogleIABManager.purchaseSucceededEvent -= AndroidPurchaseSucceededEvent;
 		GoogleIABManager.consumePurchaseSucceededEvent -= ConsumSucceededEvent;
 	}
@@ -452,9 +452,9 @@ public class StoreManagerScript : MonoBehaviour
 				arr.Add(i);
 		}
 		
-		// The upper bound is exclusive for integers, so the last eligible item is never picked at
+		// The upper bound is exclusive for integers, so every eligible item can be picked at
 		// random. An empty list makes arr[int_value] throw.
-		int int_value = UnityEngine.Random.RandomRange(0, arr.Count-1);		
+		int int_value = UnityEngine.Random.RandomRange(0, arr.Count);		
 		if (GameSetting.instance.m_bMissionItemAD)
 		{
 			int_value = GameSetting.instance.m_iMissionImteAD;
@@ -464,10 +464,14 @@ public class StoreManagerScript : MonoBehaviour
 		// The saved mission ad index selects from the filtered list, not the full item array.
 		// Every item is in the list while that flag is set.
 		m_iSelectItem = (int)arr[int_value];
+		// The gacha item (10) has no slot; the slot in its place shows item 11.
+		if(10 == m_iSelectItem)
+			m_iSelectItem = 11;
 		
 		Vector3 newPos = transform.position;
-		// Moves the row left by one slot width per index so the chosen slot is in view.
-		newPos.x -= (ITEM_INTERVAL * m_iSelectItem);
+		// Moves the row left by one slot width per slot position so the chosen slot is in view;
+		// item 11 sits at position 10.
+		newPos.x -= (ITEM_INTERVAL * Math.Min(m_iSelectItem, 10));
 		transform.position = newPos;
 		
 		SetCurrentItem();
@@ -563,6 +567,8 @@ public class StoreManagerScript : MonoBehaviour
 				int iCount = iGp / iPrice;
 				
 				GameObject Badge000 = BadgePosition.transform.FindChild("Badge000").gameObject;
+				// Shown again once the Gp covers one, after an earlier refresh hid it.
+				GameManager.instance.SetView(Badge000, true);
 				
 				if (0 >= iCount)
 				{
@@ -703,8 +709,10 @@ public class StoreManagerScript : MonoBehaviour
 		}
 		
 		// Index counts slots right to left from m_vRight: a target 960 left of m_vRight gives item
-		// 2.
+		// 2. Position 10 shows item 11, as the gacha item 10 has no slot.
 		m_iSelectItem = Mathf.Abs((int)((m_vTarget.x - m_vRight.x) / ITEM_INTERVAL));
+		if(10 == m_iSelectItem)
+			m_iSelectItem = 11;
 		
 		// Speed is set so the remaining distance is covered in about 0.15 seconds, whatever the
 		// drag offset.
