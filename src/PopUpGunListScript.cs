@@ -13,8 +13,8 @@ public class PopUpGunListScript : MonoBehaviour
     /// </summary>
     private const float MAX_HEIGHT = -70.0f;
 	/// <summary>
-	/// Number of rows visible at once. The scroll clamp stops VIEW_CONTAINER rows before the end,
-	/// so the last rows stay in view and are not scrolled off the top.
+	/// Number of rows visible at once. The scroll clamp stops with the last VIEW_CONTAINER rows in
+	/// view, so the last rows are not scrolled off the top.
 	/// </summary>
 	private const int VIEW_CONTAINER = 3;
 	
@@ -55,8 +55,8 @@ public class PopUpGunListScript : MonoBehaviour
     private int m_iMaxCount;
 
     /// <summary>
-    /// Berserk tier-one prices, indexed by current level 0..4. Only this table is read in this
-    /// class, to decide whether the badge shows.
+    /// Berserk prices of tiers one, two and three, indexed by current level 0..4. They are read
+    /// in this class to decide whether the badge shows.
     /// </summary>
     private int[] UPGRADE_ONE_MONEY = { 500, 1000, 2000, 4000, 8000 };
     private int[] UPGRADE_TWO_MONEY = { 1000, 2000, 4000, 8000, 16000 };
@@ -149,10 +149,11 @@ public class PopUpGunListScript : MonoBehaviour
         int[] iBerserkLevel = { GameManager.instance.Berserk_Lv1, 
                                 GameManager.instance.Berserk_Lv2, 
                                 GameManager.instance.Berserk_Lv3 };
+        int[][] arrUpgradeMoney = { UPGRADE_ONE_MONEY, UPGRADE_TWO_MONEY, UPGRADE_THREE_MONEY };
 
         int iPlusBadgeNumber = 0;
         for (int i = 0; i < 3; ++i)
-            iPlusBadgeNumber += SetBerSerkBadgeCount(iBerserkLevel[i]);
+            iPlusBadgeNumber += SetBerSerkBadgeCount(iBerserkLevel[i], arrUpgradeMoney[i]);
         
         if (iPlusBadgeNumber != 0)
         {
@@ -176,22 +177,23 @@ public class PopUpGunListScript : MonoBehaviour
             Destroy(m_objBadge);
     }
     /// <summary>
-    /// Returns nonzero when the level is below 5 and GP covers the tier-one price at that level.
-    /// For example, level 2 with 2000 GP returns 5. All three tiers are priced from tier one's
+    /// Returns nonzero when the level is below 5 and GP covers the tier's price at that level.
+    /// For example, tier one at level 2 with 2000 GP returns 5. Each tier is priced from its own
     /// table.
     /// </summary>
-    int SetBerSerkBadgeCount(int iBerserkLevel)
+    int SetBerSerkBadgeCount(int iBerserkLevel, int[] arrUpgradeMoney)
     {
         // Abs keeps a negative level from indexing below zero. Level 5 or above fails the first
         // test, so the array is never indexed at 5.
         iBerserkLevel = Mathf.Abs(iBerserkLevel);
-        if (5 > iBerserkLevel && GameManager.instance.Gp >= UPGRADE_ONE_MONEY[iBerserkLevel])
+        if (5 > iBerserkLevel && GameManager.instance.Gp >= arrUpgradeMoney[iBerserkLevel])
             return 5;
         return 0;
     }
     IEnumerator SetGunList()
     {
-        // The highest snap row is m_iMaxCount - 1. With 10 guns that is 10 - 3 - 1 = 6.
+        // The highest snap row is m_iMaxCount. With 10 guns that is 10 - 3 = 7, which shows rows
+        // 7 to 9.
         m_iMaxCount = m_arrGunList.Count - VIEW_CONTAINER;
  		// Jumps the container straight to the stored selection, so the popup opens on that row
  		// instead of scrolling to it.
@@ -356,9 +358,9 @@ public class PopUpGunListScript : MonoBehaviour
 				RaycastHit hit;
 				Ray           ray = m_cCamera.ScreenPointToRay(touch.position);
                 
-	            // Reset is done before the raycast. A tap that follows a drag still uses the value
-	            // the drag left, because Ended comes in the same frame as the reset, and the reset
-	            // only matters for later taps.
+	            // Reset is done before the raycast; the value the drag left is kept for the check
+	            // below, so a drag that ends over a gun row does not select it.
+	            bool bTouchMove = m_bTouchMove;
 	            m_bTouchMove = false;
                 if (Physics.Raycast(ray, out hit))
 				{
@@ -394,7 +396,7 @@ public class PopUpGunListScript : MonoBehaviour
 					{
 	                    // A touch that scrolled past at least one row is a drag. It does not count
 	                    // as a selection tap.
-	                    if(m_bTouchMove)
+	                    if(bTouchMove)
 	                        return ;
                             
 						for(int i = 0 ; i < m_arrGunList.Count ; i++)
@@ -489,11 +491,11 @@ public class PopUpGunListScript : MonoBehaviour
                 {
                     iCurrent = 0;
                 }
-                // The clamp runs after the 0 check. If there are VIEW_CONTAINER guns or fewer, the
+                // The clamp runs after the 0 check. If there are fewer than VIEW_CONTAINER guns, the
                 // upper bound is negative, and that bound wins.
-                if (m_iMaxCount - 1 < iCurrent)
+                if (m_iMaxCount < iCurrent)
                 {
-                    iCurrent = m_iMaxCount-1;
+                    iCurrent = m_iMaxCount;
                 }
 
                 m_vTatget.y = iCurrent * MAX_HEIGHT;
