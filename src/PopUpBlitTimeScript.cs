@@ -44,6 +44,12 @@ public class PopUpBlitTimeScript : MonoBehaviour {
 		//구매 성공시 호출되는 부분입니다.
 		GoogleIABManager.consumePurchaseSucceededEvent += consumePurchaseSucceededEvent;
 	}
+	
+	// Also detaches when destroyed other than by Cancel, e.g. by a scene change.
+	private void OnDestroy()
+	{
+		GoogleIABManager.consumePurchaseSucceededEvent -= consumePurchaseSucceededEvent;
+	}
 	/// <summary>
 	/// Called via SendMessage by the GP pop-up opened from Charge, so input resumes once that
 	/// pop-up closes.
@@ -191,8 +197,7 @@ public class PopUpBlitTimeScript : MonoBehaviour {
 						m_objControl.SendMessage("Resume");
 						Destroy(gameObject);
 						
-						audio.clip = m_sndSelect;
-						audio.Play();
+						AudioSource.PlayClipAtPoint(m_sndSelect, transform.position);
 					}
 					
 					// 광탈 GP로

@@ -38,10 +38,9 @@ public class PopUpIndicateStaminaScript : MonoBehaviour {
 				if (Physics.Raycast (pos, out hit)) {
 					if ("Ok" == hit.collider.gameObject.name) {
 
-						// The sound is started on this object's AudioSource just before Destroy,
-						// so it can be cut off when the object goes away.
-						audio.clip = m_sndSelect;
-						audio.Play ();
+						// The sound plays on a source of its own, so Destroy below does not cut
+						// it off.
+						AudioSource.PlayClipAtPoint(m_sndSelect, transform.position);
 					
 						// SetControl must have been called before the first tap on "Ok", otherwise
 						// m_objControl is null here.

@@ -40,9 +40,14 @@ public class PopUpStaminaScript : MonoBehaviour {
 		// this pop-up.
 		StartCoroutine(ViewStaminaTime());
 		
-		// Unsubscribed only on the Cancel path; any other way of destroying this object leaves the
-		// handler registered.
+		// Unsubscribed on the Cancel path and in OnDestroy, so no way of destroying this object
+		// leaves the handler registered.
 		GoogleIABManager.consumePurchaseSucceededEvent += consumePurchaseSucceededEvent;
+	}
+	
+	void OnDestroy()
+	{
+		GoogleIABManager.consumePurchaseSucceededEvent -= consumePurchaseSucceededEvent;
 	}
 	
 	// Update is called once per frame
@@ -66,13 +71,12 @@ public class PopUpStaminaScript : MonoBehaviour {
 						m_objControl.SendMessage("Resume");
 						Destroy(this.gameObject);
 						
-						// Detaches from the static purchase event after Destroy is requested; the
-						// object itself goes away only at the end of the frame, so the audio below
-						// still plays.
+						// Detaches from the static purchase event after Destroy is requested. The
+						// object goes away at the end of the frame, so the sound below plays on a
+						// source of its own that outlives it.
 						GoogleIABManager.consumePurchaseSucceededEvent -= consumePurchaseSucceededEvent;
 						
-						audio.clip = m_sndSelect;
-						audio.Play();						
+						AudioSource.PlayClipAtPoint(m_sndSelect, transform.position);
 					}
 								
 					if("Store_Buy1" == hit.collider.gameObject.name)
@@ -181,9 +185,7 @@ public class PopUpStaminaScript : MonoBehaviour {
 			obj.transform.FindChild("Text_Buy").GetComponent<ExText>().SetLanguageText();
 			
 			obj.transform.FindChild("Text_BuyShadow").GetComponent<ExText>()._defaultColor = new Color(0.0f/255.0f,0.0f/255.0f,0.0f/255.0f,0.5f);
-			// This branch refreshes Text_Buy a second time and leaves the shadow label
-			// unrefreshed, unlike the else branch.
-			obj.transform.FindChild("Text_Buy").GetComponent<ExText>().SetLanguageText();
+			obj.transform.FindChild("Text_BuyShadow").GetComponent<ExText>().SetLanguageText();
 		}
 		else
 		{

@@ -28,8 +28,8 @@ public class SelectGunInformationScript : MonoBehaviour
 
     void Awake()
     {
-        // Quit removes this handler; if the object is destroyed another way the static event keeps
-        // a reference to it.
+        // Quit and OnDestroy remove this handler, so the static event keeps no reference to this
+        // object however it is destroyed.
         GoogleIABManager.purchaseSucceededEvent += AndroidPurchaseSucceededEvent;//인앱 메세지
         m_cCamera = transform.FindChild("Camera").GetComponent<Camera>();
         m_objControlBarInfo = transform.FindChild("WeaponBar_Info").gameObject;
@@ -60,6 +60,11 @@ public class SelectGunInformationScript : MonoBehaviour
     void OnDisable()
     {
         EventListenerScript.PurchasedViewEvent -= this.ItemPurchaseSuccessView;
+    }
+
+    void OnDestroy()
+    {
+        GoogleIABManager.purchaseSucceededEvent -= AndroidPurchaseSucceededEvent;
     }
 
     void SetControl(GameObject objControl)
