@@ -217,6 +217,71 @@ public class GameClassTests
 		}
 	}
 
+	// The store with an item chosen from the mission's ad (GameSetting.m_iMissionImteAD), or a random one.
+	static void Store(int iAdItem)
+	{
+		TestEnv.Fresh();
+		Player.Tables.Register();
+		new GameObject("AchievementManager").AddComponent<AchievementManager>();
+		GameSetting.instance.m_bMissionItemAD = 0 <= iAdItem;
+		GameSetting.instance.m_iMissionImteAD = iAdItem;
+		Engine.LoadFirstScene(GameSetting.S_STORE);
+		Engine.Frames(2);
+	}
+
+	[Fact]
+	public void StoreShowsTheSlotOfTheChosenItemAndRefreshesOnAPurchaseAfterAPopUp()
+	{
+		// Item 11 sits in the last place of the row, where the gacha item 10 has no slot.
+		foreach (int iItem in new[] { 10, 11 })
+		{
+			Store(iItem);
+			Assert.Equal(0f, Engine.FindActive("Slot11").transform.position.x, 3);
+			Assert.True(GameObject.Find("Text_Scroll12").renderer.enabled, "item " + iItem);
+		}
+		// Scrolled to the last place, item 11 is chosen.
+		Store(-1);
+		for (int i = 0; i < 11; i++)
+		{
+			Input.Tap(GameObject.Find("Arrow_Left"));
+			Engine.Frames(20);
+		}
+		Assert.True(GameObject.Find("Text_Scroll12").renderer.enabled);
+		// After a pop-up (the GP one) closes, a purchase still refreshes the row.
+		Input.Tap(Engine.FindActive("Slot" + (int)ITEM.ITEM_GP).transform.Find("Store_Buy").gameObject);
+		Engine.Frames(3);
+		Input.Tap(((PopUpGpScript)Object.FindObjectOfType(typeof(PopUpGpScript))).transform.Find("Cancel").gameObject);
+		Engine.Frames(3);
+		SItem bought = GameManager.instance.GetIdItem("ironbullet");
+		bought.Purchased = true;
+		GoogleIABManager.purchaseSucceededEvent(new GooglePurchase { productId = "ironbullet" });
+		Assert.True(Engine.FindActive("Slot0").transform.Find("Text_SoldOut").renderer.enabled);
+		Assert.Empty(Engine.s_listException);
+	}
+
+	[Fact]
+	public void HellGateGunListScrollsToItsLastGunAndADragSelectsNoGun()
+	{
+		TestEnv.Fresh();
+		Player.Tables.Register();
+		GunData gun = (GunData)GunManager.instance.AllPlayGunData[1];
+		gun.Purchase = true;
+		GameObject list = (GameObject)Object.Instantiate(Resources.Load("Common/Popup/HellGate/Gun_CheckList_UI"));
+		int iCount = GunManager.instance.AllPlayGunData.Count;
+		Engine.Frames(iCount + 2);
+		Transform rows = list.transform.Find("Gun_Position");
+		string strGun = GunManager.instance.GunName;
+		// A drag that starts and ends on the second gun's row scrolls; it is no tap on that gun.
+		Input.Drag(rows.Find(gun.strName).gameObject, new Vector2(0f, 20f), 2);
+		Engine.Frames(10);
+		Assert.Equal(strGun, GunManager.instance.GunName);
+		// A long drag up stops with the last three guns in view.
+		Input.Drag(new Vector2(480f, 100f), new Vector2(0f, 500f), 10);
+		Engine.Frames(150);
+		Assert.Equal(126f + 70f * (iCount - 3), rows.localPosition.y, 3);
+		Assert.Empty(Engine.s_listException);
+	}
+
 	[Fact]
 	public void HellGateZombiesGetTheHellGateAttackDamage()
 	{
