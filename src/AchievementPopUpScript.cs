@@ -164,8 +164,8 @@ public class AchievementPopUpScript : CommonSocialFeedScript {
 				
 				Renderer objIcon8 = transform.FindChild("UI_Item3").renderer;
 				objIcon8.enabled = true;
-				// This case reuses the supplies_02 icon, the same one as bullettime.
-				string strTexPath8="Textures/Supply/UI_supplies_02";
+				// The magazine icon, supplies_03, as in the mixed rewards above.
+				string strTexPath8="Textures/Supply/UI_supplies_03";
 				Texture2D mainTex8=(Texture2D)Resources.Load(strTexPath8);
 				objIcon8.material.mainTexture = mainTex8;
 								

@@ -229,18 +229,17 @@ public class AppAdManager : MonoBehaviour
 		if (wwwADData.error == null){
 			LoadAdData(wwwADData.text);
 		}
-        // The texture and text coroutines run in parallel and neither waits for the other. SetAd
-        // can therefore run before the text arrives and show no text lines.
+        // The texts are loaded first, so SetAd, run at the end of the texture download, has them.
+        yield return SetAdText();
         SetAdTexture();
-        SetAdText();
 	}
     private void SetAdTexture()
     {
         StartCoroutine(LoadAdTexture());
     }
-    private void SetAdText()
+    private Coroutine SetAdText()
     {
-        StartCoroutine(LoadAdText());
+        return StartCoroutine(LoadAdText());
     }
     
     private IEnumerator LoadAdTexture()
@@ -269,8 +268,8 @@ public class AppAdManager : MonoBehaviour
 					ResultTexture = wResult.texture;
 				}
 		}
-		// SetAd runs only after the texture download, because it returns early while the title
-		// texture is null. No title texture means no ad popup at all, even on result scenes.
+		// SetAd runs only after the texture download, because it returns early while the texture
+		// of the current scene's ad is null.
 		if (!bState)
 		{
 			SetAd();
@@ -453,7 +452,7 @@ public class AppAdManager : MonoBehaviour
 
     void SetAd()
     {
-        if (null == GetTitleTexture())
+        if (null == ("Result" == IsType() ? GetResultTexture() : GetTitleTexture()))
         {
             return;
         }

@@ -536,10 +536,11 @@ public class MissionManagerScript : MonoBehaviour
 				
 				RaycastHit _hit;
 				Ray _ray = Camera.main.ScreenPointToRay(_touches.position);
-				// A release that moved under 6 units counts as a tap. A larger move ends the drag
-				// and starts a snap to a page.
+				// A release that moved under 6 units counts as a tap and puts the strip back on its
+				// page. A larger move ends the drag and starts a snap to a page.
 				if( 6.0f > Mathf.Abs(fDeltaX ))
 				{
+					transform.position = m_vBasePosition;
 					if(Physics.Raycast(_ray, out _hit))
 					{
 						audio.clip = m_sndSelect;

@@ -102,11 +102,11 @@ public class OptionScript : MonoBehaviour {
 				o.gameObject.collider.enabled = bShow;
 		}
 		
-		// The root itself always stays visible and hittable, even when bShow is false.
+		// The root itself follows bShow too, so a hidden page or tab is neither drawn nor hit.
 		if( objControl.gameObject.renderer )
-			objControl.gameObject.renderer.enabled = true;
+			objControl.gameObject.renderer.enabled = bShow;
 		if( objControl.gameObject.collider )
-			objControl.gameObject.collider.enabled = true;
+			objControl.gameObject.collider.enabled = bShow;
 	}
 
 	void ChangeShell()

@@ -150,8 +150,7 @@ public class PopUpAchievementScript : MonoBehaviour {
 	
 	void Quit() 
 	{	
-		audio.clip = m_sndSelect;
-		audio.Play ();	
+		AudioSource.PlayClipAtPoint( m_sndSelect, transform.position );
 		m_objControl.SendMessage("Resume");
 
 		Destroy ( this.gameObject );
@@ -165,8 +164,9 @@ public class PopUpAchievementScript : MonoBehaviour {
 			return;
 		}
 		
-		// While touching, the last drag delta is stored; after release it decays toward zero by 40
-		// units per second, keeping its sign, which gives the glide.
+		// While touching, the frame's drag delta is stored (zero while the finger rests); after
+		// release it decays toward zero by 40 units per second, keeping its sign, which gives the
+		// glide.
 		if( 0 < iPhoneToMouse.touchCount )
 		{
 			iPhoneToMouse.pos touch = iPhoneToMouse.GetTouch( 0 );
@@ -184,7 +184,7 @@ public class PopUpAchievementScript : MonoBehaviour {
 				}
 			}
 			
-			if( touch.phase == TouchPhase.Moved )
+			if( touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary )
 				m_vTouch = touch.deltaPosition;
 		}
 		else

@@ -77,7 +77,7 @@ public class PopUpAppADScript : MonoBehaviour
 					m_strBeganName = strName;
 				}
 
-				if(TouchPhase.Began == touchPos.phase && m_strBeganName == strName)
+				if(TouchPhase.Ended == touchPos.phase && m_strBeganName == strName)
 				{
 					if("UI_ADClose" == strName)
 					{

@@ -71,7 +71,7 @@ public class PopUpTrophyListScript : MonoBehaviour {
 		// 스크롤 방향
 		float footRest = Mathf.Abs(m_objTrophyPosition.transform.position.x - m_vLeft.x)  % SCROLL_INTERVAL;
 		
-		m_fDir = m_objTrophyPosition.transform.position.x > m_vBasePosition.x ? 1 : -1;		
+		m_fDir = m_objTrophyPosition.transform.position.x < m_vBasePosition.x ? 1 : -1;		
 		
 		// 처음 위치에서 일정 픽셀 이상 드래그 했고 터치한 상태의 상황이 0.8초 이내이면
 		if( m_fTime < m_fTouchTime + 0.8f && 2.0f < footRest ) 		

@@ -79,8 +79,7 @@ public class PopUpUserInfoScript : MonoBehaviour {
 	
 	void Quit()
     {
-		audio.clip = m_sndSelect; 
-        audio.Play();
+		AudioSource.PlayClipAtPoint(m_sndSelect, transform.position);
 		
 		m_objControl.SendMessage("Resume");
         Destroy(this.gameObject);

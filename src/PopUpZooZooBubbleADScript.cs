@@ -56,9 +56,8 @@ public class PopUpZooZooBubbleADScript : MonoBehaviour {
 					m_strBeganName = strName;
 				}
 
-				// Both checks test Began, so the recorded name always equals the hit name and the
-				// action fires as soon as the finger goes down.
-				if(touch.phase == TouchPhase.Began) {
+				// The action fires when the finger is lifted on the collider it went down on.
+				if(touch.phase == TouchPhase.Ended) {
 					if (m_strBeganName == strName) {
                         if ("UI_ADClose" == strName) {
                             Quit ();

@@ -27,12 +27,11 @@ public class RatePopUpScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The select sound is set on this object's audio just before the object is destroyed.
+	/// The select sound plays on a source of its own, so it outlives this object.
 	/// </summary>
 	void Quit()
 	{
-		audio.clip = m_sndSelect;
-		audio.Play();
+		AudioSource.PlayClipAtPoint(m_sndSelect, transform.position);
 		
 		m_objControl.SendMessage("Resume");
 		Destroy(gameObject);

@@ -138,11 +138,13 @@ public class TestSceneScript : MonoBehaviour {
 			
 		}
 
-		// Grenade and BlitTime are zeroed in memory before PlayerPrefs is wiped and the app exits.
+		// Grenade and BlitTime are zeroed in memory before PlayerPrefs is wiped and the app exits;
+		// disabling first runs the OnDisable write-back before the wipe, not at the quit.
 		if (GUI.Button(new Rect(yPos, xPos += BtnRowGap, BtnW, BtnH), "erase"))
 		{
 			GameManager.instance.Grenade = 0;
 			GameManager.instance.BlitTime = 0;
+			enabled = false;
 			PlayerPrefs.DeleteAll();
 			Application.Quit();
 		}

@@ -21,9 +21,10 @@ public class TestScript : MonoBehaviour {
 	void LoadContainZombie()
 	{
 		// Overwrites the file in the working directory each run; every stage file must exist or
-		// Resources.Load returns null and this throws.
+		// Resources.Load returns null and this throws, the using still closing the file.
 		m_twFile = new System .IO .StreamWriter ("Contain.txt");
 	
+		using( m_twFile )
 		for(int i = 0 ; i < 5 ; ++i)
 		{
 			for(int j = 0 ; j < 30 ; ++j)

@@ -258,4 +258,24 @@ public class GameClassTests
 		Assert.True(big.position.z < z);
 		Assert.Empty(Engine.s_listException);
 	}
+
+	[Fact]
+	public void AchievementListStopsUnderAFingerThatRests()
+	{
+		TestEnv.Fresh();
+		Player.Tables.Register();
+		new GameObject("AchievementManager").AddComponent<AchievementManager>();
+		GameObject popup = (GameObject)Object.Instantiate(Resources.Load("Common/PopUp/Select/Achievement"));
+		Engine.Step();
+		Transform list = popup.transform.Find("ControlAchievement");
+		// A drag up, then the finger put down again and held still.
+		Input.Drag(new Vector2(480f, 200f), new Vector2(0f, 60f), 10);
+		Input.Hold(new Vector2(480f, 260f), 40);
+		Engine.Frames(20);
+		float fY = list.localPosition.y;
+		Assert.True(fY > 70f);
+		Engine.Frames(10);
+		Assert.Equal(fY, list.localPosition.y);
+		Assert.Empty(Engine.s_listException);
+	}
 }

@@ -135,9 +135,23 @@ public class JobTests
 	public void HellGateEndsInItsResultWithTheScoreOnTheServer()
 	{
 		string folder = PlayerTests.NewFolder();
-		string output = Play(folder, TITLE.Concat(new[] { "tap btnSurvivalMode", "frames 100", "tap HellgateNormalMode", "frames 100",
+		// The app-ad data turns the title's ad off and the result's on.
+		string strAdData = Path.Combine(folder, "server", "HalloweenAppAD", "HalloweenAD");
+		Directory.CreateDirectory(strAdData);
+		File.WriteAllText(Path.Combine(strAdData, "GoogleAppADData.xml"), "<AppAdDataList><AppAdData><Count>1</Count><State>false</State>"
+			+ "<Sound>false</Sound><Link>market://a</Link></AppAdData><AppAdData><Count>1</Count><State>true</State><Sound>false</Sound>"
+			+ "<Link>market://b</Link></AppAdData></AppAdDataList>");
+		// The trophy list on its first page: a slow drag to the right stays there, one to the left
+		// goes on to the second page.
+		string output = Play(folder, TITLE.Concat(new[] { "tap btnSurvivalMode", "frames 100", "tap UI_Trophy", "frames 30",
+			"drag 480 320 100 0 60", "frames 30", "dump", "drag 480 320 -100 0 60", "frames 30", "dump", "key Escape", "frames 10",
+			"tap HellgateNormalMode", "frames 100",
 			"tap btnHellGateEnter", "frames 500", "tap Bomb", "frames 1000", "dump", "tap UI_ADClose", "frames 30", "tap Berserk", "frames 60",
 			"tap Berserk1", "tap Berserk1", "tap Quit", "frames 30", "dump" }).ToArray());
+		string[] drags = output.Split("dragged");
+		Assert.Contains("OnBar_Scroll1\n    OnBar_Scroll2 (hidden)", drags[1]);
+		Assert.Contains("OnBar_Scroll1 (hidden)\n    OnBar_Scroll2\n", drags[2]);
+		Assert.Contains("UI_AppAD(Clone)", Last(output, "tapped Bomb"));
 		string result = Last(output, "scene ResultHellGate");
 		// Two Berserk levels (500 + 1,000 GP) bought from the result; the bar shows the GP left.
 		Assert.DoesNotContain("Berserk(Clone)", result);
@@ -223,9 +237,12 @@ public class JobTests
 	{
 		// The knob rests at 227 of the 147 to 307 track (4.5 of 9); 40 to the left is 2.25.
 		string folder = PlayerTests.NewFolder();
-		Play(folder, TITLE.Concat(new[] { "tap UI_sim_option", "frames 30", "tap UI_popup_tab32", "drag UI_popup_scrollbar_Control -40 0",
-			"tap UI_popup_quit" }).ToArray());
+		string output = Play(folder, TITLE.Concat(new[] { "tap UI_sim_option", "frames 30", "tap UI_popup_tab32", "dump",
+			"drag UI_popup_scrollbar_Control -40 0", "tap UI_popup_quit" }).ToArray());
 		Assert.Equal(2.25f, Kept(folder, "Sensitivity").GetSingle());
+		// The General page and its highlighted tab are hidden whole, their roots too.
+		Assert.Contains("\n  General (hidden)\n", output);
+		Assert.Contains("\n  UI_popup_tab11 (hidden)\n", output);
 	}
 
 	[Fact]
