@@ -39,18 +39,16 @@ public class FailedScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // In hell gate mode m_bEnd stays true, so MissionPlayCount goes up every frame after the
-        // animation ends.
+        // Cleared first, in every mode, so the play count and the store transition happen only once.
         if (m_bEnd && false == m_objResult.animation.isPlaying)
         {
+            m_bEnd = false;
             GameManager.instance.MissionPlayCount++;
 
             if (GameSet.GameMode != GAMEMODE.GAME_HELLGATE)
             {
                 GameManager.instance.m_bMissionFailed = true;
                 
-                // Cleared first so the store transition starts only once.
-                m_bEnd = false;
                 GameSetting.instance.FastNextLevel(Camera.main.gameObject, "store", this.gameObject);
             }
         }

@@ -1203,8 +1203,7 @@ public class FpsManagerScript : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Unlike the other shake starters, this leaves m_fBombTime as it is. A leftover value can make
-	/// the quake shorter than its 1.0 s.
+	/// Like the other shake starters, this resets m_fBombTime, so the quake lasts its full 1.0 s.
 	/// </summary>
 	public void QuakeShake()
 	{
@@ -1215,6 +1214,8 @@ public class FpsManagerScript : MonoBehaviour
 		vBombLocalPos.y += 0.05f;
 		m_fShakeDecrease = 0.07f;
 		this.transform.localPosition = vBombLocalPos;
+		
+		m_fBombTime = 0.0f;
 	}
 	
 	void ZombieBombShake()

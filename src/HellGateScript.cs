@@ -177,8 +177,8 @@ public class HellGateScript : MonoBehaviour
 		tRank2Score.text = string.Empty;
 		tRank3Score.text = string.Empty;
 		
-		// Both lists are cleared first so stale entries never stay on screen; only entries of rank
-		// type 3 are written, and a later type-3 entry overwrites an earlier one.
+		// Both lists are cleared first so stale entries never stay on screen; an entry of rank
+		// type 1, 2 or 3 is written to that row, and a later entry of a type overwrites an earlier one.
 		ArrayList lhgr = NetworkManager.instance.ArrHellRank;
 		for( int i=0; i < lhgr.Count; i++ )
 		{
@@ -186,7 +186,17 @@ public class HellGateScript : MonoBehaviour
 
 			string strUserName = temprhgr.m_iRank.ToString() + " " +  GameSetting.instance.GetRankString(temprhgr.m_iRank);
 
-			if( temprhgr.m_iRankType == 3 )
+			if( temprhgr.m_iRankType == 1 )
+			{
+				tRank1.text = strUserName;
+				tRank1Score.text = temprhgr.m_iMaxScore.ToString();
+			}
+			else if( temprhgr.m_iRankType == 2 )
+			{
+				tRank2.text = strUserName;
+				tRank2Score.text = temprhgr.m_iMaxScore.ToString();
+			}
+			else if( temprhgr.m_iRankType == 3 )
 			{
 				tRank3.text = strUserName;
 				tRank3Score.text = temprhgr.m_iMaxScore.ToString();

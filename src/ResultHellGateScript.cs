@@ -1046,10 +1046,11 @@ public class ResultHellGateScript : MonoBehaviour {
 	// 5. 버서커 짱 큰 등급 1~5까지 있고 3까지 배지를 표시 
 	private void SetBerSerkBadge() {
 		int[] arrLevel	= { GameManager.instance.Berserk_Lv1, GameManager.instance.Berserk_Lv2, GameManager.instance.Berserk_Lv3 };
+		int[][] arrMoney	= { UPGRADE_ONE_MONEY, UPGRADE_TWO_MONEY, UPGRADE_THREE_MONEY };
 		int iCount		= 0;
 
 		for( int i = 0; i < 3; ++i ) {
-			iCount			+= SetBerSerkBadgeCount( arrLevel[i] );
+			iCount			+= SetBerSerkBadgeCount( arrLevel[i], arrMoney[i] );
 		}
 
 		// The badge is created once and reused across calls, so repeated calls from Start and
@@ -1074,7 +1075,7 @@ public class ResultHellGateScript : MonoBehaviour {
 
 	
 	 // NOTE : 입력파라미터는 레벨입니다.
-	private int SetBerSerkBadgeCount( int iBerserkLevel ) {
+	private int SetBerSerkBadgeCount( int iBerserkLevel, int[] arrMoney ) {
 		iBerserkLevel	= Mathf.Abs( iBerserkLevel );
 
 		bool bResult		= ( MAX_BERSERK_LEVELCOUNT <= iBerserkLevel );
@@ -1082,7 +1083,7 @@ public class ResultHellGateScript : MonoBehaviour {
 		int iGp				= GameManager.instance.Gp;
 
 		// NOTE : 업데이트가 가능한지 체크합니다.// 1.보유한 Gp체크, 2.레벨이 만땅인지 체크(반대로 돌림), 3.레벨이 최대치를 넘지는 않는지 체크
-		if( !bResult && UPGRADE_ONE_MONEY[iBerserkLevel] <= iGp ) {
+		if( !bResult && arrMoney[iBerserkLevel] <= iGp ) {
 			// Any upgradable stat returns MAX_BERSERK_LEVELCOUNT, not 1; callers only test the sum
 			// for non-zero, and the badge always shows "1" whatever the count.
 			return MAX_BERSERK_LEVELCOUNT;

@@ -146,6 +146,7 @@ public class ShotGunScript : GunScript {
 			ZombieScript zombieScript = objZombie.GetComponent<ZombieScript>();
 			zombieScript.SetHeadShot(true);
 			zombieScript.HeadShot(m_CurrentdataGun.fDamage);
+			zombieScript.SetHeadShot(false);
 		}
 		
 		for(int i = 0 ; i < m_arrHitDamage.Count ; ++i)

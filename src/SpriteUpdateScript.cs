@@ -34,7 +34,7 @@ public class SpriteUpdateScript : MonoBehaviour {
 		{
 			if(m_arrSprite[i] && m_arrSprite[i].renderer)
 			{
-				m_arrSprite[i].Hide(bView);
+				m_arrSprite[i].Hide(!bView);
 			}
 		}
 	}

@@ -205,9 +205,8 @@ public class UiScript : MonoBehaviour
                 if (item.iType == iType)
                     bSkip = true;
             }
-            // The skip list is inverted here: items whose type is 4, 5 or 3 are the only ones that
-            // continue past this check, all others are dropped.
-            if (!bSkip)
+            // Items whose type is 4, 5 or 3 get no small icon.
+            if (bSkip)
                 continue;
 
             item = GameManager.instance.GetLevelUpItem(item);

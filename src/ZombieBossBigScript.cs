@@ -312,7 +312,7 @@ public class ZombieBossBigScript : ZombieScript
 	
 	public override void ProcessDie( bool bHead )
 	{
-		if( 0 > Energy && false == m_bDie )
+		if( 0 >= Energy && false == m_bDie )
 		{
 			Energy = 0f;
 
@@ -630,8 +630,7 @@ public class ZombieBossBigScript : ZombieScript
 
 		StartDamage( );
 		
-		// Here zero energy already kills, but ProcessDie acts only below zero, so a head shot that
-		// leaves exactly 0 does not kill.
+		// Here zero energy already kills; ProcessDie acts at zero too.
 		if( 0f >= Energy )
 		{
 		    ProcessDie( true );

@@ -327,6 +327,7 @@ public class ZombieScript : MonoBehaviour
 		{
 			state.speed = 1.0f;
 		}
+		SetAniTime();
 
 		SendMessage("SetScript", true);
 

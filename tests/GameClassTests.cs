@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -198,6 +199,35 @@ public class GameClassTests
 	}
 
 	[Fact]
+	public void StageHudShowsSmallIconsForTheEquippedItemsButTheLevelUpOnes()
+	{
+		PlayStage(1, 2);
+		foreach (string strId in new[] { "ironbullet", "damageup1" })
+		{
+			SItem item = GameManager.instance.GetIdItem(strId);
+			item.Equip = true;
+		}
+		Engine.Step();
+		Transform[] icons = Array.FindAll(GameObject.Find("UiCamera").GetComponentsInChildren<Transform>(), t => t.name == "SmallItem(Clone)");
+		Assert.Equal(new[] { "Ui_storeitem_0Small" }, Array.ConvertAll(icons, t => t.renderer.material.mainTexture.name));
+		Assert.Empty(Engine.s_listException);
+	}
+
+	[Fact]
+	public void SpriteUpdateShowsItsSpritesAtStartAndHidesThemOnView()
+	{
+		TestEnv.Fresh();
+		GameObject go = new GameObject("Sprites");
+		Sprite sprite = new GameObject("Sprite").AddComponent<Sprite>();
+		sprite.Hide(true);
+		go.AddComponent<SpriteUpdateScript>().m_arrSprite = new[] { sprite };
+		Engine.Step();
+		Assert.True(sprite.renderer.enabled);
+		go.SendMessage("View", 1);
+		Assert.False(sprite.renderer.enabled);
+	}
+
+	[Fact]
 	public void StoreBuyOnAConsumableSlotOpensThatItemsPopUp()
 	{
 		ITEM[] arrItem = { ITEM.ITEM_BULLETTIME, ITEM.ITEM_GP, ITEM.ITEM_GRENADE, ITEM.ITEM_STAMINA };
@@ -236,9 +266,14 @@ public class GameClassTests
 			Assert.NotEmpty(zombies);
 			// CreateZombie sends the info's attack damage times 1.5, a float (at least a bat's 4 x 1.5).
 			Assert.All(zombies, z => Assert.True(z.m_fAttackDamage >= 6f, z.name + " attack " + z.m_fAttackDamage));
+			// At the second rage level a zombie that shows up animates at that level's speed.
+			GameSet.instance.HELLGATE_ADDSPEED = 1.4f;
+			TestEnv.FramesUntil(() => Array.Exists(zombies, z => !z.OnHide()), 600);
+			ZombieScript shown = Array.Find(zombies, z => !z.OnHide());
+			Assert.All(shown.animation.Cast<AnimationState>(), state => Assert.Equal(1.4f, state.speed));
 			Assert.Empty(Engine.s_listException);
 		}
-		finally { GameSet.GameMode = GAMEMODE.GAME_MISSION; }
+		finally { GameSet.GameMode = GAMEMODE.GAME_MISSION; GameSet.instance.HELLGATE_ADDSPEED = 1.0f; }
 	}
 
 	[Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 public class NetworkTests
 {
@@ -46,6 +47,13 @@ public class NetworkTests
 			RANKHELLGATE mine = (RANKHELLGATE)manager.ArrHellRank[manager.ArrHellRank.Count - 1];
 			Assert.Equal(2, mine.m_iRank);
 			Assert.Equal(3, mine.m_iRankType);
+			// The hell gate hub's rank board shows the row above the player's (rank type 2) and the player's own.
+			Player.Tables.Register();
+			GameObject hub = (GameObject)Object.Instantiate(Resources.Load("Common/Popup/Select/HellGate"));
+			Engine.Step();
+			Func<string, string> text = name => hub.transform.Find("Rank_List/" + name).GetComponent<TextMesh>().text;
+			Assert.Equal(new[] { "1 st", "900", "2 nd", "300" }, new[] { text("Num_Rnak2"), text("Num_Score2"), text("Num_Rnak3"), text("Num_Score3") });
+			Assert.Empty(Engine.s_listException);
 		}
 		finally { server.Stop(); }
 	}
