@@ -49,6 +49,7 @@ public class NetworkTests
 			Assert.Equal(3, mine.m_iRankType);
 			// The hell gate hub's rank board shows the row above the player's (rank type 2) and the player's own.
 			Player.Tables.Register();
+			new GameObject("AchievementManager").AddComponent<AchievementManager>();
 			GameObject hub = (GameObject)Object.Instantiate(Resources.Load("Common/Popup/Select/HellGate"));
 			Engine.Step();
 			Func<string, string> text = name => hub.transform.Find("Rank_List/" + name).GetComponent<TextMesh>().text;
