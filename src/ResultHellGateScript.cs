@@ -130,7 +130,7 @@ public class ResultHellGateScript : MonoBehaviour {
 		Level level = GameManager.instance.GetLevel( m_iPreExp );
 
 		// At the last level, experience only grows while it is still below that level's cap. Once
-		// the score would push it past the cap, a level-up popup is queued.
+		// the score would push it past the cap, it stops at the cap and a level-up popup is queued.
 		if( GameManager.instance.IsLastLevel( level ) ){
 			m_iAfterExp = m_iPreExp;						// 이전 경험치와 이후 경험치를 동일하게 유지 
 
@@ -138,6 +138,7 @@ public class ResultHellGateScript : MonoBehaviour {
 				m_iAfterExp = m_iScore + m_iPreExp;			// 이후 경험치로 변경 
 
 				if( m_iAfterExp > level.iScore ){			// 채울 수 없다면 
+					m_iAfterExp = level.iScore;
 					AddPopUp( POPUP_CATEGORY.LEVELUP );		// 레벨업 추가 
 				}
 			}
