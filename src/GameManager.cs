@@ -345,9 +345,9 @@ public class GameManager
 		get
 		{
 			// Display value, capped at 9999999 so the UI never shows more digits.
-			if (9999999 < Gp)
+			if (GameSetting.MAXVIEW_GP < Gp)
 			{
-				return 9999999;
+				return GameSetting.MAXVIEW_GP;
 			}
 			else
 			{
@@ -403,9 +403,9 @@ public class GameManager
 	public int ViewBlitTime()
 	{
 		int iBlitTime = BlitTime;
-		if (999 < iBlitTime)
+		if (GameSetting.MAXVIEW_BLITTIME < iBlitTime)
 		{
-			iBlitTime = 999;
+			iBlitTime = GameSetting.MAXVIEW_BLITTIME;
 		}
 
 		return iBlitTime;
@@ -413,21 +413,21 @@ public class GameManager
 
 	public int ViewGrenade()
 	{
-		int iBlitTime = Grenade;
-		if (999 < iBlitTime)
+		int iGrenade = Grenade;
+		if (GameSetting.MAXVIEW_BOMB < iGrenade)
 		{
-			iBlitTime = 999;
+			iGrenade = GameSetting.MAXVIEW_BOMB;
 		}
 		
-		return iBlitTime;
+		return iGrenade;
 	}
 
 	public int ViewStamina()
 	{
 		int iStamina = Stamina;
-		if (999 < iStamina)
+		if (GameSetting.MAXVIEW_STAMINA < iStamina)
 		{
-			iStamina = 999;
+			iStamina = GameSetting.MAXVIEW_STAMINA;
 		}
 		
 		return iStamina;
@@ -625,8 +625,7 @@ public class GameManager
 		string szKey = iSet.ToString() + "TotalKill";
 
 		// Adds to the stored per-set total rather than replacing it. iKill is a delta.
-		int iTotalKill = iKill + GetSetTotalKill(iSet);
-		EncryptedPlayerPrefs.SetInt(szKey, iTotalKill);
+		EncryptedPlayerPrefs.SetInt(szKey, iKill + GetSetTotalKill(iSet));
 	}
 
 	public int HellTotalKill
@@ -759,7 +758,7 @@ public class GameManager
 		GameManager.instance.Grenade = 10;
 		
 		GameManager.instance.Gp = 30000;
-		GameManager.instance.Stamina = 5;
+		GameManager.instance.Stamina = GameSetting.MAX_STAMINA;
 		
 		MissionPlayCount++;
 	}
@@ -813,16 +812,16 @@ public class GameManager
 	public void SetView(GameObject objControl, bool bOn)
 	{
 		Transform[] arrTransforms = objControl.GetComponentsInChildren<Transform>();
-		foreach (Transform arrTransform in arrTransforms)
+		foreach (Transform tChild in arrTransforms)
 		{
-			if(arrTransform.gameObject.renderer)
+			if(tChild.gameObject.renderer)
 			{
-				arrTransform.gameObject.renderer.enabled = bOn;			
+				tChild.gameObject.renderer.enabled = bOn;			
 			}
 			
-			if(arrTransform.gameObject.collider)
+			if(tChild.gameObject.collider)
 			{
-				arrTransform.gameObject.collider.enabled = bOn;							
+				tChild.gameObject.collider.enabled = bOn;							
 			}
 		}
 	}
@@ -830,9 +829,9 @@ public class GameManager
 	public void SetActivie(GameObject objControl, bool bOn)
 	{
 		Transform[] arrTransforms = objControl.GetComponentsInChildren<Transform>();
-		foreach (Transform arrTransform in arrTransforms)
+		foreach (Transform tChild in arrTransforms)
 		{
-			arrTransform.active = bOn;
+			tChild.active = bOn;
 		}
 	}
 	
@@ -855,9 +854,9 @@ public class GameManager
 		int iGradeCount = 0;
 		// This scans sets 1-5 and stages 1-30. Stages with no grade read -1, so passing -1 counts
 		// the unplayed ones.
-		for (int s = 0; s < 5; s++)
+		for (int s = 0; s < GameSetting.MAX_SET; s++)
 		{
-			for (int i = 0; i < 30; i++)
+			for (int i = 0; i < GameSetting.MAX_GAMESTAGE; i++)
 			{
 				if (instance.GetStgageGrade(s + 1, i + 1) == iGrade)
 				{
@@ -936,7 +935,7 @@ public class GameManager
 				CanTwitter = false;
 				// After the third bonus, today becomes the lock day, which blocks the bonus until
 				// the date changes. The counters reset right away, so the next day starts clean.
-				if (3 <= TwitterBonusDailyCount)
+				if (GameSetting.MAX_DAILYTWITTER_BONUS <= TwitterBonusDailyCount)
 				{
 					string szDate = System.DateTime.Now.ToString("yyyyMMdd");
 					int iDate = int.Parse(szDate);
@@ -970,7 +969,7 @@ public class GameManager
 			// the saved lock day, a post is allowed, and fewer than 3 bonuses were taken in the
 			// cycle. Because dates are yyyyMMdd ints, later days always compare greater, e.g.
 			// 20240101 > 20231231.
-			if (iDate > iSaveDate && true == CanTwitter && 3 > TwitterBonusDailyCount)
+			if (iDate > iSaveDate && true == CanTwitter && GameSetting.MAX_DAILYTWITTER_BONUS > TwitterBonusDailyCount)
 			{
 				return false;
 			}
@@ -1099,8 +1098,8 @@ public class GameManager
 			Texture2D textureBonus = (Texture2D)Resources.Load(GetBonusImageName(GetTwitterBonus()));
 			objBonusIcon.renderer.material.mainTexture = textureBonus;
 
-			ExText szTextBonus = objTwitter.transform.FindChild("balloon").transform.FindChild("Text_Bonus").GetComponent<ExText>();
-			szTextBonus.SetText(GetBonusName(GetTwitterBonus()));
+			ExText txtBonus = objTwitter.transform.FindChild("balloon").transform.FindChild("Text_Bonus").GetComponent<ExText>();
+			txtBonus.SetText(GetBonusName(GetTwitterBonus()));
 
 			if (true == bResult)
 			{
@@ -1127,7 +1126,7 @@ public class GameManager
 				CanFaceBook = false;
 				// After three Facebook bonuses, today is stored as the lock day and the cycle
 				// counters reset.
-				if(3 <= FacebookBonusDailyCount)
+				if(GameSetting.MAX_DAILYFACEBOOK_BONUS <= FacebookBonusDailyCount)
 				{
 					string szDate = System.DateTime.Now.ToString("yyyyMMdd");
 					int iDate = int.Parse(szDate);
@@ -1163,7 +1162,7 @@ public class GameManager
 			
 			// Same rule as the Twitter bonus: the bonus is open only after the lock day has
 			// passed, while posting is allowed, and with fewer than 3 bonuses in the cycle.
-			if (iDate > iSaveDate && true == CanFaceBook && 3 > FacebookBonusDailyCount)
+			if (iDate > iSaveDate && true == CanFaceBook && GameSetting.MAX_DAILYFACEBOOK_BONUS > FacebookBonusDailyCount)
 			{
 				return false;
 			}
@@ -1175,8 +1174,7 @@ public class GameManager
 
 	public void FacebookFeed(FEEDMESSAGE fFeed, string strTitle, string strCaption, string strDescription, string strCount = "1")
 	{
-		int iFeed = (int)fFeed;
-		string strPicture = m_DataFacebookmessage.GetFacebookMessage(iFeed, strCount);
+		string strPicture = m_DataFacebookmessage.GetFacebookMessage((int)fFeed, strCount);
 
 		Debug.LogWarning("FacebookFeed");
 		
@@ -1242,8 +1240,8 @@ public class GameManager
 			Texture2D textureBonus = (Texture2D)Resources.Load(GetBonusImageName(GetFaceBookBonus()));
 			objBonusIcon.renderer.material.mainTexture = textureBonus;
 			
-			ExText szTextBonus = objFaceBook.transform.FindChild("balloon").transform.FindChild("Text_Bonus").GetComponent<ExText>();
-			szTextBonus.SetText(GetBonusName(GetFaceBookBonus()));
+			ExText txtBonus = objFaceBook.transform.FindChild("balloon").transform.FindChild("Text_Bonus").GetComponent<ExText>();
+			txtBonus.SetText(GetBonusName(GetFaceBookBonus()));
 
 			objFaceBook.animation.Play("Facebook_Bonus");
 		}
@@ -1260,7 +1258,7 @@ public class GameManager
 
 	public void SetFeedBonus(GameObject objFeedBonus, SnsBonusData fData)
 	{
-		ExText szText = objFeedBonus.transform.FindChild("Animation").transform.FindChild("Text_Message").GetComponent<ExText>();
+		ExText txtMessage = objFeedBonus.transform.FindChild("Animation").transform.FindChild("Text_Message").GetComponent<ExText>();
 		GameObject objItem = objFeedBonus.transform.FindChild("Animation").transform.FindChild("UI_Item").gameObject;
 
 		string strFileName = "Textures/Supply/UI_supplies_01";
@@ -1269,19 +1267,19 @@ public class GameManager
 		// the text and icon.
 		if (0 < fData.m_iBonus_Gp)
 		{
-			szText.SetText(fData.m_iBonus_Gp.ToString() + "GP");
+			txtMessage.SetText(fData.m_iBonus_Gp.ToString() + "GP");
 			strFileName = "Textures/Supply/UI_supplies_04";
 		}
 		
 		if (0 < fData.m_iBonus_Granade)
 		{
-			szText.SetText(Language.Get("ingame_grenade"));
+			txtMessage.SetText(Language.Get("ingame_grenade"));
 			strFileName = "Textures/Supply/UI_supplies_01";
 		}
 		
 		if (0 < fData.m_iBonus_Bullet)
 		{
-			szText.SetText(Language.Get("ingame_bullettime"));
+			txtMessage.SetText(Language.Get("ingame_bullettime"));
 			strFileName = "Textures/Supply/UI_supplies_02";
 		}
 
@@ -1688,9 +1686,9 @@ public class GameManager
 			// The 8-minute refill timer only starts when stamina drops from full (5) to 4.
 			// Spending from a higher count, or skipping straight past 4, leaves GoalTime as it
 			// was.
-			if (5 == Stamina && 4 == value)
+			if (GameSetting.MAX_STAMINA == Stamina && GameSetting.STARTTIME_STAMINA == value)
 			{
-				GoalTime = System.DateTime.Now.AddMinutes(8);
+				GoalTime = System.DateTime.Now.AddMinutes(GameSetting.MAX_STAMINATIME);
 			}
 
 			PlayerPrefs.SetInt("Stamina", value);
@@ -1709,9 +1707,9 @@ public class GameManager
 	
 	public void RefillStamina()
 	{
-		if (5 > Stamina)
+		if (GameSetting.MAX_STAMINA > Stamina)
 		{
-			Stamina = 5;
+			Stamina = GameSetting.MAX_STAMINA;
 		}
 	}
 
@@ -1723,7 +1721,7 @@ public class GameManager
 			// text. The setter must keep that format or Convert.ToInt64 will throw here.
 			if (false == PlayerPrefs.HasKey("GoalTime"))
 			{
-				System.DateTime dtRealTime = System.DateTime.Now.AddMinutes(8);
+				System.DateTime dtRealTime = System.DateTime.Now.AddMinutes(GameSetting.MAX_STAMINATIME);
 				PlayerPrefs.SetString("GoalTime", dtRealTime.ToBinary().ToString());
 			}
 
@@ -1746,18 +1744,18 @@ public class GameManager
 			{
 				// The next goal is set before stamina is raised, so the timer restarts from now.
 				// Any time left over within the current 8-minute tick is dropped.
-				GoalTime = System.DateTime.Now.AddMinutes(8);
-				if (5 > Stamina)
+				GoalTime = System.DateTime.Now.AddMinutes(GameSetting.MAX_STAMINATIME);
+				if (GameSetting.MAX_STAMINA > Stamina)
 				{
 					// Refill count: ticks elapsed past the goal plus one for the goal itself.
 					// TotalMinutes is negative here, so Abs is needed. Example: 20 minutes overdue
 					// gives 20/8 = 2, plus 1, so 3 stamina, capped at 5.
-					int iTime = System.Math.Abs((int)sTimeSpan.TotalMinutes / 8) + 1;
-					int iStamina = Stamina + iTime;
+					int iRefill = System.Math.Abs((int)sTimeSpan.TotalMinutes / GameSetting.MAX_STAMINATIME) + 1;
+					int iStamina = Stamina + iRefill;
 
-					if (5 < iStamina)
+					if (GameSetting.MAX_STAMINA < iStamina)
 					{
-						iStamina = 5;
+						iStamina = GameSetting.MAX_STAMINA;
 					}
 
 					Stamina = iStamina;
@@ -1768,7 +1766,7 @@ public class GameManager
 
 			string strTime = string.Empty;
 
-			if (5 > Stamina)
+			if (GameSetting.MAX_STAMINA > Stamina)
 			{
 				strTime = string.Format("{0:00}:{1:00}", sTimeSpan.Minutes, sTimeSpan.Seconds);
 			}
@@ -1877,7 +1875,7 @@ public class GameManager
 		set
 		{
 			int iValue = value;
-			if (5 < iValue) { iValue = 5; }
+			if (GameSetting.MAX_DAILYBUFF < iValue) { iValue = GameSetting.MAX_DAILYBUFF; }
 
 			EncryptedPlayerPrefs.SetInt("SurvivalDailyBuff", iValue);
 		}
