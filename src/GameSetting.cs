@@ -285,27 +285,27 @@ public class GameSetting
         {
             if (Idata.bConsume)
             {
-                int iTemp = 0;
+                int iCount = 0;
                 // Only consumable types 6, 7 and 11 have a stored count; any other consumable
                 // shows 0.
-                if (Idata.iType == 6)
+                if (Idata.iType == (int)ITEM.ITEM_BULLETTIME)
                 {
-                    iTemp = GameManager.instance.BlitTime;
+                    iCount = GameManager.instance.BlitTime;
                 }
-                else if (Idata.iType == 7)
+                else if (Idata.iType == (int)ITEM.ITEM_GRENADE)
                 {
-                    iTemp = GameManager.instance.Grenade;
+                    iCount = GameManager.instance.Grenade;
                 }
-                else if (Idata.iType == 11)
+                else if (Idata.iType == (int)ITEM.ITEM_STAMINA)
                 {
-                    iTemp = GameManager.instance.Stamina;
+                    iCount = GameManager.instance.Stamina;
                 }
                 // Counts are capped at 999 to fit the label, matching the MAXVIEW limits above.
-                if (999 < iTemp)
+                if (999 < iCount)
                 {
-                    iTemp = 999;
+                    iCount = 999;
                 }
-                gObj.transform.FindChild("Text_ItemText").GetComponent<TextMesh>().text = iTemp.ToString();
+                gObj.transform.FindChild("Text_ItemText").GetComponent<TextMesh>().text = iCount.ToString();
             }
             else
             {
@@ -315,19 +315,19 @@ public class GameSetting
     }
     public bool IsLevelUpItem(SItem sItem)
     {
-        if (sItem.iType == 4)
+        if (sItem.iType == (int)ITEM.ITEM_GUNDAMAGEUP)
         {
             return true;
         }
-        if (sItem.iType == 5)
+        if (sItem.iType == (int)ITEM.ITEM_HEALTHUP)
         {
             return true;
         }
-        if (sItem.iType == 3)
+        if (sItem.iType == (int)ITEM.ITEM_RATEOFFIRE)
         {
             return true;
         }
-        if(sItem.iType == 9)
+        if(sItem.iType == (int)ITEM.ITEM_GP_PLUS)
         {
             return true;
         }
@@ -339,19 +339,19 @@ public class GameSetting
     /// </summary>
     public bool IsMaxLevel(SItem sItem)
     {
-        if (sItem.iType == 4 && sItem.iId == MAXITEM_LEVELUP)
+        if (sItem.iType == (int)ITEM.ITEM_GUNDAMAGEUP && sItem.iId == MAXITEM_LEVELUP)
         {
             return true;
         }
-        if (sItem.iType == 5 && sItem.iId == MAXITEM_LEVELUP)
+        if (sItem.iType == (int)ITEM.ITEM_HEALTHUP && sItem.iId == MAXITEM_LEVELUP)
         {
             return true;
         }
-        if (sItem.iType == 3 && sItem.iId == 3)
+        if (sItem.iType == (int)ITEM.ITEM_RATEOFFIRE && sItem.iId == MAXITEM_LEVELUP_RATEOF_FIRE)
         {
             return true;
         }
-        if (sItem.iType == 9 && sItem.iId == 3)
+        if (sItem.iType == (int)ITEM.ITEM_GP_PLUS && sItem.iId == MAXITEM_LEVELUP_GPPLUS)
         {
             return true;
         }
@@ -506,19 +506,19 @@ public class GameSetting
         // to 18.
         int[] arrTrophy = GameSetting.instance.TrophyData;
 
-        int iScoreTrophy = 0;
-        int iHellGateTrophy = 0;
+        int iNightmareTrophy = 0;
+        int iHellTrophy = 0;
         int iInfernoTrophy = 0;
 
         // Trophy slots from index 3 up count toward nightmare, from 7 up toward hell, from 8 up
         // toward inferno, so higher scores feed every lower mode too.
         for (int i = 3; i < arrTrophy.Length; i++)
         {
-            iScoreTrophy += arrTrophy[i];
+            iNightmareTrophy += arrTrophy[i];
         }
         for (int i = 7; i < arrTrophy.Length; i++)
         {
-            iHellGateTrophy += arrTrophy[i];
+            iHellTrophy += arrTrophy[i];
         }
         for (int i = 8; i < arrTrophy.Length; i++)
         {
@@ -531,11 +531,11 @@ public class GameSetting
         {
             eReturn = HELLGATEMODE.INFERNO;
         }
-        else if (iHellGateTrophy >= MAXITEM_LEVELUP)
+        else if (iHellTrophy >= MAXITEM_LEVELUP)
         {
             eReturn = HELLGATEMODE.HELL;
         }
-        else if(iScoreTrophy >= MAXITEM_LEVELUP)
+        else if(iNightmareTrophy >= MAXITEM_LEVELUP)
         {
             eReturn = HELLGATEMODE.NIGHTMARE;
         }
@@ -713,10 +713,9 @@ public class GameSetting
                 ProgressLoad();
             }
             S_CURRENTSCENE = strScene;
-            AsyncOperation async = Application.LoadLevelAsync(strScene);
             // Yielding the AsyncOperation makes the coroutine resume only after the scene has
             // loaded.
-            yield return async;
+            yield return Application.LoadLevelAsync(strScene);
         }
         yield return null;
     }
