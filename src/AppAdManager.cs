@@ -44,10 +44,10 @@ public class AppAdManager : MonoBehaviour
     }
     public void Init()
     {
-        string hd = string.Empty;
+        string strMarket = string.Empty;
 
-        hd = "Google";
-        MARKET = hd;
+        strMarket = "Google";
+        MARKET = strMarket;
 
         SetAppADState();
 	}
@@ -289,8 +289,7 @@ public class AppAdManager : MonoBehaviour
 			
 			if (wTitle.error == null)
 			{
-				string strTitleText = wTitle.text;
-				LoadADTitleText(strTitleText);
+				LoadADTitleText(wTitle.text);
 			}
 		}
 		
@@ -301,15 +300,13 @@ public class AppAdManager : MonoBehaviour
 				
 			if (wResult.error == null)
 			{
-				string strResultText = wResult.text;
-				LoadADResultText(strResultText);
+				LoadADResultText(wResult.text);
 			}
 		}	
 	}
     public void LoadADTitleText(string strText)
     {
-        string strXmlStr = strText;
-        TinyXmlReader xmlReader = new TinyXmlReader(strXmlStr);
+        TinyXmlReader xmlReader = new TinyXmlReader(strText);
         while (xmlReader.Read())
         {
             if (xmlReader.tagName == "Notice" && xmlReader.isOpeningTag)
@@ -334,8 +331,7 @@ public class AppAdManager : MonoBehaviour
     }
     public void LoadADResultText(string strText)
     {
-        string strXmlStr = strText;
-        TinyXmlReader xmlReader = new TinyXmlReader(strXmlStr);
+        TinyXmlReader xmlReader = new TinyXmlReader(strText);
         while (xmlReader.Read())
         {
             if (xmlReader.tagName == "Notice" && xmlReader.isOpeningTag)
@@ -360,9 +356,7 @@ public class AppAdManager : MonoBehaviour
     }
     public void LoadAdData(string strText)
     {
-        string strXmlStr = strText;
-        
-        TinyXmlReader xmlReader = new TinyXmlReader(strXmlStr);
+        TinyXmlReader xmlReader = new TinyXmlReader(strText);
         while (xmlReader.Read())
         {
             if (xmlReader.tagName == "AppAdData" && xmlReader.isOpeningTag)
@@ -376,8 +370,8 @@ public class AppAdManager : MonoBehaviour
                     }
                     if (xmlReader.tagName == "State" && xmlReader.isOpeningTag)
                     {
-                        string bTemp = System.Convert.ToString(xmlReader.content);
-                        if ("true" == bTemp)
+                        string strState = System.Convert.ToString(xmlReader.content);
+                        if ("true" == strState)
                         {
                             tempData.bState = true;
                         }
@@ -388,8 +382,8 @@ public class AppAdManager : MonoBehaviour
                     }
                     if (xmlReader.tagName == "Sound" && xmlReader.isOpeningTag)
 					{
-						string bSoundTemp = System.Convert.ToString(xmlReader.content);
-						if("true" == bSoundTemp)
+						string strSound = System.Convert.ToString(xmlReader.content);
+						if("true" == strSound)
 						{
 							tempData.bSound = true;
 						}
@@ -518,9 +512,9 @@ public class AppAdManager : MonoBehaviour
     /// </summary>
     public string IsType()
     {
-        string temp = GameSetting.instance.S_CURRENTSCENE;
+        string strScene = GameSetting.instance.S_CURRENTSCENE;
         string sType = string.Empty;
-        switch (temp)
+        switch (strScene)
         {
             case "Title":
                 sType = "Title";
