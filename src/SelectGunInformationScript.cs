@@ -155,14 +155,14 @@ public class SelectGunInformationScript : MonoBehaviour
 
         bool bHell = true;
         bool bGold = true;
-        for (int i = 0; i < 30; i++)
+        for (int i = 0; i < GameSetting.MAX_GAMESTAGE; i++)
         {
-            int iAchievementGrade = GameManager.instance.GetStgageGrade(GameManager.instance.Set, i + 1);
-            if (4 != iAchievementGrade)
+            int iStageGrade = GameManager.instance.GetStgageGrade(GameManager.instance.Set, i + 1);
+            if ((int)GRADE.GRADE_S != iStageGrade)
             {
                 bGold = false;
             }
-            if (-1 == iAchievementGrade)
+            if ((int)GRADE.GRADE_NON == iStageGrade)
             {
                 bGold = false;
                 bHell = false;
@@ -341,7 +341,7 @@ public class SelectGunInformationScript : MonoBehaviour
     /// </summary>
     void ItemPurchaseSuccessView(string transaction)
     {
-        if (10 == GameManager.instance.GetIdItem(transaction).iType)
+        if ((int)ITEM.ITEM_GUN == GameManager.instance.GetIdItem(transaction).iType)
         {
             GunData gd = GunManager.instance.GetGunData(string.Empty);
             PopUpManager.instance.CreatePopUp(POPUP_CATEGORY.GUNINFO, this.gameObject, string.Empty);
@@ -367,7 +367,7 @@ public class SelectGunInformationScript : MonoBehaviour
             // in ItemPurchaseSuccessView.
             if (0 != gd.iItemNumber)
             {
-                SItem item = GameManager.instance.GetItem(10, gd.iItemNumber);
+                SItem item = GameManager.instance.GetItem((int)ITEM.ITEM_GUN, gd.iItemNumber);
 
                 // An item already bought is not sent to the store again.
                 if (item.Purchased)
