@@ -145,15 +145,15 @@ public class HellGateRewardScript : CommonSocialFeedScript
 			// The bonus is built in order: base from kills, then the equipped item's rate, then
 			// the dissemination mode, then the tier and mode factor. Each step truncates to int.
 			m_iGpPlus = GameManager.instance.HellGateClearBonusGp(iKill);
-			SItem item = GameManager.instance.ItemData[9];
+			SItem item = GameManager.instance.ItemData[(int)ITEM.ITEM_GP_PLUS];
 			item = GameManager.instance.GetLevelUpItem(item);
 
 			// With fRate 0.2, a base of 1000 becomes 1200.
 			if(item.Equip == true)
 			{ 
-				float fneed = (float)m_iGpPlus;
-				fneed = fneed * (1f + item.fRate);
-				m_iGpPlus = (int)fneed;
+				float fGpPlus = (float)m_iGpPlus;
+				fGpPlus = fGpPlus * (1f + item.fRate);
+				m_iGpPlus = (int)fGpPlus;
 				txtGp.SetText(Language.Get("result_gpplus") + (item.fRate*100f).ToString() + "% " + Language.Get("result_gpplus1"));
 
 				GameObject obj = GameObject.Instantiate(m_objSmallItem) as GameObject;
@@ -198,11 +198,11 @@ public class HellGateRewardScript : CommonSocialFeedScript
 			// The empty name returns some gun's data. Only its tier is used to pick the row below.
 			GunData gData = GunManager.instance.GetGunData(string.Empty);
 
-			int iRow = (int)GameManager.instance.HellGateMode;
-			int iColumn = (int)gData.iTier;
+			int iMode = (int)GameManager.instance.HellGateMode;
+			int iTier = gData.iTier;
 
 			// HellGateMode must stay in 0 to 3 and iTier in 0 to 5, or the array access throws.
-			float fScore = HellGateModeTierScore[iColumn, iRow];
+			float fScore = HellGateModeTierScore[iTier, iMode];
 
 			m_iGpPlus = (int)(m_iGpPlus * fScore);
 
@@ -287,17 +287,17 @@ public class HellGateRewardScript : CommonSocialFeedScript
 						audio.Play();
 						
 						// 메세지
-						string msg0 = "HellGate Reward";
+						string strTitle = "HellGate Reward";
 						// The Facebook and Twitter texts are assembled identically from the kill
 						// count and the final bonus after all multipliers.
-						string msg1 = Language.Get("popup_hellgatereward_feed1") + 
+						string strFeed = Language.Get("popup_hellgatereward_feed1") + 
 							GameSetting.instance.CommaCount(ZombieManagerScript.ResultGameData.iCountZombieKill) + 
 								Language.Get("popup_hellgatereward_feed2") + 
 									GameSetting.instance.CommaCount(m_iGpPlus) + 
 									Language.Get("popup_hellgatereward_feed3");
 						GameManager.instance.FacebookFeed(FEEDMESSAGE.FEED_HELLGATE, 
-						                                  msg0, 
-						                                  msg1, 
+						                                  strTitle, 
+						                                  strFeed, 
 						                                  string.Empty, 
 						                                  "1");
 						
@@ -315,13 +315,13 @@ public class HellGateRewardScript : CommonSocialFeedScript
 						audio.Play();
 						
 						// 메세지
-						string msg0 = "HellGate Reward";
-						string msg1 = Language.Get("popup_hellgatereward_feed1") + 
+						string strTitle = "HellGate Reward";
+						string strFeed = Language.Get("popup_hellgatereward_feed1") + 
 							GameSetting.instance.CommaCount(ZombieManagerScript.ResultGameData.iCountZombieKill) + 
 									Language.Get("popup_hellgatereward_feed2") + 
 									GameSetting.instance.CommaCount(m_iGpPlus) + 
 									Language.Get("popup_hellgatereward_feed3");
-						GameManager.instance.TwitterFeed(FEEDMESSAGE.FEED_HELLGATE, msg1);
+						GameManager.instance.TwitterFeed(FEEDMESSAGE.FEED_HELLGATE, strFeed);
 						
 						//싱글이면 해준다.
 						if(GameManager.instance.Test() == true)
