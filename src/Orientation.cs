@@ -25,7 +25,7 @@ public class Orientation : MonoBehaviour {
         GameSetting.instance.CleanPush();
         iPhoneSettings.screenCanDarken = false;
         Screen.sleepTimeout = 0;
-        Application.targetFrameRate = 60;
+        Application.targetFrameRate = GameSetting.FPS;
 
         // 테스트 모드 작동
         if (GameManager.instance.Test())
@@ -116,9 +116,9 @@ public class Orientation : MonoBehaviour {
             // ahead. Pausing at 20:00 gives 22 h (79200 s); pausing at 09:00 gives 33 h (118800
             // s).
             DateTime TimeDaily = System.DateTime.Now.AddDays((double)1);
-            DateTime Time = new DateTime(TimeDaily.Year, TimeDaily.Month, TimeDaily.Day, 18, 0, 0);
-            TimeSpan temp = Time - System.DateTime.Now;
-            GameSetting.instance.SetPushDaily((int)temp.TotalSeconds, Language.Get("notice_push_popup04"), "GunZombie:Halloween", PushList.DAILYREWARD);
+            DateTime dtDailyPush = new DateTime(TimeDaily.Year, TimeDaily.Month, TimeDaily.Day, 18, 0, 0);
+            TimeSpan tsDailyPush = dtDailyPush - System.DateTime.Now;
+            GameSetting.instance.SetPushDaily((int)tsDailyPush.TotalSeconds, Language.Get("notice_push_popup04"), "GunZombie:Halloween", PushList.DAILYREWARD);
         }
         else
         {
