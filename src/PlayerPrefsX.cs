@@ -122,34 +122,34 @@ public static class PlayerPrefsX {
 		
 		if (PlayerPrefs.HasKey(key)) {
 			int iSize = PlayerPrefsX.GetIntArray(key).Length;
-			int[] DefaultArray = PlayerPrefsX.GetIntArray(key);
+			int[] storedArray = PlayerPrefsX.GetIntArray(key);
 			// A shorter stored array is padded with defaultValue to defaultSize and saved back; a
 			// longer one is left as is. For example, "4|7" with default 0 and size 4 is saved as
 			// "4|7|0|0".
 			if (iSize < defaultSize)
 			{
-				int[] defaultIntArray = new int[defaultSize];
+				int[] paddedArray = new int[defaultSize];
 				for (int i = 0; i < defaultSize; i++)
 				{
 					if (i < iSize)
 					{
-						defaultIntArray[i] = DefaultArray[i];
+						paddedArray[i] = storedArray[i];
 
 					}
 					else
 					{
-						defaultIntArray[i] = defaultValue;
+						paddedArray[i] = defaultValue;
 					}
 				}
-				PlayerPrefsX.SetIntArray(key, defaultIntArray);
+				PlayerPrefsX.SetIntArray(key, paddedArray);
 			}
 			return PlayerPrefsX.GetIntArray(key);
 		}
-		int[] defaultIntArray2 = new int[defaultSize];
+		int[] defaultIntArray = new int[defaultSize];
 		for (int i = 0; i < defaultSize; i++) {
-			defaultIntArray2[i] = defaultValue;
+			defaultIntArray[i] = defaultValue;
 		}
-		return defaultIntArray2;
+		return defaultIntArray;
 	}
 	
 	#endregion
