@@ -7,28 +7,28 @@ using System.Collections;using System.Collections.Generic;
 /// </summary>
 public class ShotGunScript : GunScript {
 	
-	private const float Value = 40f;
+	private const float SPREAD = 40f;
 	
-	private int HitCount = 0;
+	private int m_iEffectIndex = 0;
 	
 	private GameObject m_objZombieManager;
 	
 	private GameObject[] m_objGunEffect = new GameObject[2];
 	
 	/// <summary>
-	/// Grid points are Value (40) pixels apart; with a 960x640 screen the corners are (440,360) and
+	/// Grid points are SPREAD (40) pixels apart; with a 960x640 screen the corners are (440,360) and
 	/// (520,280). Screen size is read once when the field is initialised.
 	/// </summary>
 	protected Vector3[] arrVec = new Vector3[] {
-		new Vector3(Screen.width / 2 - Value, Screen.height / 2 + Value, 0),
-		new Vector3(Screen.width / 2, Screen.height / 2 + Value, 0),
-		new Vector3(Screen.width / 2 + Value, Screen.height / 2 + Value, 0),
-		new Vector3(Screen.width / 2 - Value, Screen.height / 2, 0),
+		new Vector3(Screen.width / 2 - SPREAD, Screen.height / 2 + SPREAD, 0),
+		new Vector3(Screen.width / 2, Screen.height / 2 + SPREAD, 0),
+		new Vector3(Screen.width / 2 + SPREAD, Screen.height / 2 + SPREAD, 0),
+		new Vector3(Screen.width / 2 - SPREAD, Screen.height / 2, 0),
 		new Vector3(Screen.width / 2, Screen.height / 2, 0),
-		new Vector3(Screen.width / 2 + Value, Screen.height / 2, 0),
-		new Vector3(Screen.width / 2 - Value, Screen.height / 2 - Value, 0),
-		new Vector3(Screen.width / 2, Screen.height / 2 - Value, 0),
-		new Vector3(Screen.width / 2 + Value, Screen.height / 2 - Value, 0)};
+		new Vector3(Screen.width / 2 + SPREAD, Screen.height / 2, 0),
+		new Vector3(Screen.width / 2 - SPREAD, Screen.height / 2 - SPREAD, 0),
+		new Vector3(Screen.width / 2, Screen.height / 2 - SPREAD, 0),
+		new Vector3(Screen.width / 2 + SPREAD, Screen.height / 2 - SPREAD, 0)};
 	
 	protected ArrayList m_arrHitHeadShot = new ArrayList();
 	
@@ -109,22 +109,22 @@ public class ShotGunScript : GunScript {
 					// Pickup amount in survival mode is 40% of the gun's total bullets, e.g. 30
 					// bullets gives 12; otherwise it is twice the total, e.g. 60.
 					int iTotalCount = m_iShellTotalCount;
-					int iRand = 0;
+					int iPickup = 0;
 					if(GameSet.GameMode == GAMEMODE.GAME_HELLGATE)
 					{
-						iRand = (int)(m_CurrentdataGun.iTotalBullet * 0.4f);
+						iPickup = (int)(m_CurrentdataGun.iTotalBullet * 0.4f);
 					}
 					else
 					{
-						iRand += m_CurrentdataGun.iTotalBullet * 2;
+						iPickup += m_CurrentdataGun.iTotalBullet * 2;
 					}
 					
-					iTotalCount += iRand;
+					iTotalCount += iPickup;
 
 					// With free reload the pickup also goes straight into the loaded shell count.
 					if(m_bReloadFree == true)
 					{
-						m_iShellCount += iRand;
+						m_iShellCount += iPickup;
 						if(m_txtShellCount)
 							m_txtShellCount.text = m_iShellCount.ToString();
 					}
@@ -180,8 +180,7 @@ public class ShotGunScript : GunScript {
 		}
 		else
 		{
-			string strBerserk = strShot + "_b1";
-			objGun.animation.Play(strBerserk);
+			objGun.animation.Play(strShot + "_b1");
 		}
 		
 		DecreaseShell();
@@ -218,14 +217,14 @@ public class ShotGunScript : GunScript {
 			}
 		}
 	
-		m_objGunEffect[HitCount].transform.position = vPos;
-		m_objGunEffect[HitCount].transform.GetChild(0).animation.Play("ZombieDamage2");
+		m_objGunEffect[m_iEffectIndex].transform.position = vPos;
+		m_objGunEffect[m_iEffectIndex].transform.GetChild(0).animation.Play("ZombieDamage2");
 		
 		
-		++HitCount;
-		if(HitCount >= 2)
+		++m_iEffectIndex;
+		if(m_iEffectIndex >= 2)
 		{
-			HitCount = 0;
+			m_iEffectIndex = 0;
 		}
 	}
 	
