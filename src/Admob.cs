@@ -58,8 +58,7 @@ public class Admob : MonoBehaviour
             transform = { parent = trans }
         };
 
-        Admob admob = obj.AddComponent<Admob>();
-        return admob;
+        return obj.AddComponent<Admob>();
     }
 
     void Awake()
