@@ -58,9 +58,7 @@ public class PopUpTrophyScript : CommonSocialFeedScript {
 			{		
 				RaycastHit hit;
 
-				Vector3 touchPos = touch.position;
-
-				Ray ray = m_cCamera.ScreenPointToRay(touchPos);
+				Ray ray = m_cCamera.ScreenPointToRay(touch.position);
 				if(Physics.Raycast(ray, out hit)) 
 				{
 					if("Ok" == hit.collider.gameObject.name)
@@ -74,7 +72,7 @@ public class PopUpTrophyScript : CommonSocialFeedScript {
 						audio.Play();	
 
 						// This string is passed in the link-argument position of FacebookFeed.
-						string strDownloadUrl = "Achieved Trophy";
+						string strTitle = "Achieved Trophy";
 						
 						string strMessage = Language.Get("popup_trophy_feed1")
 										  + GameSetting.instance.CommaCount(ZombieManagerScript.ResultGameData.iCountZombieKill)
@@ -86,9 +84,9 @@ public class PopUpTrophyScript : CommonSocialFeedScript {
 										  + Language.Get("popup_trophy_feed5");
 						
 						
-						string strCaption = GameSetting.instance.GetScoreName(GameManager.instance.CurrentHellGateScore);
+						string strScoreName = GameSetting.instance.GetScoreName(GameManager.instance.CurrentHellGateScore);
 						
-						GameManager.instance.FacebookFeed(FEEDMESSAGE.FEED_TROPHY,strDownloadUrl, strMessage, string.Empty,strCaption);
+						GameManager.instance.FacebookFeed(FEEDMESSAGE.FEED_TROPHY,strTitle, strMessage, string.Empty,strScoreName);
 						
 						// In test mode the completion handler runs immediately instead of waiting
 						// for the feed result.
