@@ -18,47 +18,47 @@ public class NoticeTextDataScript:MonoBehaviour
     /// </summary>
     public ArrayList GetADText(string strLanguage)
     {
-        ArrayList strTextData = new ArrayList();
+        ArrayList arrTextData = new ArrayList();
 
         for(int i = 0; i < arrAllADTextData.Count; i++)
         {
             TNotice Notice = (TNotice)arrAllADTextData[i];
-            if ("EN" == strLanguage) { strTextData.Add(Notice.EN); }
-            else if ("KO" == strLanguage) { strTextData.Add(Notice.KR); }
-            else if ("JA" == strLanguage) { strTextData.Add(Notice.JA); }
-            else if ("CH" == strLanguage || "ZH" == strLanguage) { strTextData.Add(Notice.CH); }
-            else if ("DE" == strLanguage) { strTextData.Add(Notice.DE); }
-            else if ("FR" == strLanguage) { strTextData.Add(Notice.FR); }
-            else if ("PT" == strLanguage) { strTextData.Add(Notice.PT); }
-            else if ("RU" == strLanguage) { strTextData.Add(Notice.RU); }
-            else if ("ES" == strLanguage) { strTextData.Add(Notice.ES); }
+            if ("EN" == strLanguage) { arrTextData.Add(Notice.EN); }
+            else if ("KO" == strLanguage) { arrTextData.Add(Notice.KR); }
+            else if ("JA" == strLanguage) { arrTextData.Add(Notice.JA); }
+            else if ("CH" == strLanguage || "ZH" == strLanguage) { arrTextData.Add(Notice.CH); }
+            else if ("DE" == strLanguage) { arrTextData.Add(Notice.DE); }
+            else if ("FR" == strLanguage) { arrTextData.Add(Notice.FR); }
+            else if ("PT" == strLanguage) { arrTextData.Add(Notice.PT); }
+            else if ("RU" == strLanguage) { arrTextData.Add(Notice.RU); }
+            else if ("ES" == strLanguage) { arrTextData.Add(Notice.ES); }
         }
 
-        return strTextData;
+        return arrTextData;
     }
 
     /// <summary>
     /// Same language mapping as GetADText, but applied to the notice texts.
     /// </summary>
-    public ArrayList GetNoticeText(string Language)
+    public ArrayList GetNoticeText(string strLanguage)
     {
-        ArrayList strTextData = new ArrayList();
+        ArrayList arrTextData = new ArrayList();
 
         for (int i = 0; i < arrAllTextData.Count; i++)
         {
             TNotice Notice = (TNotice)arrAllTextData[i];
-            if ("EN" == Language) { strTextData.Add(Notice.EN); }
-            else if ("KO" == Language) { strTextData.Add(Notice.KR); }
-            else if ("JA" == Language) { strTextData.Add(Notice.JA); }
-            else if ("CH" == Language || "ZH" == Language) { strTextData.Add(Notice.CH); }
-            else if ("DE" == Language) { strTextData.Add(Notice.DE); }
-            else if ("FR" == Language) { strTextData.Add(Notice.FR); }
-            else if ("PT" == Language) { strTextData.Add(Notice.PT); }
-            else if ("RU" == Language) { strTextData.Add(Notice.RU); }
-            else if ("ES" == Language) { strTextData.Add(Notice.ES); }
+            if ("EN" == strLanguage) { arrTextData.Add(Notice.EN); }
+            else if ("KO" == strLanguage) { arrTextData.Add(Notice.KR); }
+            else if ("JA" == strLanguage) { arrTextData.Add(Notice.JA); }
+            else if ("CH" == strLanguage || "ZH" == strLanguage) { arrTextData.Add(Notice.CH); }
+            else if ("DE" == strLanguage) { arrTextData.Add(Notice.DE); }
+            else if ("FR" == strLanguage) { arrTextData.Add(Notice.FR); }
+            else if ("PT" == strLanguage) { arrTextData.Add(Notice.PT); }
+            else if ("RU" == strLanguage) { arrTextData.Add(Notice.RU); }
+            else if ("ES" == strLanguage) { arrTextData.Add(Notice.ES); }
         }
 
-        return strTextData;
+        return arrTextData;
     }
 
     /// <summary>
