@@ -33,32 +33,32 @@ public class ZombieRespawnScript : ZombieScript {
 		Vector3	vPos = transform.position;
 		for( int i = 0; i < m_iCount; ++i )
 		{
-			Vector3 vTemp = vPos;
+			Vector3 vSpawnPos = vPos;
 			
-			vTemp.x += Random.RandomRange ( -0.3f, 0.3f );
-			vTemp.z += Random.RandomRange ( -0.3f, 0.3f );
+			vSpawnPos.x += Random.RandomRange ( -0.3f, 0.3f );
+			vSpawnPos.z += Random.RandomRange ( -0.3f, 0.3f );
 			
-			GameSet.instance.CheckZombieSide( ref vTemp );
+			GameSet.instance.CheckZombieSide( ref vSpawnPos );
 			
 			//spanw zombie
-			GameObject gTemp = ( GameObject ) Instantiate ( m_objRespawnZombie, vTemp, m_objRespawnZombie.transform.rotation );
-			gTemp.SendMessage ( "SetManager", m_objZombieManager );
-			gTemp.SendMessage ( "SetiD", 1 );
-			gTemp.SendMessage ( "SetMove", m_zMove );
-			gTemp.SendMessage ( "SetOrganic", m_iOrganic );
-			gTemp.SendMessage ( "SetUser", m_objUser );
+			GameObject objZombie = ( GameObject ) Instantiate ( m_objRespawnZombie, vSpawnPos, m_objRespawnZombie.transform.rotation );
+			objZombie.SendMessage ( "SetManager", m_objZombieManager );
+			objZombie.SendMessage ( "SetiD", 1 );
+			objZombie.SendMessage ( "SetMove", m_zMove );
+			objZombie.SendMessage ( "SetOrganic", m_iOrganic );
+			objZombie.SendMessage ( "SetUser", m_objUser );
 			
-			gTemp.SendMessage ( "ViewTime", (object)0f );
-			gTemp.SendMessage ( "ViewOrganic", m_iOrganic );
+			objZombie.SendMessage ( "ViewTime", (object)0f );
+			objZombie.SendMessage ( "ViewOrganic", m_iOrganic );
 			
-			gTemp.transform.parent = m_objZombieManager.transform;
+			objZombie.transform.parent = m_objZombieManager.transform;
 			
-			gTemp.animation.Play ( m_strTargetRespawn );
+			objZombie.animation.Play ( m_strTargetRespawn );
 			
-			gTemp.SendMessage ( "SetMoveSpeedRespawn", 1 );
+			objZombie.SendMessage ( "SetMoveSpeedRespawn", 1 );
 			
-			ZombieScript tScript = ( ZombieScript ) gTemp.GetComponent ( "ZombieScript" ) as ZombieScript;
-			tScript.Energy /= 2f;
+			ZombieScript zombieScript = ( ZombieScript ) objZombie.GetComponent ( "ZombieScript" );
+			zombieScript.Energy /= 2f;
 			
 			yield return null;
 		}
