@@ -43,11 +43,11 @@ public class ViewMissionScript : MonoBehaviour
             {
                 exText.SetText("Special Stage");
             }
-            else if(GameManager.instance.Stage % 10 == 0)// The bonus round
+            else if(GameManager.instance.Stage % GameSet.BOSS_STAGE == 0)// The bonus round
             {
                 // Stage 10, 20 ... 50 maps to column 0 to 4 and set 1 to 3 maps to row 0 to 2;
                 // stage 30 in set 2 gives [1, 2]. Other values go out of range.
-                int iColIndex = (int)(GameManager.instance.Stage / 10) - 1;
+                int iColIndex = GameManager.instance.Stage / GameSet.BOSS_STAGE - 1;
                 int iRowIndex = GameManager.instance.Set - 1;
                 exText.SetText(Language.Get(arrMissionText[iRowIndex, iColIndex]));
             }
