@@ -22,8 +22,8 @@ public class SimGunScript : MonoBehaviour
             PlayerPrefs.SetInt(m_strSave, (int)GunColor.NONE);   
         }
 
-        int iNum = PlayerPrefs.GetInt(m_strSave);
-        GunColor eColor = (GunColor)iNum;
+        int iColor = PlayerPrefs.GetInt(m_strSave);
+        GunColor eColor = (GunColor)iColor;
 
         SetGunColor(eColor);
     }
@@ -63,8 +63,8 @@ public class SimGunScript : MonoBehaviour
 
     public bool CompareColor(GunColor eColor)
     {
-        int iNum = PlayerPrefs.GetInt(m_strSave);
-        if (iNum == (int)eColor)
+        int iColor = PlayerPrefs.GetInt(m_strSave);
+        if (iColor == (int)eColor)
         {
             return true;
         }
@@ -73,9 +73,9 @@ public class SimGunScript : MonoBehaviour
 
     public bool SetGunColor(GunColor eColor)
     {
-        Sprite[] arrObjs = GetComponentsInChildren<Sprite>();
+        Sprite[] arrSprites = GetComponentsInChildren<Sprite>();
 
-        foreach (Sprite sprite in arrObjs)
+        foreach (Sprite sprite in arrSprites)
         {
             if (sprite.name.Contains("shadow"))
             {
