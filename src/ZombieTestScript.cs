@@ -13,7 +13,7 @@ public class ZombieTestScript : ZombieScript
         m_fTime = 0.0f;
         m_bAppearance = true;
 
-        SItem stItem = GameManager.instance.ItemData[0];
+        SItem stItem = GameManager.instance.ItemData[(int)ITEM.ITEM_IRON_BULLET];
         m_bIronBullet = stItem.Equip;
         m_fWaitTimeAttack = 0.0f;
     }
