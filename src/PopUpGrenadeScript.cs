@@ -26,7 +26,7 @@ public class PopUpGrenadeScript : MonoBehaviour {
 		m_objSmallIcon	 = transform.FindChild("SmallItem").gameObject;
 		
 		// 타이머 오브젝트의 텍스쳐를 변경
-		m_objSmallIcon.renderer.material.mainTexture = GameSetting.instance.ItemIconTex(false, 7);		
+		m_objSmallIcon.renderer.material.mainTexture = GameSetting.instance.ItemIconTex(false, (int)ITEM.ITEM_GRENADE);		
 		
 		// 가격 설정
 		SetCharge();
@@ -55,20 +55,20 @@ public class PopUpGrenadeScript : MonoBehaviour {
 	void SetCharge()
 	{
 		// 아이템에 가격값을 끌어와 줍니다.
-		SItem item1 = GameManager.instance.GetItem(7, 1);
+		SItem item1 = GameManager.instance.GetItem((int)ITEM.ITEM_GRENADE, 1);
 		// Item indices are offset by one from the button names: index 1 shows on Store_Buy2, and
 		// so on; Update uses the same offset.
-		SItem item2 = GameManager.instance.GetItem(7, 2);
-		SItem item3 = GameManager.instance.GetItem(7, 3);
+		SItem item2 = GameManager.instance.GetItem((int)ITEM.ITEM_GRENADE, 2);
+		SItem item3 = GameManager.instance.GetItem((int)ITEM.ITEM_GRENADE, 3);
 		
 		//2,3,4값을 설정해줍니다(수량에 대해)
-		GameObject obj2 	= transform.FindChild("Store_Buy2").gameObject;
-		GameObject obj3 	= transform.FindChild("Store_Buy3").gameObject;
-		GameObject obj4 	= transform.FindChild("Store_Buy4").gameObject;
+		GameObject objBuyItem1 	= transform.FindChild("Store_Buy2").gameObject;
+		GameObject objBuyItem2 	= transform.FindChild("Store_Buy3").gameObject;
+		GameObject objBuyItem3 	= transform.FindChild("Store_Buy4").gameObject;
 		
-		obj2.transform.FindChild("Text_ItemPrice").GetComponent<ExText>().SetText(item1.strPrice);
-		obj3.transform.FindChild("Text_ItemPrice").GetComponent<ExText>().SetText(item2.strPrice);
-		obj4.transform.FindChild("Text_ItemPrice").GetComponent<ExText>().SetText(item3.strPrice);
+		objBuyItem1.transform.FindChild("Text_ItemPrice").GetComponent<ExText>().SetText(item1.strPrice);
+		objBuyItem2.transform.FindChild("Text_ItemPrice").GetComponent<ExText>().SetText(item2.strPrice);
+		objBuyItem3.transform.FindChild("Text_ItemPrice").GetComponent<ExText>().SetText(item3.strPrice);
 	}
 	
 	// 색구분 변경
@@ -200,7 +200,7 @@ public class PopUpGrenadeScript : MonoBehaviour {
 					// 구매
 					if("Store_Buy2" == hit.collider.gameObject.name)
 					{
-						SItem item = GameManager.instance.GetItem(7, 1);
+						SItem item = GameManager.instance.GetItem((int)ITEM.ITEM_GRENADE, 1);
 						
 						GameSetting.instance.PurchaseItem(item.strProductID, string.Empty);		
 						
@@ -211,7 +211,7 @@ public class PopUpGrenadeScript : MonoBehaviour {
 					// 구매
 					if("Store_Buy3" == hit.collider.gameObject.name)
 					{
-						SItem item = GameManager.instance.GetItem(7, 2);
+						SItem item = GameManager.instance.GetItem((int)ITEM.ITEM_GRENADE, 2);
 						
 						GameSetting.instance.PurchaseItem(item.strProductID, string.Empty);		
 						
@@ -223,7 +223,7 @@ public class PopUpGrenadeScript : MonoBehaviour {
 					// 구매
 					if("Store_Buy4" == hit.collider.gameObject.name)
 					{
-						SItem item = GameManager.instance.GetItem(7, 3);
+						SItem item = GameManager.instance.GetItem((int)ITEM.ITEM_GRENADE, 3);
 						
 						GameSetting.instance.PurchaseItem(item.strProductID, string.Empty);		
 						
