@@ -19,7 +19,7 @@ public class BackSoundScript : MonoBehaviour {
 			audio.clip = m_sndBack;
 			audio.Play ();
 			
-		} else if(GameManager.instance.Stage == 32){
+		} else if(GameManager.instance.Stage == GameSetting.HELLGATE_GAMESTAGE){
 			audio.loop = true;
 			audio.clip = m_sndHellGateBack;
 			audio.Play ();

@@ -54,7 +54,7 @@ public class EndScript : MonoBehaviour {
 			GameManager.instance.MissionPlayCount ++;
 					
 			//Normal
-			if(GameManager.instance.Stage != 0)
+			if(GameManager.instance.Stage != GameSetting.TUTORIAL_GAMESTAGE)
 			{					
 				GameSetting.instance.FastNextLevel(Camera.main.gameObject,"Result",gameObject);
 			}
