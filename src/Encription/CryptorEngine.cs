@@ -30,9 +30,7 @@ namespace Encription
 				
 			}
 			
-			string sEncryptedString = System.Convert.ToBase64String(EncryptedBytes);
-			
-			return sEncryptedString;		
+			return System.Convert.ToBase64String(EncryptedBytes);		
 		}
 				
 		
@@ -54,9 +52,7 @@ namespace Encription
 				
 			}
 			
-			string sDecryptedString = System.Text.Encoding.UTF8.GetString(EncryptedBytes);
-			
-			return sDecryptedString;		
+			return System.Text.Encoding.UTF8.GetString(EncryptedBytes);		
 		}
 	}
 }
