@@ -11,7 +11,7 @@ public class PopUpProfileMedalScript : MonoBehaviour {
 	Camera        m_cCamera;
 	public AudioClip    m_sndSelect; 
 
-	int ACT_NUMBER;
+	int m_iActNumber;
 
 	void Start(){
 		m_cCamera = transform.FindChild("Camera").GetComponent<Camera>();
@@ -26,7 +26,7 @@ public class PopUpProfileMedalScript : MonoBehaviour {
 	/// null.
 	/// </summary>
 	void OnStart(int iActNum){
-		ACT_NUMBER = iActNum;
+		m_iActNumber = iActNum;
 		SetObject();
 	}
 
@@ -35,21 +35,21 @@ public class PopUpProfileMedalScript : MonoBehaviour {
 
 		// 보이지 않는 오브젝트를 비활성화
 		for( int i=1 ; i<=5 ; i++ ){
-			if( i != ACT_NUMBER ){
+			if( i != m_iActNumber ){
 				GameObject objAct = transform.FindChild( "Act" + i.ToString() ).gameObject;
 				GameManager.instance.SetView( objAct, false );
 			}
 		}
 
 		// 문구 설정
-		GameObject parent = transform.FindChild( "Act" + ACT_NUMBER.ToString() ).gameObject;
+		GameObject parent = transform.FindChild( "Act" + m_iActNumber.ToString() ).gameObject;
 		ExText text = parent.transform.FindChild( "Text_Act" ).GetComponent<ExText>();
-		text.SetText( Language.Get("ui_act") + " " + ACT_NUMBER.ToString() );
+		text.SetText( Language.Get("ui_act") + " " + m_iActNumber.ToString() );
 
 		foreach( ObjectiveData oData in arrObjective ){
 			// Objectives from other acts are skipped; iGroup picks the Medal child, so every group
 			// number needs a matching child under the act.
-			if( oData.iSet != ACT_NUMBER ){ continue; }
+			if( oData.iSet != m_iActNumber ){ continue; }
 
 			GameObject objMedal = parent.transform.FindChild( "Medal" + oData.iGroup.ToString() ).gameObject;
 
@@ -58,7 +58,7 @@ public class PopUpProfileMedalScript : MonoBehaviour {
 
 			// The mission text key combines act, group and id, e.g. act 1, group 2, id 3 gives
 			// "hobjective1_2_3".
-			hobjectiveText.SetText( Language.Get( "hobjective" + ACT_NUMBER.ToString()  + "_" + oData.iGroup.ToString() + "_" + oData.iId.ToString() ) );
+			hobjectiveText.SetText( Language.Get( "hobjective" + m_iActNumber.ToString()  + "_" + oData.iGroup.ToString() + "_" + oData.iId.ToString() ) );
 			hobjectiveSupplyText.SetText( Language.Get("hobjectivesupply" + oData.iGroup.ToString() ) );
 			
 			//달성 못한 목표는 어둡게 처리
@@ -72,8 +72,7 @@ public class PopUpProfileMedalScript : MonoBehaviour {
 
 				GameObject objWindow = objMedal.transform.FindChild( "Window" ).gameObject;
 				Sprite spMedal = objWindow.transform.FindChild( "Medal" ).gameObject.GetComponent<Sprite>();
-				Color _color = new Color(0.4f, 0.4f, 0.4f, 1);
-				spMedal.SetColor( _color );
+				spMedal.SetColor( new Color(0.4f, 0.4f, 0.4f, 1) );
 				spMedal.SetLeftPixel();
 			}
 		}
