@@ -62,8 +62,8 @@ public class WeaponScript : MonoBehaviour
 	
 	void SetScript( bool bOn )
 	{
-		WeaponScript temp = GetComponent ( "WeaponScript" ) as WeaponScript;
-		temp.enabled = bOn;
+		WeaponScript sWeapon = GetComponent ( "WeaponScript" ) as WeaponScript;
+		sWeapon.enabled = bOn;
 	}
 	
 	void Damage( )
