@@ -55,16 +55,16 @@ public class SelectMenuScript : MonoBehaviour
 
         // Exp bar
         GameObject objExp = transform.FindChild("UI_bar_exp").gameObject;
-        Vector3 vpos = objExp.transform.localScale;
-        float k = objExp.transform.localScale.x;        
-        vpos.x = k * GameManager.instance.LevelRate(GameManager.instance.UserExp);
-        objExp.transform.localScale = vpos;
+        Vector3 vScale = objExp.transform.localScale;
+        float fFullScaleX = objExp.transform.localScale.x;        
+        vScale.x = fFullScaleX * GameManager.instance.LevelRate(GameManager.instance.UserExp);
+        objExp.transform.localScale = vScale;
 
         int iGP = GameManager.instance.Gp;        
         int iBadge = iGP / 1000;
 
         if (0 >= iBadge) iBadge = 0;
-        else if (999 < iBadge) iBadge = 999;
+        else if (GameSetting.MAXVIEW_BADGE < iBadge) iBadge = GameSetting.MAXVIEW_BADGE;
 
         GameObject objBarStore = transform.FindChild("UI_bar_store").gameObject;
         GameObject objPos = objBarStore.transform.FindChild("BadgePosition").gameObject;
