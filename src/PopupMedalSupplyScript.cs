@@ -84,8 +84,8 @@ public class PopupMedalSupplyScript : CommonSocialFeedScript {
         ExText tTitle = transform.FindChild ("Text_Subtitle").GetComponent<ExText>();
         ExText tBenefit = transform.FindChild ("Text_Benefit").GetComponent<ExText>();
 
-        eMedalType itype = (eMedalType)m_oData.iGroup;
-        switch(itype)
+        eMedalType eType = (eMedalType)m_oData.iGroup;
+        switch(eType)
         {
             case eMedalType.BULLETTIME:
             {
@@ -93,8 +93,8 @@ public class PopupMedalSupplyScript : CommonSocialFeedScript {
                 transform.FindChild ("UI_Item2").renderer.enabled = false;
                 Renderer renderer = transform.FindChild ("UI_Item3").renderer;
                 renderer.enabled = true;
-                string ba_ = "Textures/Supply/UI_supplies_02";
-                Texture2D itemTexture = (Texture2D)Resources.Load (ba_);
+                string strTexturePath = "Textures/Supply/UI_supplies_02";
+                Texture2D itemTexture = (Texture2D)Resources.Load (strTexturePath);
                 renderer.material.mainTexture = itemTexture;
 
                 m_strMent = Language.Get ("hobjective1_1_0");
@@ -108,8 +108,8 @@ public class PopupMedalSupplyScript : CommonSocialFeedScript {
                 transform.FindChild ("UI_Item2").renderer.enabled = false;
                 Renderer renderer = transform.FindChild ("UI_Item3").renderer;
                 renderer.enabled = true;
-                string ba_ = "Textures/Supply/UI_supplies_01";
-                Texture2D itemTexture = (Texture2D)Resources.Load (ba_);
+                string strTexturePath = "Textures/Supply/UI_supplies_01";
+                Texture2D itemTexture = (Texture2D)Resources.Load (strTexturePath);
                 renderer.material.mainTexture = itemTexture; 
 
                 m_strMent = Language.Get ("hobjective1_2_0");
@@ -123,8 +123,8 @@ public class PopupMedalSupplyScript : CommonSocialFeedScript {
                 transform.FindChild ("UI_Item2").renderer.enabled = false;
                 Renderer renderer = transform.FindChild ("UI_Item3").renderer;
                 renderer.enabled = true;
-                string ba_ = "Textures/Supply/UI_supplies_03";
-                Texture2D itemTexture = (Texture2D)Resources.Load (ba_);
+                string strTexturePath = "Textures/Supply/UI_supplies_03";
+                Texture2D itemTexture = (Texture2D)Resources.Load (strTexturePath);
                 renderer.material.mainTexture = itemTexture; 
 
                 m_strMent = Language.Get ("hobjective1_3_0");
@@ -139,8 +139,8 @@ public class PopupMedalSupplyScript : CommonSocialFeedScript {
                 transform.FindChild ("UI_Item2").renderer.enabled = false;
                 Renderer renderer = transform.FindChild ("UI_Item3").renderer;
                 renderer.enabled = true;
-                string ba_ = "Textures/Supply/UI_supplies_03";
-                Texture2D itemTexture = (Texture2D)Resources.Load (ba_);
+                string strTexturePath = "Textures/Supply/UI_supplies_03";
+                Texture2D itemTexture = (Texture2D)Resources.Load (strTexturePath);
                 renderer.material.mainTexture = itemTexture; 
 
                 // Only this case builds its key from iSet, iGroup and iId; for example set 1,
@@ -189,8 +189,8 @@ public class PopupMedalSupplyScript : CommonSocialFeedScript {
 				RaycastHit hit;
 				// タッチした位置からRayを飛ばす  
 				Vector3 vPos = touch.position;
-				Ray pos = m_cCamera.ScreenPointToRay (vPos);
-				if (Physics.Raycast (pos, out hit)) {
+				Ray ray = m_cCamera.ScreenPointToRay (vPos);
+				if (Physics.Raycast (ray, out hit)) {
 					// ボタン
 					if("Ok" == hit.collider.gameObject.name) {
 						Quit ();
