@@ -30,7 +30,7 @@ public class SelectGunScript : MonoBehaviour
 
     //프리팹 존재할 위치 확정 시키기 위한 Transform
     Vector3 m_vPosGun;
-    Vector3 m_vGun;
+    Vector3 m_vRestPosGun;
 
     //초기 크기
     Vector3 m_vLocalScale;
@@ -83,7 +83,7 @@ public class SelectGunScript : MonoBehaviour
         m_objLight = this.transform.FindChild("light").gameObject;
 
         // The rest position taken at Start is where UnSelectGun returns to.
-        m_vGun = this.transform.position;
+        m_vRestPosGun = this.transform.position;
         SetGunInfoBar();
         Init();
     }
@@ -220,7 +220,7 @@ public class SelectGunScript : MonoBehaviour
         m_objBack.transform.localPosition = v;
 
         m_fGunSelectMoveTime = m_fGunSelectTime;
-        m_vGunMoveTarget = m_vGun;
+        m_vGunMoveTarget = m_vRestPosGun;
 
         m_vGunScaleTarget = m_vLocalScale;
         m_vBackScaleTarget = m_vLocalBackScale;
@@ -295,8 +295,8 @@ public class SelectGunScript : MonoBehaviour
     void Purchase()
     {
         GunData gd = GunManager.instance.GetGunData(this.gameObject.name);
-        GameObject light = m_objBar.transform.FindChild("UI_bar_gp").gameObject;
-        light.renderer.enabled = false;
+        GameObject objGpBar = m_objBar.transform.FindChild("UI_bar_gp").gameObject;
+        objGpBar.renderer.enabled = false;
         GameObject Text = m_objBar.transform.FindChild("Text_NumGp").gameObject;
         // Owned guns show their level in orange in place of the price.
         Text.renderer.material.color = new Color(1f, 0.54901963f, 0f);
