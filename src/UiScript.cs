@@ -64,7 +64,7 @@ public class UiScript : MonoBehaviour
         }
 
         SetLanguage();
-        bool bTutorial = (0 == GameManager.instance.Stage);
+        bool bTutorial = (GameSetting.TUTORIAL_GAMESTAGE == GameManager.instance.Stage);
         GameManager.instance.SetView(m_objKillInfo, !bTutorial);
         GameManager.instance.SetView(transform.FindChild("pause").gameObject, !bTutorial);
 
@@ -73,7 +73,7 @@ public class UiScript : MonoBehaviour
             // Boss gauges show only on every tenth stage; stage 0 is also a multiple of ten, hence
             // the explicit tutorial override below.
             m_arrBossGauge[i].renderer.enabled = ((GameManager.instance.Stage % 10) == 0);
-            if (GameManager.instance.Stage == 0)
+            if (GameManager.instance.Stage == GameSetting.TUTORIAL_GAMESTAGE)
                 m_arrBossGauge[i].renderer.enabled = false;
         }
 
@@ -82,7 +82,7 @@ public class UiScript : MonoBehaviour
             t.renderer.enabled = false;
         // The fire hint shows only for set 1, stages 0 to 3; it is hidden for every other case
         // first so no child keeps an earlier state.
-        if (1 == GameManager.instance.Set && 3 >= GameManager.instance.Stage) // 1 Set 3 스테이지까지만 노출
+        if (VIEW_FIRETEXT_SET == GameManager.instance.Set && VIEW_FIRETEXT_STAGE >= GameManager.instance.Stage) // 1 Set 3 스테이지까지만 노출
         {
             arrTrans = m_objFire.GetComponentsInChildren<Transform>();
             foreach (Transform t in arrTrans)
@@ -189,12 +189,12 @@ public class UiScript : MonoBehaviour
     }
     void ChangeSmallItem()
     {
-        if (0 == GameManager.instance.Stage)
+        if (GameSetting.TUTORIAL_GAMESTAGE == GameManager.instance.Stage)
             return;
 
         SItem[] itemAc = GameManager.instance.ItemData;
         int iRowIndex = 0;
-        int[] arrNonSmallIcon = { 4, 5, 3 };
+        int[] arrNonSmallIcon = { (int)ITEM.ITEM_GUNDAMAGEUP, (int)ITEM.ITEM_HEALTHUP, (int)ITEM.ITEM_RATEOFFIRE };
         for (int i = 0; i < itemAc.Length; ++i)
         {
             SItem item = itemAc[i];
@@ -229,7 +229,7 @@ public class UiScript : MonoBehaviour
                 goSmallItem.transform.parent = this.transform;
                 // Accessing renderer.material gives each icon its own material instance, so
                 // changing one icon's texture leaves the prefab and the other icons alone.
-                goSmallItem.renderer.material.mainTexture = (Texture)GameSetting.instance.ItemIconTex(false, item.iType);
+                goSmallItem.renderer.material.mainTexture = GameSetting.instance.ItemIconTex(false, item.iType);
                 GameSetting.instance.SetIconCount(item, goSmallItem);
                 iRowIndex++;
             }
@@ -250,15 +250,15 @@ public class UiScript : MonoBehaviour
     }
     void ViewCatridge()
     {
-        if (0 == GameManager.instance.Stage)
+        if (GameSetting.TUTORIAL_GAMESTAGE == GameManager.instance.Stage)
             return;
 
         GameObject goReload = transform.FindChild("reload").gameObject;
 
         // Index 2 is infinite reload and index 1 is reload count; ItemData needs at least three
         // entries.
-        SItem itemInfinity = GameManager.instance.ItemData[2]; // 3 : 무한 장전
-        SItem itemReload = GameManager.instance.ItemData[1]; // 2 : 장전수
+        SItem itemInfinity = GameManager.instance.ItemData[(int)ITEM.ITEM_RELOADFREE]; // 3 : 무한 장전
+        SItem itemReload = GameManager.instance.ItemData[(int)ITEM.ITEM_INFINITYCARTRIDGE]; // 2 : 장전수
 
         // 무한장전 & 장전수
         if (true == itemInfinity.Equip && true == itemReload.Equip)
@@ -307,14 +307,14 @@ public class UiScript : MonoBehaviour
     }
     void ViewIronBullet()
     {
-        if (0 == GameManager.instance.Stage)
+        if (GameSetting.TUTORIAL_GAMESTAGE == GameManager.instance.Stage)
             return;
 
         GameObject goReload = transform.FindChild("reload").gameObject;
 
         // Index 0 holds the steel bullet item.
-        SItem itemInfinity = GameManager.instance.ItemData[0]; // 0 : 스틸탄
-        if (itemInfinity.Equip)
+        SItem itemIronBullet = GameManager.instance.ItemData[(int)ITEM.ITEM_IRON_BULLET]; // 0 : 스틸탄
+        if (itemIronBullet.Equip)
         {
             goReload.transform.FindChild("BulletIcon").active = false;
             goReload.transform.FindChild("BulletAPBIcon").active = true;
