@@ -292,17 +292,17 @@ public class PopUpGunListScript : MonoBehaviour
     private void SetText()
     {
         m_GunData.LoadKill();
-        int Num = m_GunData.iMaxLevel;
-        m_GunData.fDamage = m_GunData.fDamage + m_GunData.fUpgradeDamage * Num;
+        int iMaxLevel = m_GunData.iMaxLevel;
+        m_GunData.fDamage = m_GunData.fDamage + m_GunData.fUpgradeDamage * iMaxLevel;
 
-        m_GunData.iBullet = m_GunData.iBullet + m_GunData.iUpgradeBullet * Num;
+        m_GunData.iBullet = m_GunData.iBullet + m_GunData.iUpgradeBullet * iMaxLevel;
 
         // Upgrades lower Speed, so the displayed fire rate rises with level.
-        m_GunData.Speed = m_GunData.Speed - (Num*m_GunData.fUpgradeShootingSpeed);
+        m_GunData.Speed = m_GunData.Speed - (iMaxLevel*m_GunData.fUpgradeShootingSpeed);
 
-        m_GunData.fDuration = m_GunData.fDuration + Num * m_GunData.fUpgradeDuration;
+        m_GunData.fDuration = m_GunData.fDuration + iMaxLevel * m_GunData.fUpgradeDuration;
 
-        m_GunData.iTotalBullet = m_GunData.iTotalBullet + Num * m_GunData.iUpgradeTotalBullet;
+        m_GunData.iTotalBullet = m_GunData.iTotalBullet + iMaxLevel * m_GunData.iUpgradeTotalBullet;
 
         TextMesh damange = transform.FindChild("Text_NumDamage").GetComponent<TextMesh>();
         damange.text = m_GunData.fDamage.ToString();
@@ -382,7 +382,7 @@ public class PopUpGunListScript : MonoBehaviour
 						SelectGun = m_iSelect;
 						// Stage 32 is the hard-mode stage. The selection is saved first so the
 						// next scene can read it from PlayerPrefs.
-						GameManager.instance.Stage = 32;
+						GameManager.instance.Stage = GameSetting.HELLGATE_GAMESTAGE;
 						StartCoroutine(GameSetting.instance.NextLevel(m_cCamera.gameObject, "Game1", gameObject));
 					}
                     else if ("UpgradeHellGate" == hit.collider.gameObject.name)
@@ -482,7 +482,7 @@ public class PopUpGunListScript : MonoBehaviour
 				int iCurrent = Mathf.RoundToInt(fValue / MAX_HEIGHT);
                 // A change from the row at touch-begin marks this touch as a drag and suppresses
                 // tap selection.
-                if (m_iMoveCount != iCurrent)
+                if (m_iTouchStartRow != iCurrent)
                 {
                     m_bTouchMove = true;
                 }
@@ -506,7 +506,7 @@ public class PopUpGunListScript : MonoBehaviour
                 m_bTouchMove = false; 
                 Vector3 vPosition = m_objGunPosition.transform.localPosition;
                 float fValue = m_vGunBase.y - vPosition.y;
-                m_iMoveCount = Mathf.RoundToInt(fValue / MAX_HEIGHT);
+                m_iTouchStartRow = Mathf.RoundToInt(fValue / MAX_HEIGHT);
             }
 		}
 		
@@ -515,7 +515,7 @@ public class PopUpGunListScript : MonoBehaviour
 	}
 
     bool m_bTouchMove;
-    int m_iMoveCount;
+    int m_iTouchStartRow;
     void AutoScroll(bool bTouch)
     {
         if (!bTouch)
