@@ -283,8 +283,7 @@ public class GunManager
         for (int i = 0; i < m_arrGunData.Count; i++)
         {
             GunData gunData = (GunData)m_arrGunData[i];
-            bool bPurchase = gunData.Purchase;
-            if (bPurchase == true)
+            if (gunData.Purchase == true)
             {
                 m_arrGunPurchaseCount[gunData.iTier]++;
             }
@@ -303,10 +302,9 @@ public class GunManager
 	public int GetGunMasterCount()
 	{
 		int iGunMaster = 0;
-		for (int iCount = 1; iCount <= 6; iCount++)
+		for (int iSet = 1; iSet <= 6; iSet++)
 		{
-			int iCount2 = GetGunMaxLevel(iCount);
-			iGunMaster += iCount2;
+			iGunMaster += GetGunMaxLevel(iSet);
 		}
 		GameSetting.instance.GunMaster = iGunMaster;
 		return GameSetting.instance.GunMaster;
@@ -565,7 +563,7 @@ public struct GunData
 		set
 		{
 			string strUnLock = strName + "UnlockStageView";
-			UnityEngine.PlayerPrefs.SetInt(strUnLock, (int)value);
+			UnityEngine.PlayerPrefs.SetInt(strUnLock, value);
 		}
 	}
 
@@ -635,8 +633,7 @@ public struct GunData
 		}
 		set
 		{
-			float fValue = value;
-			fShootingSpeed = fValue;
+			fShootingSpeed = value;
 		}
 	}
 
@@ -688,24 +685,24 @@ public struct GunData
 	{
 		get
 		{
-			HELLGATEMODE ePage = HELLGATEMODE.NORMAL; 
+			HELLGATEMODE eMode = HELLGATEMODE.NORMAL; 
 			if (0 == iTier)
 			{
-				ePage = HELLGATEMODE.NORMAL; 
+				eMode = HELLGATEMODE.NORMAL; 
 			}
 			else if (1 == iTier)
 			{
-				ePage = HELLGATEMODE.NIGHTMARE; 
+				eMode = HELLGATEMODE.NIGHTMARE; 
 			}
 			else if (2 == iTier)
 			{
-				ePage = HELLGATEMODE.HELL; 
+				eMode = HELLGATEMODE.HELL; 
 			}
 			else
 			{
-				ePage = HELLGATEMODE.INFERNO; 
+				eMode = HELLGATEMODE.INFERNO; 
 			}
-			return ePage;
+			return eMode;
 		}
 
 	}
@@ -730,8 +727,8 @@ public struct GunData
 	{
 		for (int iCount = 0; iCount < arrLeveData.Count; iCount++)
 		{
-			int iKile = (int)arrLeveData[iCount];
-			if (iKile > iKill)
+			int iLevelKill = (int)arrLeveData[iCount];
+			if (iLevelKill > iKill)
 			{
 				if (iCount >= iMaxLevel)
 				{
@@ -765,13 +762,13 @@ public struct GunData
 		get
 		{
 			LoadKill();
-			int iMaxLevel = GetLevel(iTotalKill);
-            int iLowLevel = iMaxLevel - 1;
+			int iLevel = GetLevel(iTotalKill);
+            int iLowLevel = iLevel - 1;
 			int iLowKill = GetLevelKill(iLowLevel);
-            int iMaxKill = GetLevelKill(iMaxLevel);
-			int iPercenter = iTotalKill - iLowKill;
-			int iPercenterll = iMaxKill - iLowKill;
-			float fPercenter = (float)iPercenter / (float)iPercenterll;
+            int iMaxKill = GetLevelKill(iLevel);
+			int iKillInLevel = iTotalKill - iLowKill;
+			int iLevelKillRange = iMaxKill - iLowKill;
+			float fPercenter = (float)iKillInLevel / (float)iLevelKillRange;
 			if (fPercenter > 1)
 			{
 				fPercenter = 1.0f;
