@@ -274,8 +274,7 @@ public class ZombieManagerScript : MonoBehaviour
             GameManager.instance.CurrentHellGateScore = 0;
             GameManager.instance.BerserkBonusScore = 0;
 
-            GameObject tempObject = GameObject.Find("txtTotalKill");
-            tempObject.active = false;
+            GameObject.Find("txtTotalKill").active = false;
 
             m_TxtNumTotalKill.SetActive(false);
 
@@ -461,7 +460,7 @@ public class ZombieManagerScript : MonoBehaviour
     /// </summary>
     private void SetBerserk()
     {
-        BERSERK_MODE tempMode = m_eBerserk;
+        BERSERK_MODE ePrevMode = m_eBerserk;
         float fSize = 0.0f;
         int[] iMaxScore = {200, 400, 400};
         int[] iScore = {iMaxScore[0], iMaxScore[0] + iMaxScore[1], iMaxScore[0] + iMaxScore[1] + iMaxScore[2]};
@@ -493,7 +492,7 @@ public class ZombieManagerScript : MonoBehaviour
         // Switching level resets the rage timer, sets the input-move multiplier and duration,
         // shows that level's icon, and fires BerserkBomb on any rise. The duration is 6 seconds
         // plus BERSERK_ADDTIME at the upgrade level, so Berserk_Lv must be 0..5.
-        if (tempMode != m_eBerserk)
+        if (ePrevMode != m_eBerserk)
         {
             m_objGameManager.SendMessage("SetBerserk", m_eBerserk);
 
@@ -555,7 +554,7 @@ public class ZombieManagerScript : MonoBehaviour
     /// </summary>
     private void SetBerserkZombie()
     {
-        BERSERK_ZOMBIE_MODE tempMode = m_eBerserkZombie;
+        BERSERK_ZOMBIE_MODE ePrevMode = m_eBerserkZombie;
         int[] BERSERK_ZOMBIE_MAX = {250, 250, 250};
         int[] iMax = {BERSERK_ZOMBIE_MAX[0], BERSERK_ZOMBIE_MAX[0] + BERSERK_ZOMBIE_MAX[1], BERSERK_ZOMBIE_MAX[0] + BERSERK_ZOMBIE_MAX[1] + BERSERK_ZOMBIE_MAX[2]};
 
@@ -578,7 +577,7 @@ public class ZombieManagerScript : MonoBehaviour
             m_bBerserkZombie = false;
         }
 
-        if (tempMode != m_eBerserkZombie)
+        if (ePrevMode != m_eBerserkZombie)
         {
             switch (m_eBerserkZombie)
             {
@@ -645,8 +644,8 @@ public class ZombieManagerScript : MonoBehaviour
     {
         for (int i = 0; i < this.transform.GetChildCount(); ++i)
         {
-            GameObject temp = this.transform.GetChild(i).gameObject;
-            ZombieScript zombieScript = temp.GetComponent("ZombieScript") as ZombieScript;
+            GameObject objZombie = this.transform.GetChild(i).gameObject;
+            ZombieScript zombieScript = objZombie.GetComponent("ZombieScript") as ZombieScript;
 
             zombieScript.SetAniTime();
         }
@@ -703,26 +702,26 @@ public class ZombieManagerScript : MonoBehaviour
         // Worked example: a combo headshot (300) in BerserkOne at Lv1 2 (x1.2) gives 360. Mode 1
         // adds 40%, giving 504. Tier 1 in mode 1 keeps 1.0. A daily buff of 3 (6%) adds
         // round(30.24) = 30, for 534.
-        float fTemp1 = iScore + (int)((float)iScore * m_arrScoreTier[iHellMode]);
-        float fTemp2 = iScore + (int)((float)iScore * m_arrScoreTier[iHellMode]);
+        float fRunScore = iScore + (int)((float)iScore * m_arrScoreTier[iHellMode]);
+        float fRageScore = iScore + (int)((float)iScore * m_arrScoreTier[iHellMode]);
 
         // Rows are gun tier 0..5 and columns are hellgate mode 0..3. Lower gun tiers in harder
         // modes earn a fraction of the score.
-        float fTear = HellGateModeTierScore[iTear, iHellMode];
+        float fTierRate = HellGateModeTierScore[iTear, iHellMode];
 
-        fTemp1 *= fTear;
-        fTemp2 *= fTear;
+        fRunScore *= fTierRate;
+        fRageScore *= fTierRate;
 
         if (GAMEMODE.GAME_HELLGATE == GameSet.GameMode)
         {
             // SurvivalDailyBuff is used as a 1-based index into m_arrDailyBuff, so it must be 1..5
             // here.
-            int iScoreResult1 = (int)(fTemp1 + System.Math.Round((double)(fTemp1 * m_arrDailyBuff[GameManager.instance.SurvivalDailyBuff - 1])));
-            GameSet.instance.m_eHellScore.encValue = GameSet.instance.m_eHellScore.encValue + iScoreResult1;
-            int iScoreResult2 = (int)(fTemp2 + System.Math.Round((double)(fTemp2 * m_arrDailyBuff[GameManager.instance.SurvivalDailyBuff - 1])));
+            int iRunScore = (int)(fRunScore + System.Math.Round((double)(fRunScore * m_arrDailyBuff[GameManager.instance.SurvivalDailyBuff - 1])));
+            GameSet.instance.m_eHellScore.encValue = GameSet.instance.m_eHellScore.encValue + iRunScore;
+            int iRageScore = (int)(fRageScore + System.Math.Round((double)(fRageScore * m_arrDailyBuff[GameManager.instance.SurvivalDailyBuff - 1])));
             // The rage gauge is fed the same buffed score as the run total, so score-based rage
             // thresholds track points, not kills.
-            m_iBerserkScore += iScoreResult2;
+            m_iBerserkScore += iRageScore;
         }
 
         GameManager.instance.BerserkBonusScore = m_iBerserkScore;
@@ -992,22 +991,22 @@ public class ZombieManagerScript : MonoBehaviour
         {
             // Only the kills gained since the saved total are credited. The result is clamped so a
             // lower running total never subtracts.
-            int tempKill = m_iAccumulationKill - GameManager.instance.TotalKill;
-            if (0 > tempKill)
+            int iNewKill = m_iAccumulationKill - GameManager.instance.TotalKill;
+            if (0 > iNewKill)
             {
-                tempKill = 0;
+                iNewKill = 0;
             }
 
             GameManager.instance.TotalKill = m_iAccumulationKill;
 
             GameManager.instance.TotalHeadShot = m_iAccumulationHeadShot;
             
-            GameManager.instance.SetSetTotalKill(GameManager.instance.Set, tempKill);
+            GameManager.instance.SetSetTotalKill(GameManager.instance.Set, iNewKill);
             GameManager.instance.HeadShotCombo = m_iHeadShotCombo;
 
-            ResultGameData.iCountZombieKill = tempKill;
+            ResultGameData.iCountZombieKill = iNewKill;
 
-            SetDaily(tempKill);
+            SetDaily(iNewKill);
         }
         else if (GAMEMODE.GAME_HELLGATE == GameSet.GameMode)
         {
@@ -1171,8 +1170,8 @@ public class ZombieManagerScript : MonoBehaviour
     {
         for (int i = 0; i < this.transform.GetChildCount(); ++i)
         {
-            GameObject temp = this.transform.GetChild(i).gameObject;
-            ZombieScript zombieScript = temp.GetComponent("ZombieScript") as ZombieScript;
+            GameObject objZombie = this.transform.GetChild(i).gameObject;
+            ZombieScript zombieScript = objZombie.GetComponent("ZombieScript") as ZombieScript;
 
             // Hidden zombies that are not yet released are skipped, so they survive to spawn
             // later.
@@ -1194,8 +1193,8 @@ public class ZombieManagerScript : MonoBehaviour
 
         for (int i = 0; i < this.transform.GetChildCount(); ++i)
         {
-            GameObject temp = this.transform.GetChild(i).gameObject;
-            ZombieScript zombieScript = temp.GetComponent("ZombieScript") as ZombieScript;
+            GameObject objZombie = this.transform.GetChild(i).gameObject;
+            ZombieScript zombieScript = objZombie.GetComponent("ZombieScript") as ZombieScript;
 
             if (false == zombieScript.OnHide())
             {
@@ -1205,8 +1204,8 @@ public class ZombieManagerScript : MonoBehaviour
 
         for (int i = 0; i < this.transform.GetChildCount(); ++i)
         {
-            GameObject temp = this.transform.GetChild(i).gameObject;
-            ZombieScript zombieScript = temp.GetComponent("ZombieScript") as ZombieScript;
+            GameObject objZombie = this.transform.GetChild(i).gameObject;
+            ZombieScript zombieScript = objZombie.GetComponent("ZombieScript") as ZombieScript;
 
             if (false == zombieScript.OnHide())
             {
@@ -1243,8 +1242,8 @@ public class ZombieManagerScript : MonoBehaviour
 
         for (int i = 0; i < this.transform.GetChildCount(); ++i)
         {
-            GameObject temp = this.transform.GetChild(i).gameObject;
-            ZombieScript zombieScript = temp.GetComponent("ZombieScript") as ZombieScript;
+            GameObject objZombie = this.transform.GetChild(i).gameObject;
+            ZombieScript zombieScript = objZombie.GetComponent("ZombieScript") as ZombieScript;
 
             if (false == zombieScript.OnHide())
             {
@@ -1279,8 +1278,8 @@ public class ZombieManagerScript : MonoBehaviour
 
         for (int i = 0; i < this.transform.GetChildCount(); ++i)
         {
-            GameObject temp = this.transform.GetChild(i).gameObject;
-            ZombieScript zombieScript = temp.GetComponent("ZombieScript") as ZombieScript;
+            GameObject objZombie = this.transform.GetChild(i).gameObject;
+            ZombieScript zombieScript = objZombie.GetComponent("ZombieScript") as ZombieScript;
 
             // Rage activation kills only visible zombies closer than BERSERK_BOMB_ARRANGE on z.
             if (BERSERK_BOMB_ARRANGE > zombieScript.transform.position.z &&
@@ -1303,9 +1302,9 @@ public class ZombieManagerScript : MonoBehaviour
         
         GameObject gObj = (GameObject)Instantiate(m_objEffBomb, vPos, m_objEffBomb.transform.localRotation);
 
-        Vector3 vTempPos = gObj.transform.localScale;
-        vTempPos *= 2;
-        gObj.transform.localScale = vTempPos;
+        Vector3 vScale = gObj.transform.localScale;
+        vScale *= 2;
+        gObj.transform.localScale = vScale;
 
         Destroy(gObj, 0.5f);
 
@@ -1357,24 +1356,23 @@ public class ZombieManagerScript : MonoBehaviour
     {
         // Hellgate advances the zombie clock faster by HELLGATE_ADDSPEED. The rage and pressure
         // timers below use unscaled frame time.
-        float fTemp = Time.deltaTime;
+        float fDeltaTime = Time.deltaTime;
 
         if (GameSet.GameMode == GAMEMODE.GAME_HELLGATE)
         {
-            float tempSpeed = fTemp * GameSet.instance.HELLGATE_ADDSPEED;
-            m_fZombieTime += tempSpeed;
+            m_fZombieTime += fDeltaTime * GameSet.instance.HELLGATE_ADDSPEED;
         }
         else
         {
-            m_fZombieTime += fTemp;
+            m_fZombieTime += fDeltaTime;
         }
 
         ViewHeadShot();
 
         if (GAMEMODE.GAME_HELLGATE == GameSet.GameMode)
         {
-            UpdateBerserkTime(fTemp);
-            UpdateBerserkZombieTime(fTemp);
+            UpdateBerserkTime(fDeltaTime);
+            UpdateBerserkZombieTime(fDeltaTime);
         }
 	}
 
@@ -1441,8 +1439,7 @@ public class ZombieManagerScript : MonoBehaviour
 
         for (int i = 0; i < BOSS_STAGE; ++i)
         {
-            ArrayList arrTempList = new ArrayList();
-            arrZombieList.Add(arrTempList);
+            arrZombieList.Add(new ArrayList());
         }
     }
 
@@ -1479,9 +1476,7 @@ public class ZombieManagerScript : MonoBehaviour
 
         InitZombieList(ref m_arrScriptZombieList);
 
-        int iCount = ReadXml(strFileName, ref m_arrScriptZombieList);
-
-        m_iInGameZombieCount += iCount;
+        m_iInGameZombieCount += ReadXml(strFileName, ref m_arrScriptZombieList);
 
         ClearArrayList(ref m_arrScriptZombieList);
     }
@@ -1618,8 +1613,7 @@ public class ZombieManagerScript : MonoBehaviour
                                 // * 0.97 = 4.365.
                                 for (int i = 1; i < iCntTemp; ++i)
                                 {
-                                    float fValence2 = HELLGATE_TIME_DOWNPERCENT;
-                                    tempData.fTime *= (1.0f - fValence2);
+                                    tempData.fTime *= (1.0f - HELLGATE_TIME_DOWNPERCENT);
                                 }
                             }
                             else
@@ -1675,8 +1669,7 @@ public class ZombieManagerScript : MonoBehaviour
                                 // time steps. For the wave-2 preload it runs zero times.
                                 for (int i = 1; i < m_iCntHellWave; ++i)
                                 {
-                                    float fValence2 = HELLGATE_SPEED_DOWNPERCENT;
-                                    tempData.fSpeed *= (1.0f - fValence2);
+                                    tempData.fSpeed *= (1.0f - HELLGATE_SPEED_DOWNPERCENT);
                                 }
                             }
                             else
@@ -1687,9 +1680,7 @@ public class ZombieManagerScript : MonoBehaviour
                     }
                     if (tinyXmlReader.tagName == "Move" && tinyXmlReader.isOpeningTag)
                     {
-                        int iTemp = System.Convert.ToInt32(tinyXmlReader.content);
-
-                        tempData.zMove = (ZOMBIE_MOVE)iTemp;
+                        tempData.zMove = (ZOMBIE_MOVE)System.Convert.ToInt32(tinyXmlReader.content);
                     }
 
                     if (tinyXmlReader.tagName == "PosZ" && tinyXmlReader.isOpeningTag)
