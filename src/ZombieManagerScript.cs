@@ -1529,8 +1529,8 @@ public class ZombieManagerScript : MonoBehaviour
 
         TinyXmlReader tinyXmlReader = new TinyXmlReader(strScripts);
         // Hellgate scaling uses the wave after m_iCntHellWave because scripts are preloaded one
-        // wave ahead. While wave 1 is active, the next script is read with iCntTemp = 2.
-        int iCntTemp = m_iCntHellWave + 1;
+        // wave ahead. While wave 1 is active, the next script is read with iLoadWave = 2.
+        int iLoadWave = m_iCntHellWave + 1;
 
 		int iCount = 0;
 
@@ -1590,7 +1590,7 @@ public class ZombieManagerScript : MonoBehaviour
                         }
                         else
                         {
-                            int iIndexTemp = iCntTemp - 1;
+                            int iIndexTemp = iLoadWave - 1;
                             int iHellLevel = iIndexTemp;
 
                             // The level index is clamped to 2, the last row of
@@ -1603,15 +1603,15 @@ public class ZombieManagerScript : MonoBehaviour
 
                             float fValence = HELLGATE_LEVEL_VALENCE[iHellLevel, 0];
 
-                            if (1 < iCntTemp)
+                            if (1 < iLoadWave)
                             {
                                 tempData.fTime *= fValence;
 
                                 // The time is reduced by HELLGATE_TIME_DOWNPERCENT once per wave
-                                // beyond the first. Example: loading for wave 2 (iCntTemp 2) gives
+                                // beyond the first. Example: loading for wave 2 (iLoadWave 2) gives
                                 // a row-1 valence of 0.45 and one 3% step, so 10 becomes 10 * 0.45
                                 // * 0.97 = 4.365.
-                                for (int i = 1; i < iCntTemp; ++i)
+                                for (int i = 1; i < iLoadWave; ++i)
                                 {
                                     tempData.fTime *= (1.0f - HELLGATE_TIME_DOWNPERCENT);
                                 }
@@ -1650,7 +1650,7 @@ public class ZombieManagerScript : MonoBehaviour
                         }
                         else
                         {
-                            int iIndexTemp = iCntTemp - 1;
+                            int iIndexTemp = iLoadWave - 1;
                             int iHellLevel = iIndexTemp;
 
                             if (MAX_HELL_LEVEL_VALENCESTAGE < iIndexTemp)
@@ -1660,11 +1660,11 @@ public class ZombieManagerScript : MonoBehaviour
 
                             float fValence = HELLGATE_LEVEL_VALENCE[iHellLevel, 1];
 
-                            if (1 < iCntTemp)
+                            if (1 < iLoadWave)
                             {
                                 tempData.fSpeed *= fValence;
 
-                                // This loop is bounded by m_iCntHellWave, not iCntTemp, so speed
+                                // This loop is bounded by m_iCntHellWave, not iLoadWave, so speed
                                 // gets one fewer HELLGATE_SPEED_DOWNPERCENT step than time gets
                                 // time steps. For the wave-2 preload it runs zero times.
                                 for (int i = 1; i < m_iCntHellWave; ++i)
