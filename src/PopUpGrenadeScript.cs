@@ -83,14 +83,14 @@ public class PopUpGrenadeScript : MonoBehaviour {
 			obj.transform.FindChild("Text_Amount").gameObject.renderer.material.color 	= new Color(255f / 255f, 170f / 255f, 0f / 255f, 1f);
 			obj.transform.FindChild("Text_GpPrice").gameObject.renderer.material.color 	= new Color(255f / 255f, 0.7734f, 0f / 255f, 1f);
 			
-			GameObject obj2 = obj.transform.FindChild("Store_Buy").gameObject;
+			GameObject objBuy = obj.transform.FindChild("Store_Buy").gameObject;
 			
-			obj2.GetComponent<Sprite>().color 												= new Color(255f / 255f, 255f / 255f, 255f / 255f, 1.00f);
-			obj2.GetComponent<Sprite>().SetLeftPixel();
-			obj2.transform.FindChild("Text_Buy").GetComponent<ExText>()._defaultColor 		= new Color(255f / 255f, 255f / 255f, 255f / 255f, 1.00f);
-			obj2.transform.FindChild("Text_Buy").GetComponent<ExText>().SetLanguageText();
-			obj2.transform.FindChild("Text_BuyShadow").GetComponent<ExText>()._defaultColor = new Color(0f / 255f, 0f / 255f, 0f / 255f, 0.5f);
-			obj2.transform.FindChild("Text_BuyShadow").GetComponent<ExText>().SetLanguageText();
+			objBuy.GetComponent<Sprite>().color 												= new Color(255f / 255f, 255f / 255f, 255f / 255f, 1.00f);
+			objBuy.GetComponent<Sprite>().SetLeftPixel();
+			objBuy.transform.FindChild("Text_Buy").GetComponent<ExText>()._defaultColor 		= new Color(255f / 255f, 255f / 255f, 255f / 255f, 1.00f);
+			objBuy.transform.FindChild("Text_Buy").GetComponent<ExText>().SetLanguageText();
+			objBuy.transform.FindChild("Text_BuyShadow").GetComponent<ExText>()._defaultColor = new Color(0f / 255f, 0f / 255f, 0f / 255f, 0.5f);
+			objBuy.transform.FindChild("Text_BuyShadow").GetComponent<ExText>().SetLanguageText();
 		}
 		else
 		{
@@ -98,14 +98,14 @@ public class PopUpGrenadeScript : MonoBehaviour {
 			obj.transform.FindChild("Text_Amount").gameObject.renderer.material.color 	= new Color(96f / 256f, 96f / 256f, 96f / 256f, 1f);
 			obj.transform.FindChild("Text_GpPrice").gameObject.renderer.material.color  = new Color(96f / 256f, 96f / 256f, 96f / 256f, 1f);
 			
-			GameObject obj2 = obj.transform.FindChild("Store_Buy").gameObject;
+			GameObject objBuy = obj.transform.FindChild("Store_Buy").gameObject;
 			
-			obj2.GetComponent<Sprite>().color 												= new Color(255f / 255f, 255f / 255f, 255f / 255f, 0.50f);
-			obj2.GetComponent<Sprite>().SetLeftPixel();
-			obj2.transform.FindChild("Text_Buy").GetComponent<ExText>()._defaultColor 		= new Color(48f / 256f, 48f / 256f, 48f / 256f, 0.50f);
-			obj2.transform.FindChild("Text_Buy").GetComponent<ExText>().SetLanguageText();
-			obj2.transform.FindChild("Text_BuyShadow").GetComponent<ExText>()._defaultColor = new Color(0f / 255f, 0f / 255f, 0f / 255f, 0.5f);
-			obj2.transform.FindChild("Text_BuyShadow").GetComponent<ExText>().SetLanguageText();
+			objBuy.GetComponent<Sprite>().color 												= new Color(255f / 255f, 255f / 255f, 255f / 255f, 0.50f);
+			objBuy.GetComponent<Sprite>().SetLeftPixel();
+			objBuy.transform.FindChild("Text_Buy").GetComponent<ExText>()._defaultColor 		= new Color(48f / 256f, 48f / 256f, 48f / 256f, 0.50f);
+			objBuy.transform.FindChild("Text_Buy").GetComponent<ExText>().SetLanguageText();
+			objBuy.transform.FindChild("Text_BuyShadow").GetComponent<ExText>()._defaultColor = new Color(0f / 255f, 0f / 255f, 0f / 255f, 0.5f);
+			objBuy.transform.FindChild("Text_BuyShadow").GetComponent<ExText>().SetLanguageText();
 		}		
 	}		
 	
