@@ -63,18 +63,18 @@ public class GunUnlockScript : MonoBehaviour {
 		}
 		
 		GameObject objRoot = transform.FindChild("Text_Subject").gameObject;
-		ExText objText1 = objRoot.transform.FindChild("Text_Text1").GetComponent<ExText>();
-		ExText objText2 = objRoot.transform.FindChild("Text_Text2").GetComponent<ExText>();
+		ExText txtLine1 = objRoot.transform.FindChild("Text_Text1").GetComponent<ExText>();
+		ExText txtLine2 = objRoot.transform.FindChild("Text_Text2").GetComponent<ExText>();
 		
 		if (bSurvival)
 		{
-			objText1.SetText(Language.Get("halloween_gununlock_02"));
-			objText2.SetText(Language.Get("halloween_gununlock_survival"));
+			txtLine1.SetText(Language.Get("halloween_gununlock_02"));
+			txtLine2.SetText(Language.Get("halloween_gununlock_survival"));
 		}
 		else
 		{
-			objText1.SetText(Language.Get("halloween_gununlock_01"));
-			GameManager.instance.SetView(objText2.gameObject, false);
+			txtLine1.SetText(Language.Get("halloween_gununlock_01"));
+			GameManager.instance.SetView(txtLine2.gameObject, false);
 		}
 	}
 
