@@ -190,7 +190,7 @@ public class FpsManagerScript : MonoBehaviour
         bool bPopup = false;
 
         // Stage 0 is the tutorial; it loads stage 1 scenery and uses fixed item counts of 1.
-        if (0 == GameManager.instance.Stage)
+        if (GameSetting.TUTORIAL_GAMESTAGE == GameManager.instance.Stage)
 		{
 			GameSet.STAGE_TUTORIAL = true;
 		}
@@ -201,7 +201,7 @@ public class FpsManagerScript : MonoBehaviour
 		
 		// Stage 32 selects Hell Gate mode, which always loads set 1 stage 1 data with the Hell
 		// Gate backdrop.
-		if(32 == GameManager.instance.Stage)
+		if(GameSetting.HELLGATE_GAMESTAGE == GameManager.instance.Stage)
 		{
 			GameSet.GameMode	= GAMEMODE.GAME_HELLGATE;
 			SetStage(1, 1);
@@ -212,8 +212,8 @@ public class FpsManagerScript : MonoBehaviour
 			SetStage(0, 0);
 		}
 		
-		m_iHellGateBomb		= 5;
-		m_iHellGateBlitTime	= 5;
+		m_iHellGateBomb		= GameSet.HELLGATE_BOMBCOUNT;
+		m_iHellGateBlitTime	= GameSet.HELLGATE_BLITTIMECOUNT;
 		
 		m_oUiScript.SetObject();
 		SetInput();
@@ -225,8 +225,8 @@ public class FpsManagerScript : MonoBehaviour
 		}
 		else
 		{
-			m_iBomb = 1;
-			m_iBlitTime = 1;
+			m_iBomb = GameSet.TUTORIAL_ITEMCOUNT;
+			m_iBlitTime = GameSet.TUTORIAL_ITEMCOUNT;
 		}
 		
 		SetBlitTime(m_iBlitTime);
@@ -338,8 +338,7 @@ public class FpsManagerScript : MonoBehaviour
     void SetStage(int iHellSet = 0,int iHellStage = 0)
 	{
 		TextAsset asSetInfo = (TextAsset)Resources.Load("Scripts/StageInfo");
-        string number = asSetInfo.text;
-        TinyXmlReader tWork = new TinyXmlReader(number);
+        TinyXmlReader tWork = new TinyXmlReader(asSetInfo.text);
         int iSet = GameManager.instance.Set;
         int iStage = GameManager.instance.Stage;
 
@@ -355,7 +354,7 @@ public class FpsManagerScript : MonoBehaviour
         }
 
         // Stages are numbered globally at 30 per set, e.g. set 2 stage 5 is id 35 in StageInfo.
-        iStage = iStage + ((iSet - 1) * 30);
+        iStage = iStage + ((iSet - 1) * GameSetting.MAX_GAMESTAGE);
 
         int iTextureNumber = 1;
         bool bSetOn = false;
@@ -749,30 +748,30 @@ public class FpsManagerScript : MonoBehaviour
 		{
 			m_oUiScript.SetViewBlit(true);
 			
-			m_oUiScript.SetBlitTime(1);
+			m_oUiScript.SetBlitTime(GameSet.TUTORIAL_ITEMCOUNT);
 			
 			return;
 		}
 		
-		int iSet = iBlitTime;
+		int iCount = iBlitTime;
 		
-		if(999 < iSet)
+		if(GameSetting.MAXVIEW_BLITTIME < iCount)
 		{
-			iSet = 999;
+			iCount = GameSetting.MAXVIEW_BLITTIME;
 		}
 		
-		m_oUiScript.SetBlitTime(iSet);
+		m_oUiScript.SetBlitTime(iCount);
 		
-		int iDiff = m_iHellGateBlitTime;
+		int iHellGateCount = m_iHellGateBlitTime;
 		
-		if(iSet <= iDiff)
+		if(iCount <= iHellGateCount)
 		{
-			iDiff = iSet;
+			iHellGateCount = iCount;
 		}
 		
-		m_oUiScript.SetHellGateBlitTime(iDiff);
+		m_oUiScript.SetHellGateBlitTime(iHellGateCount);
 		
-		if(0 >= iSet)
+		if(0 >= iCount)
 		{
 			m_oUiScript.SetViewBlit(false);
 		}
@@ -792,30 +791,30 @@ public class FpsManagerScript : MonoBehaviour
 		{
 			m_oUiScript.SetViewBomb(true);			
 			
-			m_oUiScript.SetBomb(1);
+			m_oUiScript.SetBomb(GameSet.TUTORIAL_ITEMCOUNT);
 			
 			return;
 		}
 		
-		int iSet = iBomb;
+		int iCount = iBomb;
 		
-		if(999 < iSet)
+		if(GameSetting.MAXVIEW_BOMB < iCount)
 		{
-			iSet = 999;
+			iCount = GameSetting.MAXVIEW_BOMB;
 		}
 		
-		m_oUiScript.SetBomb(iSet);
+		m_oUiScript.SetBomb(iCount);
 		
-		int iDiff = m_iHellGateBomb;
+		int iHellGateCount = m_iHellGateBomb;
 		
-		if(iSet <= iDiff)
+		if(iCount <= iHellGateCount)
 		{
-			iDiff = iSet;
+			iHellGateCount = iCount;
 		}
 		
-		m_oUiScript.SetHellGateBomb(iDiff);
+		m_oUiScript.SetHellGateBomb(iHellGateCount);
 		
-		if(0 >= iSet)
+		if(0 >= iCount)
 		{
 			m_oUiScript.SetViewBomb(false);
 		}
@@ -909,9 +908,9 @@ public class FpsManagerScript : MonoBehaviour
 	
 	void Upgrade()
 	{
-		GameObject objManager = (GameObject)Instantiate(m_objTxtUpgrade);
+		GameObject objUpgrade = (GameObject)Instantiate(m_objTxtUpgrade);
 		
-		Destroy(objManager, 0.7f);
+		Destroy(objUpgrade, 0.7f);
 	}
 	
 	public void SetEffectDamage(bool bEffect)
