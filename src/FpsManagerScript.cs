@@ -66,7 +66,7 @@ public class FpsManagerScript : MonoBehaviour
 	
 	bool m_bShake;
 	bool m_bShakeColor;
-	float m_fBombTime;
+	float m_fShakeElapsed;
 	Color m_cShakeColor = new Color();
 	
 	float m_fShakeDecrease;
@@ -946,11 +946,11 @@ public class FpsManagerScript : MonoBehaviour
 		m_fShakeTime = 0.5f;
 		m_fShakeDecrease = BOMB_MOVE_DECREASE;
 		
-		Vector3 vBombLocalPos = m_vOffSetBase;
-		vBombLocalPos.y += DAMAGE_MOVE;
-		this.transform.localPosition = vBombLocalPos;
+		Vector3 vShakeLocalPos = m_vOffSetBase;
+		vShakeLocalPos.y += DAMAGE_MOVE;
+		this.transform.localPosition = vShakeLocalPos;
 		
-		m_fBombTime = 0.0f;
+		m_fShakeElapsed = 0.0f;
 	}
 	
 	void IncreseZombieKill(int iScore)
@@ -1092,7 +1092,7 @@ public class FpsManagerScript : MonoBehaviour
 	{
 		if(m_bShake)
 		{
-			m_fBombTime += Time.deltaTime;
+			m_fShakeElapsed += Time.deltaTime;
 			
 			// Clamp and return-to-centre logic in the look methods below relies on this.
 			float fMove = Mathf.Abs(m_vOffSetBase.y - this.transform.localPosition.y);
@@ -1110,14 +1110,14 @@ public class FpsManagerScript : MonoBehaviour
 				fMove *= -1.0f;
 			}
 			
-			Vector3 vBombLocalPos = m_vOffSetBase;
-			vBombLocalPos.y += fMove;
-			this.transform.localPosition = vBombLocalPos;
+			Vector3 vShakeLocalPos = m_vOffSetBase;
+			vShakeLocalPos.y += fMove;
+			this.transform.localPosition = vShakeLocalPos;
 			
 			
-			// m_fBombTime is compared with m_fShakeTime, so every shake starter must reset
-			// m_fBombTime to zero. Otherwise a leftover time can end the shake on its first frame.
-			if(m_fShakeTime < m_fBombTime)
+			// m_fShakeElapsed is compared with m_fShakeTime, so every shake starter must reset
+			// m_fShakeElapsed to zero. Otherwise a leftover time can end the shake on its first frame.
+			if(m_fShakeTime < m_fShakeElapsed)
 			{
 				this.transform.localPosition = m_vOffSetBase;
 				m_bShake = false;
@@ -1183,38 +1183,38 @@ public class FpsManagerScript : MonoBehaviour
 		m_bShake = true;
 		m_fShakeTime = 0.5f;
 		
-		Vector3 vBombLocalPos = m_vOffSetBase;
+		Vector3 vShakeLocalPos = m_vOffSetBase;
 		if(0 == iShake)
 		{
-			vBombLocalPos.y += BOSSSHAKE_MOVE;
+			vShakeLocalPos.y += BOSSSHAKE_MOVE;
 			m_fShakeDecrease = BOMB_MOVE_DECREASE;
 		}
 		else
 		{
-			vBombLocalPos.y += BOSSSHAKE_MOVE;
+			vShakeLocalPos.y += BOSSSHAKE_MOVE;
 			// A near-zero decrease keeps the 0.06 offset almost constant, flipping sign every
 			// frame, for the whole 0.5 s window instead of fading.
 			m_fShakeDecrease = 0.0001f;
 		}
-		this.transform.localPosition = vBombLocalPos;
+		this.transform.localPosition = vShakeLocalPos;
 		
-		m_fBombTime = 0.0f;
+		m_fShakeElapsed = 0.0f;
 	}
 	
 	/// <summary>
-	/// Like the other shake starters, this resets m_fBombTime, so the quake lasts its full 1.0 s.
+	/// Like the other shake starters, this resets m_fShakeElapsed, so the quake lasts its full 1.0 s.
 	/// </summary>
 	public void QuakeShake()
 	{
 		m_bShake = true;
 		m_fShakeTime = 1.0f;
 		
-		Vector3 vBombLocalPos = m_vOffSetBase;
-		vBombLocalPos.y += 0.05f;
+		Vector3 vShakeLocalPos = m_vOffSetBase;
+		vShakeLocalPos.y += 0.05f;
 		m_fShakeDecrease = 0.07f;
-		this.transform.localPosition = vBombLocalPos;
+		this.transform.localPosition = vShakeLocalPos;
 		
-		m_fBombTime = 0.0f;
+		m_fShakeElapsed = 0.0f;
 	}
 	
 	void ZombieBombShake()
@@ -1228,7 +1228,7 @@ public class FpsManagerScript : MonoBehaviour
 		m_fShakeTime = 0.5f;
 		m_fShakeDecrease = BOMB_MOVE_DECREASE;
 		
-		m_fBombTime = 0.0f;
+		m_fShakeElapsed = 0.0f;
 	}
 	
 	public void BombShake()
@@ -1242,7 +1242,7 @@ public class FpsManagerScript : MonoBehaviour
 		m_fShakeTime = 0.5f;
 		m_fShakeDecrease = BOMB_MOVE_DECREASE;
 		
-		m_fBombTime = 0.0f;
+		m_fShakeElapsed = 0.0f;
 	}
 	
 	/// <summary>
