@@ -667,7 +667,7 @@ public class TutorialScript : MonoBehaviour
                         float dx = deltaPos.x * sensitivity;
                         dx = dx * -1.0f;
 
-                        float dy = (float)deltaPos.y * sensitivity;
+                        float dy = deltaPos.y * sensitivity;
                         dy = dy * -1.0f;
 
                         Vector3 dv = m_objControl.transform.localEulerAngles + new Vector3(dy, -dx, 0.0f);
