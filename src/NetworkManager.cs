@@ -180,9 +180,9 @@ public class NetworkManager : MonoBehaviour
 			Dictionary<string,object> jsonObj = (Dictionary<string, object>)Json.Deserialize(strMsg);
 			
 			m_bResult = (bool)jsonObj["RESULT"];
-			long m_ResponeErrorCode = (long)jsonObj["ERRORCODE"];
+			long iErrorCode = (long)jsonObj["ERRORCODE"];
 
-			Debug.Log(m_ResponeErrorCode);
+			Debug.Log(iErrorCode);
 		}
 		catch (Exception e)
 		{
@@ -198,11 +198,11 @@ public class NetworkManager : MonoBehaviour
 
 			Dictionary<string,object> jsonObj = (Dictionary<string, object>)Json.Deserialize(strMsg);
 			
-			bool m_bResponeResult = (bool)jsonObj["RESULT"];
-			long m_ResponeErrorCode = (long)jsonObj["ERRORCODE"];
-			int iCode = (int)m_ResponeErrorCode;
+			bool bResponeResult = (bool)jsonObj["RESULT"];
+			long iErrorCode = (long)jsonObj["ERRORCODE"];
+			int iCode = (int)iErrorCode;
 
-			if(false == m_bResponeResult)
+			if(false == bResponeResult)
 				return;
 
 			long iRemainMin = (long)jsonObj["REMAINMIN"];
@@ -216,7 +216,7 @@ public class NetworkManager : MonoBehaviour
 
 			ArrayList arrAsInfo = new ArrayList();
 
-			if(8 == iCode)
+			if((int)eErrorCode.eErrorCode_HWIGZ_Login_Replace_ASData == iCode)
 			{
 				List<object> arrAsInfoBuff = (List<object>)jsonObj["ARR_ASINFO"];
 				
@@ -271,11 +271,11 @@ public class NetworkManager : MonoBehaviour
 			
 			Dictionary<string,object> jsonObj = (Dictionary<string, object>)Json.Deserialize(strMsg);
 			
-			bool m_bResponeResult = (bool)jsonObj["RESULT"];
-			long m_ResponeErrorCode = (long)jsonObj["ERRORCODE"];
+			bool bResponeResult = (bool)jsonObj["RESULT"];
+			long iErrorCode = (long)jsonObj["ERRORCODE"];
 			
-			Debug.Log(m_bResponeResult);
-			Debug.Log(m_ResponeErrorCode);
+			Debug.Log(bResponeResult);
+			Debug.Log(iErrorCode);
 
 			ArrHellTopRank.Clear();
 			ArrHellUpRank.Clear();
@@ -298,7 +298,7 @@ public class NetworkManager : MonoBehaviour
 				info.m_strNick		= strNick;
 				info.m_iMaxScore	= (int)iMaxScore;
 
-				if(1 == info.m_iRankType)
+				if((int)eRankType.eRankType_Top == info.m_iRankType)
 				{
 					ArrHellTopRank.Add(info);
 				}
@@ -306,7 +306,7 @@ public class NetworkManager : MonoBehaviour
 				{
 					ArrHellRank.Add(info);
 
-					if(2 == info.m_iRankType || 3 == info.m_iRankType)
+					if((int)eRankType.eRankType_UP == info.m_iRankType || (int)eRankType.eRankType_ME == info.m_iRankType)
 					{
 						ArrHellUpRank.Add(info);
 					}
@@ -352,9 +352,7 @@ public class NetworkManager : MonoBehaviour
 		WWW www = new WWW(strIpPageGame, form);
 		yield return www;
 		
-		string msg = www.text;
-
-		ParsingLogin(msg);
+		ParsingLogin(www.text);
 	}
 
 	IEnumerator ProcessLogOut ()
@@ -373,16 +371,15 @@ public class NetworkManager : MonoBehaviour
 		WWW www = new WWW(strIpPageGame, form);
 		yield return www;
 		
-		string msg = www.text;
-		strMsg = CryptorEngine.Decrypt(msg, true);
+		strMsg = CryptorEngine.Decrypt(www.text, true);
 			
 		Dictionary<string,object> jsonObj = (Dictionary<string, object>)Json.Deserialize(strMsg);
 		
-		bool m_bResponeResult = (bool)jsonObj["RESULT"];
-		long m_ResponeErrorCode = (long)jsonObj["ERRORCODE"];
+		bool bResponeResult = (bool)jsonObj["RESULT"];
+		long iErrorCode = (long)jsonObj["ERRORCODE"];
 			
-		UnityEngine.Debug.Log(m_bResponeResult);
-		UnityEngine.Debug.Log(m_ResponeErrorCode);
+		UnityEngine.Debug.Log(bResponeResult);
+		UnityEngine.Debug.Log(iErrorCode);
 	}
 
 	//접속지옥에서 최고점수 갱신
@@ -431,15 +428,14 @@ public class NetworkManager : MonoBehaviour
 		WWW www = new WWW(strIpPageHellGate, form);
 		yield return www;
 		
-		string msg = www.text;
-		ParsingSelectHellGateRank(msg);
+		ParsingSelectHellGateRank(www.text);
 	}
 
 	// 푸쉬아이디 받아 저장(BlueStack)
 	IEnumerator ProcessPushReguster()
 	{
 		WWWForm form = new WWWForm ();
-		form.AddField ("type", 1);
+		form.AddField ("type", (int)eRequestType.eRequestType_PushID_Register);
 		
 		JsonObjectCollection jsonSendObj = new JsonObjectCollection();
 		
@@ -447,7 +443,7 @@ public class NetworkManager : MonoBehaviour
 		jsonSendObj.Add(new JsonStringValue("SCORE", "111"));
 		jsonSendObj.Add(new JsonStringValue("PUSHID", "111"));
 
-		int iType = 0;
+		int iType = (int)eOSType.eOSType_Android;
 		jsonSendObj.Add(new JsonStringValue("OSTYPE", iType.ToString()));
 		
 		string strMsg = CryptorEngine.Encrypt(jsonSendObj.ToString(), true);
@@ -457,16 +453,14 @@ public class NetworkManager : MonoBehaviour
 		WWW www = new WWW(strIpPageGame, form);
 		yield return www;
 		
-		string msg = www.text;
-		
-		strMsg = CryptorEngine.Decrypt(msg, true);
+		strMsg = CryptorEngine.Decrypt(www.text, true);
 		
 		Dictionary<string,object> jsonObj = (Dictionary<string, object>)Json.Deserialize(strMsg);
-		bool m_bResponeResult = (bool)jsonObj["RESULT"];
-		long m_ResponeErrorCode = (long)jsonObj["ERRORCODE"];
+		bool bResponeResult = (bool)jsonObj["RESULT"];
+		long iErrorCode = (long)jsonObj["ERRORCODE"];
 		
-		UnityEngine.Debug.Log(m_bResponeResult);
-		UnityEngine.Debug.Log(m_ResponeErrorCode);
+		UnityEngine.Debug.Log(bResponeResult);
+		UnityEngine.Debug.Log(iErrorCode);
 	}
 
 	#endregion
