@@ -200,10 +200,10 @@ public class PauseScript : MonoBehaviour {
 		{
 			transform.FindChild("Text_Complete").renderer.enabled = false;
 			
-			int iTemp = iSet+1;
+			int iSetNumber = iSet+1;
 			//메달
 			int iGroup = objective.iGroup;
-			m_objMedal = (GameObject)Instantiate( Resources.Load("Common/Medal/Medal" + iTemp.ToString() + "_" + iGroup.ToString()));
+			m_objMedal = (GameObject)Instantiate( Resources.Load("Common/Medal/Medal" + iSetNumber.ToString() + "_" + iGroup.ToString()));
 			
 			m_objMedal.transform.parent = m_objMissionTitle.transform.FindChild("MedalPosition").transform;
 			
@@ -252,13 +252,13 @@ public class PauseScript : MonoBehaviour {
 	private void InitMedal()
 	{
 		// Hides medals for 5 sets by 4 groups; names not found are skipped.
-		for(int i = 0 ; i < 5 ; ++i)
+		for(int i = 0 ; i < GameSetting.MAX_SET ; ++i)
 		{
-			for(int j = 0 ; j < 4 ; ++j)
+			for(int j = 0 ; j < AchievementManager.MAX_GROUP ; ++j)
 			{
-				int iTemp = i + 1;
-				int jTemp = j + 1;
-				string strMedalName = "Medal" + iTemp.ToString() + "_" + jTemp.ToString() ;
+				int iSetNumber = i + 1;
+				int iGroupNumber = j + 1;
+				string strMedalName = "Medal" + iSetNumber.ToString() + "_" + iGroupNumber.ToString() ;
 				Transform tObjMedal = m_objMedalGroup.transform.FindChild(strMedalName);
 			
 				if(tObjMedal)
@@ -313,9 +313,7 @@ public class PauseScript : MonoBehaviour {
 			{
 				RaycastHit hit;
 				
-				Vector3 tmp = (Vector3)touch.position;
-				
-				Ray ray = m_cCamera.ScreenPointToRay( tmp );
+				Ray ray = m_cCamera.ScreenPointToRay( touch.position );
 				
 				if( Physics.Raycast( ray, out hit ) )
 				{	
@@ -374,13 +372,13 @@ public class PauseScript : MonoBehaviour {
 	{
 		if(bOn == true)
 		{
-			arrButton[0].renderer.enabled = false;
-			arrButton[1].renderer.enabled = true;
+			arrButton[OFF_BUTTON].renderer.enabled = false;
+			arrButton[ON_BUTTON].renderer.enabled = true;
 		}
 		else
 		{
-			arrButton[0].renderer.enabled = true;
-			arrButton[1].renderer.enabled = false;
+			arrButton[OFF_BUTTON].renderer.enabled = true;
+			arrButton[ON_BUTTON].renderer.enabled = false;
 		}
 	}
 	
