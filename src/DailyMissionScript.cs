@@ -33,7 +33,7 @@ public class DailyMissionScript : MonoBehaviour {
 		GameManager.instance.DailyQuestDayCheck();
 		SetCountView(GameManager.instance.TodayTotalKill);
 		SetDailyView(GameManager.instance.DailyQuestDayVaule);
-		AchievementManager.instance.ReportSameCount(ACHIEVEMENT_TYPE.SPECIAL, 4);
+		AchievementManager.instance.ReportSameCount(ACHIEVEMENT_TYPE.SPECIAL, (int)ACHIEVEMENT_SPECIAL.DAILYMISSON);
 	}
 
 	private void Resume()
@@ -62,7 +62,7 @@ public class DailyMissionScript : MonoBehaviour {
 	{  
         // iKillSelect is the first goal not yet reached, or 3 when all are reached. For example,
         // 450 kills gives 1, so the 600 goal is highlighted.
-        int[] iKillInfo = { 300, 600, 1000 };       // 0 = 300 // 1 = 600 // 2 = 1000
+        int[] iKillInfo = { (int)DAILYKILLCHECK.KILL_BULLET, (int)DAILYKILLCHECK.KILL_GRENADE, (int)DAILYKILLCHECK.KILL_GP };       // 0 = 300 // 1 = 600 // 2 = 1000
         int iKillSelect = MAX_COUNTQUEST;
         for (int i = 0; i < iKillInfo.Length; i++)
         {
@@ -77,8 +77,7 @@ public class DailyMissionScript : MonoBehaviour {
 
         for (int i = 0; i < MAX_COUNTQUEST; i++)
         {
-			string obj = "CountMissionSlot";
-            GameObject objSlot = transform.FindChild(obj + (i+1).ToString()).gameObject;            
+            GameObject objSlot = transform.FindChild("CountMissionSlot" + (i+1).ToString()).gameObject;            
             if (iKillSelect == i)
             {
 				SetUiObject(objSlot, false, true, false);
@@ -150,18 +149,17 @@ public class DailyMissionScript : MonoBehaviour {
     {
         // Slot i stands for day 10, 20 or 30 and uses the same today and 1000-kill rule as the
         // ordinary days.
-        int[] iKillInfo = { DAILYQUEST_10, DAILYQUEST_20, DAILYQUEST_30 };
-        for (int i = 0; i < MAX_COUNTQUEST; ++i)
+        int[] iBonusDay = { DAILYQUEST_10, DAILYQUEST_20, DAILYQUEST_30 };
+        for (int i = 0; i < MAX_DAILYBONUSQUEST; ++i)
         {
-            string obj = "DailyMissionBonusSlot";
-            GameObject objSlot = transform.FindChild(obj + (i + 1).ToString()).gameObject;
+            GameObject objSlot = transform.FindChild("DailyMissionBonusSlot" + (i + 1).ToString()).gameObject;
             GameObject objNumber = objSlot.transform.FindChild("Default_SlotNum").gameObject;
-            if (iClearDay > iKillInfo[i])
+            if (iClearDay > iBonusDay[i])
             {
                 GameManager.instance.SetView(objNumber, false);
                 SetUiObject(objSlot, true, false, true);
             }
-            else if (iClearDay == iKillInfo[i])
+            else if (iClearDay == iBonusDay[i])
             {
                 if (GameManager.instance.TodayTotalKill >= 1000)
                 {
