@@ -36,7 +36,7 @@ public class DailyMissionTitleScript : MonoBehaviour {
         {
             iKill = 0;
         }
-        int[] iKillInfo = { 300, 600, 1000 };       // 0 = 300 // 1 = 600 // 2 = 1000
+        int[] iKillInfo = { (int)DAILYKILLCHECK.KILL_BULLET, (int)DAILYKILLCHECK.KILL_GRENADE, (int)DAILYKILLCHECK.KILL_GP };       // 0 = 300 // 1 = 600 // 2 = 1000
         int iKillSelect = MAX_COUNTQUEST;
         for (int i = 0; i < iKillInfo.Length; i++)
         {
@@ -89,7 +89,7 @@ public class DailyMissionTitleScript : MonoBehaviour {
         GameObject objGrenade = transform.FindChild("DailyGrenade").gameObject;
         GameObject objGp = transform.FindChild("DailyGP").gameObject;
         GameObject objClear = transform.FindChild("DailyClear").gameObject;
-        GameObject objL = transform.FindChild("x1").gameObject;
+        GameObject objX1 = transform.FindChild("x1").gameObject;
         GameObject objNext = transform.FindChild("Next").gameObject;
 
         GameManager.instance.SetView(objBullet, bBullet);
@@ -102,11 +102,11 @@ public class DailyMissionTitleScript : MonoBehaviour {
         // The x1 label shows only for the bullet time and grenade rewards.
         if (bBullet || bGrenade)
         {
-            GameManager.instance.SetView(objL, true);
+            GameManager.instance.SetView(objX1, true);
         }   
         else
         {
-            GameManager.instance.SetView(objL, false);
+            GameManager.instance.SetView(objX1, false);
         }
     }
 
