@@ -116,19 +116,19 @@ public class EventListenerScript : MonoBehaviour
 
 	void SuccesConsumable(SItem sItem)
 	{
-		if(sItem.iType == 6)
+		if(sItem.iType == (int)ITEM.ITEM_BULLETTIME)
 		{
 			GameManager.instance.BlitTime += sItem.iPurchaseCount;
 		}
-		else if(sItem.iType == 8)
+		else if(sItem.iType == (int)ITEM.ITEM_GP)
 		{
 			GameManager.instance.Gp += sItem.iPurchaseCount;
 		}
-		else if(sItem.iType == 7)
+		else if(sItem.iType == (int)ITEM.ITEM_GRENADE)
 		{
 			GameManager.instance.Grenade += sItem.iPurchaseCount;
 		}
-		else if(sItem.iType == 11)
+		else if(sItem.iType == (int)ITEM.ITEM_STAMINA)
 		{
 			GameManager.instance.PurchaseStamina(sItem.iPurchaseCount);
 		}
@@ -136,7 +136,7 @@ public class EventListenerScript : MonoBehaviour
 
 	void SuccesNonConsumable(SItem sItem)
 	{
-		if(sItem.iType == 10)
+		if(sItem.iType == (int)ITEM.ITEM_GUN)
 		{
 			GunData gunData = GunManager.instance.GetCashGunData(sItem.iId);
 			if(!gunData.Purchase)
