@@ -31,29 +31,29 @@ public class PopUpGpScript : MonoBehaviour {
 	void SetCharge()
 	{
 		//값을 불러옵니다.
-		SItem item1 = GameManager.instance.GetItem(8, 1);
+		SItem item1 = GameManager.instance.GetItem((int)ITEM.ITEM_GP, 1);
 		// Category 8 indices 1 to 4 map to Store_Buy1 to Store_Buy4 here and in Update.
-		SItem item2 = GameManager.instance.GetItem(8, 2);
-		SItem item3 = GameManager.instance.GetItem(8, 3);	
-		SItem item4 = GameManager.instance.GetItem(8, 4);	
+		SItem item2 = GameManager.instance.GetItem((int)ITEM.ITEM_GP, 2);
+		SItem item3 = GameManager.instance.GetItem((int)ITEM.ITEM_GP, 3);	
+		SItem item4 = GameManager.instance.GetItem((int)ITEM.ITEM_GP, 4);	
 		
 		//1,2,3에 가격을 설정해줍니다.
-		GameObject obj1 	= transform.FindChild("Store_Buy1").gameObject;
-		GameObject obj2 	= transform.FindChild("Store_Buy2").gameObject;
-		GameObject obj3 	= transform.FindChild("Store_Buy3").gameObject;
-		GameObject obj4 	= transform.FindChild("Store_Buy4").gameObject;
+		GameObject objBuy1 	= transform.FindChild("Store_Buy1").gameObject;
+		GameObject objBuy2 	= transform.FindChild("Store_Buy2").gameObject;
+		GameObject objBuy3 	= transform.FindChild("Store_Buy3").gameObject;
+		GameObject objBuy4 	= transform.FindChild("Store_Buy4").gameObject;
 
 		//1로 해준다.
-		obj1.transform.FindChild("Text_ItemPrice").GetComponent<ExText>().SetText(item1.strPrice);
+		objBuy1.transform.FindChild("Text_ItemPrice").GetComponent<ExText>().SetText(item1.strPrice);
 
 		//2로 해준다.
-		obj2.transform.FindChild("Text_ItemPrice").GetComponent<ExText>().SetText(item2.strPrice);
+		objBuy2.transform.FindChild("Text_ItemPrice").GetComponent<ExText>().SetText(item2.strPrice);
 
 		//3로 해준다.
-		obj3.transform.FindChild("Text_ItemPrice").GetComponent<ExText>().SetText(item3.strPrice);
+		objBuy3.transform.FindChild("Text_ItemPrice").GetComponent<ExText>().SetText(item3.strPrice);
 		
 		//4로 해준다.
-		obj4.transform.FindChild("Text_ItemPrice").GetComponent<ExText>().SetText(item4.strPrice);
+		objBuy4.transform.FindChild("Text_ItemPrice").GetComponent<ExText>().SetText(item4.strPrice);
 	}	
 
 	/// <summary>
@@ -115,8 +115,7 @@ public class PopUpGpScript : MonoBehaviour {
 			if(tInput.phase == TouchPhase.Ended)
 			{
 				RaycastHit	hit;		
-				Vector3		vecInput = tInput.position;
-				Ray			ray = m_cCamera.ScreenPointToRay(vecInput);
+				Ray			ray = m_cCamera.ScreenPointToRay(tInput.position);
 				
 				if(Physics.Raycast(ray, out hit))
 				{
@@ -129,7 +128,7 @@ public class PopUpGpScript : MonoBehaviour {
 					if("Store_Buy1" == hit.collider.gameObject.name)
 					{
 						// test
-						SItem item = GameManager.instance.GetItem(8, 1);
+						SItem item = GameManager.instance.GetItem((int)ITEM.ITEM_GP, 1);
 					
 						GameSetting.instance.PurchaseItem(item.strProductID, string.Empty);		
 						
@@ -148,7 +147,7 @@ public class PopUpGpScript : MonoBehaviour {
 
 					if("Store_Buy2" == hit.collider.gameObject.name)
 					{
-						SItem item = GameManager.instance.GetItem(8, 2);
+						SItem item = GameManager.instance.GetItem((int)ITEM.ITEM_GP, 2);
 					
 						GameSetting.instance.PurchaseItem(item.strProductID, string.Empty);		
 						
@@ -166,7 +165,7 @@ public class PopUpGpScript : MonoBehaviour {
 			
 					if("Store_Buy3" == hit.collider.gameObject.name)
 					{
-						SItem item = GameManager.instance.GetItem(8, 3);
+						SItem item = GameManager.instance.GetItem((int)ITEM.ITEM_GP, 3);
 					
 						GameSetting.instance.PurchaseItem(item.strProductID, string.Empty);		
 						
@@ -184,7 +183,7 @@ public class PopUpGpScript : MonoBehaviour {
 					
 					if("Store_Buy4" == hit.collider.gameObject.name)
 					{
-						SItem item = GameManager.instance.GetItem(8, 4);						
+						SItem item = GameManager.instance.GetItem((int)ITEM.ITEM_GP, 4);						
 						GameSetting.instance.PurchaseItem(item.strProductID, string.Empty);		
 						
 						// test
