@@ -180,7 +180,7 @@ public class RankSurvivalScript : MonoBehaviour {
 			heigt -= HEIGHT;
 		
             // 나의 점수 위치
-            if(rankRecode.m_iRankType == 3)
+            if(rankRecode.m_iRankType == (int)Packet.eRankType.eRankType_ME)
             {
                 m_iMyRank = i;
                 m_iFeedRank = rankRecode.m_iRank;
@@ -224,9 +224,8 @@ public class RankSurvivalScript : MonoBehaviour {
 			if(touch.phase == TouchPhase.Ended) {
 				RaycastHit hit;
 				// タッチした位置からRayを飛ばす  
-				Vector3 vTouchPos = touch.position;
-				Ray pos = m_cCamera.ScreenPointToRay(vTouchPos);
-				if (Physics.Raycast (pos, out hit)) {
+				Ray ray = m_cCamera.ScreenPointToRay(touch.position);
+				if (Physics.Raycast (ray, out hit)) {
 					if("Quit" == hit.collider.gameObject.name) {
                         Quit();
 					}
