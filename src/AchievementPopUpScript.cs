@@ -96,9 +96,7 @@ public class AchievementPopUpScript : CommonSocialFeedScript {
 
 				Renderer objIcon3 = transform.FindChild("UI_Item3").renderer;
 				objIcon3.enabled = true;
-				string strTexPath3="Textures/Supply/UI_supplies_01";
-				Texture2D mainTex3=(Texture2D)Resources.Load(strTexPath3);
-				objIcon3.material.mainTexture = mainTex3;
+				objIcon3.material.mainTexture = (Texture2D)Resources.Load("Textures/Supply/UI_supplies_01");
 				
 				m_strMent = Language.Get("halloween_objective_1_name");					//수류탄 5개 모으기
 				m_strBenefit = Language.Get("ingame_grenade") + " x5";
@@ -110,9 +108,7 @@ public class AchievementPopUpScript : CommonSocialFeedScript {
 				
 				Renderer objIcon4 = transform.FindChild("UI_Item3").renderer;
 				objIcon4.enabled = true;
-				string strTexPath4="Textures/Supply/UI_supplies_02";
-				Texture2D mainTex4=(Texture2D)Resources.Load(strTexPath4);
-				objIcon4.material.mainTexture = mainTex4;
+				objIcon4.material.mainTexture = (Texture2D)Resources.Load("Textures/Supply/UI_supplies_02");
 				
 				m_strMent = Language.Get("halloween_objective_2_name");				//시간제한 5개 모으기
 				m_strBenefit = Language.Get("ingame_bullettime") + " x5";
@@ -122,18 +118,12 @@ public class AchievementPopUpScript : CommonSocialFeedScript {
 			// bullettime / magazine order of the benefit text.
 			case eBossType.ALLREWARD_2_2_1:	// 일회수류탄2+시간제한2+추가탄알집1
 				
-				string strTexPath5="Textures/Supply/UI_supplies_01";
-				Texture2D mainTex5=(Texture2D)Resources.Load(strTexPath5);
-				transform.FindChild("UI_Item1").renderer.material.mainTexture = mainTex5;
+				transform.FindChild("UI_Item1").renderer.material.mainTexture = (Texture2D)Resources.Load("Textures/Supply/UI_supplies_01");
 				
 			
-				string strTexPath7="Textures/Supply/UI_supplies_02";
-				Texture2D mainTex7=(Texture2D)Resources.Load(strTexPath7);
-				transform.FindChild("UI_Item3").renderer.material.mainTexture = mainTex7;
+				transform.FindChild("UI_Item3").renderer.material.mainTexture = (Texture2D)Resources.Load("Textures/Supply/UI_supplies_02");
 
-				string strTexPath6="Textures/Supply/UI_supplies_03";
-				Texture2D mainTex6=(Texture2D)Resources.Load(strTexPath6);
-				transform.FindChild("UI_Item2").renderer.material.mainTexture = mainTex6;
+				transform.FindChild("UI_Item2").renderer.material.mainTexture = (Texture2D)Resources.Load("Textures/Supply/UI_supplies_03");
 				
 				m_strMent = Language.Get("halloween_objective_3_name");		//수류탄2
 				m_strBenefit = Language.Get("ingame_grenade") + " x2" + " / " + Language.Get("ingame_bullettime") + " x2" + " / " + Language.Get("store_itemname11_1") + " x1";
@@ -141,17 +131,11 @@ public class AchievementPopUpScript : CommonSocialFeedScript {
 			
 			case eBossType.ALLREWARD_1_1_3:	// 일회 수류탄1+시간제한1+추가탄알집3
 				
-				string strTexPath9="Textures/Supply/UI_supplies_01";
-				Texture2D mainTex9=(Texture2D)Resources.Load(strTexPath9);
-				transform.FindChild("UI_Item1").renderer.material.mainTexture = mainTex9;				
+				transform.FindChild("UI_Item1").renderer.material.mainTexture = (Texture2D)Resources.Load("Textures/Supply/UI_supplies_01");				
 			
-				string strTexPath10="Textures/Supply/UI_supplies_02";
-				Texture2D mainTex10=(Texture2D)Resources.Load(strTexPath10);
-				transform.FindChild("UI_Item3").renderer.material.mainTexture = mainTex10;
+				transform.FindChild("UI_Item3").renderer.material.mainTexture = (Texture2D)Resources.Load("Textures/Supply/UI_supplies_02");
 
-				string strTexPath11="Textures/Supply/UI_supplies_03";
-				Texture2D mainTex11=(Texture2D)Resources.Load(strTexPath11);
-				transform.FindChild("UI_Item2").renderer.material.mainTexture = mainTex11;
+				transform.FindChild("UI_Item2").renderer.material.mainTexture = (Texture2D)Resources.Load("Textures/Supply/UI_supplies_03");
 				
 				m_strMent = Language.Get("halloween_objective_4_name");				//수류탄1
 				m_strBenefit = Language.Get("ingame_grenade") + " x1" + " / " + Language.Get("ingame_bullettime") + " x1" + " / " + Language.Get("store_itemname11_1") + " x3";
@@ -165,9 +149,7 @@ public class AchievementPopUpScript : CommonSocialFeedScript {
 				Renderer objIcon8 = transform.FindChild("UI_Item3").renderer;
 				objIcon8.enabled = true;
 				// The magazine icon, supplies_03, as in the mixed rewards above.
-				string strTexPath8="Textures/Supply/UI_supplies_03";
-				Texture2D mainTex8=(Texture2D)Resources.Load(strTexPath8);
-				objIcon8.material.mainTexture = mainTex8;
+				objIcon8.material.mainTexture = (Texture2D)Resources.Load("Textures/Supply/UI_supplies_03");
 								
 				m_strMent = Language.Get("halloween_objective_5_name");				//추가 탄알집 5개 모으기
 				m_strBenefit = Language.Get("store_itemname11_1") + " x5";
@@ -196,9 +178,7 @@ public class AchievementPopUpScript : CommonSocialFeedScript {
 				
 				Renderer objIcon = transform.FindChild("UI_Item3").renderer;
 				objIcon.enabled = true;
-				string strTexPath="Textures/Supply/UI_supplies_02";
-				Texture2D mainTex=(Texture2D)Resources.Load(strTexPath);
-				objIcon.material.mainTexture = mainTex;				
+				objIcon.material.mainTexture = (Texture2D)Resources.Load("Textures/Supply/UI_supplies_02");				
 				
 				m_strMent = Language.Get("halloween_objective_6_name");
 				m_strBenefit = Language.Get("ingame_bullettime") + " x2";
@@ -210,9 +190,7 @@ public class AchievementPopUpScript : CommonSocialFeedScript {
 				
 				Renderer objIcon2 = transform.FindChild("UI_Item3").renderer;
 				objIcon2.enabled = true;
-				string strTexPath2="Textures/Supply/UI_supplies_01";
-				Texture2D mainTex2=(Texture2D)Resources.Load(strTexPath2);
-				objIcon2.material.mainTexture = mainTex2;
+				objIcon2.material.mainTexture = (Texture2D)Resources.Load("Textures/Supply/UI_supplies_01");
 				
 				m_strMent = Language.Get("halloween_objective_7_name");
 				m_strBenefit = Language.Get("ingame_grenade") + " x2";
