@@ -53,9 +53,7 @@ public class GradePopUpScript : CommonSocialFeedScript {
 
 		// 아이콘 셋팅 
 		GameObject objIcon = transform.FindChild("UI_icon").gameObject;
-		string strTexPath ="Textures/Level/Level_" + sLevel.iId.ToString();
-		Texture2D mainTex=(Texture2D)Resources.Load(strTexPath);
-		objIcon.renderer.material.mainTexture = mainTex;
+		objIcon.renderer.material.mainTexture = (Texture2D)Resources.Load("Textures/Level/Level_" + sLevel.iId.ToString());
 		
 		// 등급 optset
 		GameObject objGradeRoot = transform.FindChild("Text_GradeUpgraded").gameObject;
