@@ -102,9 +102,7 @@ public class PopUpUserInfoScript : MonoBehaviour {
 			{
 				RaycastHit hit;
 				
-				Vector3 touchPos = touch.position;
-
-				Ray ray = m_cCamera.ScreenPointToRay(touchPos);
+				Ray ray = m_cCamera.ScreenPointToRay(touch.position);
 			    if(Physics.Raycast(ray, out hit)) 
 				{
 					if("Ok" == hit.collider.name)
