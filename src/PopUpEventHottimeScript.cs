@@ -34,14 +34,13 @@ public class PopUpEventHottimeScript : MonoBehaviour {
 			{
 				RaycastHit	hit;				
 				// Ray uses the mouse position rather than the touch position.
-				Vector3		vecInput = Input.mousePosition;
-				Ray	ray = Camera.main.ScreenPointToRay(vecInput);	
+				Ray	ray = Camera.main.ScreenPointToRay(Input.mousePosition);	
 				
 				if(Physics.Raycast(ray, out hit))
 				{
-					string name = hit.collider.gameObject.name;
+					string strName = hit.collider.gameObject.name;
 
-					if("Ok" == name)
+					if("Ok" == strName)
 					{
 						audio.clip = m_sndSelect;
 						audio.Play();
