@@ -43,9 +43,7 @@ public class AdManager : MonoBehaviour
         this.gameObject.name = string.Format("__{0}", this.GetType().ToString());
         DontDestroyOnLoad(this);
 
-        Transform trans = this.transform;
-
-        plugin_admob = Admob.Create(trans);
+        plugin_admob = Admob.Create(this.transform);
         IsActivated = true;
     }
 
