@@ -12,7 +12,7 @@ public class HellGateIntroScript : MonoBehaviour {
     /// </summary>
     void SetEndScript()
     {
-        GameObject objBlack = transform.FindChild("HellGateBack").gameObject;
+        GameObject objBack = transform.FindChild("HellGateBack").gameObject;
     }
 
     // Update is called once per frame
