@@ -68,23 +68,23 @@ public class LevelDataScript
         }
 
         int iBefore = index - 1;
-        int iComparedLevel = 0;
-        int iBeforeLevel = 0;
+        int iComparedScore = 0;
+        int iBeforeScore = 0;
         Level lBefore;
         Level lWant = (Level)arrLevelData[index];
-        iComparedLevel = lWant.iScore;
+        iComparedScore = lWant.iScore;
         
         //처음 레벨일 경우, iBefore 가 -1 이면 
         if (0 <= iBefore)
         {
             lBefore = (Level)arrLevelData[iBefore];
-            iBeforeLevel = lBefore.iScore;
+            iBeforeScore = lBefore.iScore;
         }
 
-        int iPartToCompared = iExp - iBeforeLevel;
+        int iPartToCompared = iExp - iBeforeScore;
         // If two consecutive thresholds are equal, this divisor is zero and the float division
         // gives infinity or NaN.
-        int iComparedToSection = iComparedLevel - iBeforeLevel;
+        int iComparedToSection = iComparedScore - iBeforeScore;
 
         float fRate = (float)iPartToCompared / (float)iComparedToSection;
 
