@@ -254,14 +254,14 @@ public class RankSurvivalScript : MonoBehaviour {
 			
 			// Works out the nearest row to snap to, limited to the range from 0 to m_iMaxCount-1.
 			// At y = 130 it rounds to row 3, so the target is 150.
-			int iTargetHeight = Mathf.RoundToInt(vPos.y / HEIGHT);
-			if(0 > iTargetHeight) {
-				iTargetHeight = 0;
+			int iTargetRow = Mathf.RoundToInt(vPos.y / HEIGHT);
+			if(0 > iTargetRow) {
+				iTargetRow = 0;
 			}
-			if(m_iMaxCount - 1 < iTargetHeight) {
-				iTargetHeight = m_iMaxCount - 1;
+			if(m_iMaxCount - 1 < iTargetRow) {
+				iTargetRow = m_iMaxCount - 1;
 			}
-			m_vTatget.y = iTargetHeight * HEIGHT;
+			m_vTatget.y = iTargetRow * HEIGHT;
 		}
 		AutoScroll (bTouch);
     }
