@@ -180,7 +180,7 @@ public class RankSurvivalScript : MonoBehaviour {
 			heigt -= HEIGHT;
 		
             // 나의 점수 위치
-            if(rankRecode.m_iRankType == 3)
+            if(rankRecode.m_iRankType == (int)Packet.eRankType.eRankType_ME)
             {
                 m_iMyRank = i;
                 m_iFeedRank = rankRecode.m_iRank;
@@ -224,9 +224,8 @@ public class RankSurvivalScript : MonoBehaviour {
 			if(touch.phase == TouchPhase.Ended) {
 				RaycastHit hit;
 				// タッチした位置からRayを飛ばす  
-				Vector3 vTouchPos = touch.position;
-				Ray pos = m_cCamera.ScreenPointToRay(vTouchPos);
-				if (Physics.Raycast (pos, out hit)) {
+				Ray ray = m_cCamera.ScreenPointToRay(touch.position);
+				if (Physics.Raycast (ray, out hit)) {
 					if("Quit" == hit.collider.gameObject.name) {
                         Quit();
 					}
@@ -255,14 +254,14 @@ public class RankSurvivalScript : MonoBehaviour {
 			
 			// Works out the nearest row to snap to, limited to the range from 0 to m_iMaxCount-1.
 			// At y = 130 it rounds to row 3, so the target is 150.
-			int iTargetHeight = Mathf.RoundToInt(vPos.y / HEIGHT);
-			if(0 > iTargetHeight) {
-				iTargetHeight = 0;
+			int iTargetRow = Mathf.RoundToInt(vPos.y / HEIGHT);
+			if(0 > iTargetRow) {
+				iTargetRow = 0;
 			}
-			if(m_iMaxCount - 1 < iTargetHeight) {
-				iTargetHeight = m_iMaxCount - 1;
+			if(m_iMaxCount - 1 < iTargetRow) {
+				iTargetRow = m_iMaxCount - 1;
 			}
-			m_vTatget.y = iTargetHeight * HEIGHT;
+			m_vTatget.y = iTargetRow * HEIGHT;
 		}
 		AutoScroll (bTouch);
     }
