@@ -85,7 +85,7 @@ public class ResultManagerScript : MonoBehaviour
 			GameManager.instance.Stage = m_iTestStage;
             GameManager.instance.Set = m_iTestSet;
 			
-			ZombieManagerScript.ResultGameData.iCountZombieKill = BOSS_STAGE;
+			ZombieManagerScript.ResultGameData.iCountZombieKill = 10;
 			ZombieManagerScript.ResultGameData.iCountZombieHeadShot = 8;
 			ZombieManagerScript.ResultGameData.iCountHeadShotCombo = 3;
 			ZombieManagerScript.ResultGameData.m_fDamageTaken = 0.0f;
@@ -142,7 +142,7 @@ public class ResultManagerScript : MonoBehaviour
 	
 	bool IsLastStage()
 	{
-		if(30 == GameManager.instance.Stage) return true;
+		if(GameSetting.MAX_GAMESTAGE == GameManager.instance.Stage) return true;
 		else return false;
 	}
 	
@@ -208,7 +208,7 @@ public class ResultManagerScript : MonoBehaviour
 				GameManager.instance.SetStageGrade(GameManager.instance.Set, GameManager.instance.Stage, iPreGrade);
 			}
 			
-			if(4 == m_iGrade)
+			if((int)GRADE.GRADE_S == m_iGrade)
 			{
 				ObjectiveSGrade();
 				int iSGradeCount = GameManager.instance.GetGradeCount(m_iGrade);
@@ -272,7 +272,7 @@ public class ResultManagerScript : MonoBehaviour
 		// The badge shows GP in thousands, held between 0 and 999; no badge appears below 1000.
 		int iGpBagde = iGp / 1000;
 		if(0 >= iGpBagde) iGpBagde = 0;
-		else if(iGpBagde > 999) iGpBagde = 999;
+		else if(iGpBagde > GameSetting.MAXVIEW_BADGE) iGpBagde = GameSetting.MAXVIEW_BADGE;
 		
 		GameObject objStore = m_objBarLow.transform.FindChild("Store").gameObject;
 		GameObject objBadgePosition = objStore.transform.FindChild("BadgePosition").gameObject;
@@ -283,7 +283,7 @@ public class ResultManagerScript : MonoBehaviour
 			objBadge.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
 			objBadge.transform.localScale = new Vector3(0.75f, 0.75f, 1.0f);
 			
-			TextMesh textMesh = (TextMesh)objBadge.transform.FindChild("Text_NumBadge").GetComponent<TextMesh>();
+			TextMesh textMesh = objBadge.transform.FindChild("Text_NumBadge").GetComponent<TextMesh>();
 			textMesh.text = iGpBagde.ToString();
 		}
 	}
@@ -413,9 +413,9 @@ public class ResultManagerScript : MonoBehaviour
 			
 			int iToday = GameManager.instance.TodayTotalKill;
 			int iPreToday = GameManager.instance.BeforTodayTotalKill;
-			int iQuest0 = 300;
-			int iQuest1 = 600;
-			int iQuest2 = 1000;
+			int iQuest0 = (int)DAILYKILLCHECK.KILL_BULLET;
+			int iQuest1 = (int)DAILYKILLCHECK.KILL_GRENADE;
+			int iQuest2 = (int)DAILYKILLCHECK.KILL_GP;
 			
 			// A reward fires only when this run crosses a threshold, so one run can queue up to
 			// three of them.
@@ -585,10 +585,10 @@ public class ResultManagerScript : MonoBehaviour
 			
 			// Every one of the 30 stages in the set must hold grade 4; a single miss leaves the
 			// whole method.
-			for(int i = 0; i < 30; i++)
+			for(int i = 0; i < GameSetting.MAX_GAMESTAGE; i++)
 			{
 				int iGrade = GameManager.instance.GetStgageGrade(GameManager.instance.Set, i + 1);
-				if(4 != iGrade)
+				if((int)GRADE.GRADE_S != iGrade)
 				{
 					return;
 				}
@@ -781,7 +781,7 @@ public class ResultManagerScript : MonoBehaviour
 	{
 		int iStage = GameManager.instance.Stage;
 		// Turns the stage into a running index across sets of 30, e.g. set 2 stage 5 becomes 35.
-		iStage += (GameManager.instance.Set - 1) * 30;
+		iStage += (GameManager.instance.Set - 1) * GameSetting.MAX_GAMESTAGE;
 		
 		if(IsBossStage())
 		{
@@ -790,9 +790,9 @@ public class ResultManagerScript : MonoBehaviour
 			
 			int iSet = GameManager.instance.Set;
 			// Boss data is read from the file of the stage before, e.g. stage 10 reads Stage9.
-			int iStage0 = GameManager.instance.Stage - 1;
+			int iPreStage = GameManager.instance.Stage - 1;
 			string strSet = iSet.ToString();
-			string strFile = "Scripts/Game/Set" + strSet + "/Stage" + iStage0.ToString();
+			string strFile = "Scripts/Game/Set" + strSet + "/Stage" + iPreStage.ToString();
 			
 			ReadScoreXml(strFile);
 			
@@ -814,7 +814,7 @@ public class ResultManagerScript : MonoBehaviour
 		// Grades with no case below fall back to 100 GP.
 		int iGp = GradeToGp();
 		
-		SItem itemLevelUp = GameManager.instance.ItemData[9];
+		SItem itemLevelUp = GameManager.instance.ItemData[(int)ITEM.ITEM_GP_PLUS];
 		itemLevelUp = GameManager.instance.GetLevelUpItem(itemLevelUp);
 		ExText text = m_objBackRight.transform.FindChild("Text_GpPlus").GetComponent<ExText>();
 		text.SetText(string.Empty);
@@ -1108,7 +1108,7 @@ public class ResultManagerScript : MonoBehaviour
 		}
 		
 		// Past stage 30 the set is complete, so a guide popup appears instead of a new game.
-		if(30 < GameManager.instance.Stage)
+		if(GameSetting.MAX_GAMESTAGE < GameManager.instance.Stage)
 		{
 			PopUpManager.instance.CreatePopUp(POPUP_CATEGORY.POPUP_STAGECLEARGUIDE, gameObject, string.Empty);
 		}
@@ -1146,7 +1146,7 @@ public class ResultManagerScript : MonoBehaviour
 					{
 						// The final stage cannot be replayed or left from here; the guide popup
 						// opens instead.
-						if(30 == GameManager.instance.Stage)
+						if(GameSetting.MAX_GAMESTAGE == GameManager.instance.Stage)
 						{
 							PopUpManager.instance.CreatePopUp(POPUP_CATEGORY.POPUP_STAGECLEARGUIDE, gameObject, string.Empty);		
 						}
@@ -1158,7 +1158,7 @@ public class ResultManagerScript : MonoBehaviour
 					
 					if("Quit" == hitInfo.collider.gameObject.name)
 					{
-						if(30 == GameManager.instance.Stage)
+						if(GameSetting.MAX_GAMESTAGE == GameManager.instance.Stage)
 						{
 							PopUpManager.instance.CreatePopUp(POPUP_CATEGORY.POPUP_STAGECLEARGUIDE, gameObject, string.Empty);
 						}
