@@ -95,7 +95,7 @@ public class ZombieScript : MonoBehaviour
         
         // Item slot 0 being equipped is what lets body hits hurt ZOMBIE_DEFENSE2 zombies in
         // Damage.
-        SItem stItem = GameManager.instance.ItemData[0];
+        SItem stItem = GameManager.instance.ItemData[(int)ITEM.ITEM_IRON_BULLET];
         m_bIronBullet = stItem.Equip;
         m_fWaitTimeAttack = 0.0f;
 
@@ -121,11 +121,11 @@ public class ZombieScript : MonoBehaviour
         cChangeCol.g += cCol.g;
         cChangeCol.b += cCol.b;
 
-        Renderer [] amMaterial = GetComponentsInChildren<Renderer>();
-        foreach(Renderer amZombie in amMaterial)
+        Renderer [] arrRenderer = GetComponentsInChildren<Renderer>();
+        foreach(Renderer childRenderer in arrRenderer)
         {
-            if(amZombie.material)
-                amZombie.material.SetColor("_TintColor", cChangeCol);
+            if(childRenderer.material)
+                childRenderer.material.SetColor("_TintColor", cChangeCol);
         }
     }
 
@@ -157,7 +157,7 @@ public class ZombieScript : MonoBehaviour
         Energy = iEnergy;
         int iSet = 0;
         // Above stage 30 the set comes from the manager's hell gate set instead of the game set.
-        if(GameManager.instance.Stage > 30)
+        if(GameManager.instance.Stage > GameSetting.MAX_GAMESTAGE)
         {
             iSet = m_objZombieManager.HellGateSet - 1;
         }
@@ -165,7 +165,7 @@ public class ZombieScript : MonoBehaviour
         { 
             iSet = GameManager.instance.Set - 1;
         }
-        if(GameManager.instance.Stage > 30)
+        if(GameManager.instance.Stage > GameSetting.MAX_GAMESTAGE)
         {
             Energy *= ZombieManagerScript.HELL_ENERGY;
         }
@@ -300,12 +300,12 @@ public class ZombieScript : MonoBehaviour
         }
 
         Transform [] arrTransform = GetComponentsInChildren<Transform>();
-        foreach(Transform sSprite in arrTransform)
+        foreach(Transform t in arrTransform)
         {
-            if(sSprite.collider)
+            if(t.collider)
             {
-                sSprite.collider.enabled = false;
-                sSprite.gameObject.layer = 2;
+                t.collider.enabled = false;
+                t.gameObject.layer = 2;
             }
         }
 
@@ -352,12 +352,12 @@ public class ZombieScript : MonoBehaviour
         }
 
         Transform [] arrTransform = GetComponentsInChildren<Transform>();
-        foreach(Transform sSprite in arrTransform)
+        foreach(Transform t in arrTransform)
         {
-            if(sSprite.collider)
+            if(t.collider)
             {
-                sSprite.collider.enabled = true;
-                sSprite.gameObject.layer = 0;
+                t.collider.enabled = true;
+                t.gameObject.layer = 0;
             }
         }
 
@@ -654,8 +654,7 @@ public class ZombieScript : MonoBehaviour
         {
 			// Needs at least one body death clip; an empty array throws here.
 			int iRandDie = Random.RandomRange(0, m_strAniDie.Length);
-			string strAniDie = m_strAniDie[iRandDie];
-            animation.Play(strAniDie);
+            animation.Play(m_strAniDie[iRandDie]);
         }
 
         // The mover is only stopped here if it had not already finished.
