@@ -52,8 +52,7 @@ public class ZombieBombScript : ZombieScript
 		else
 		{
 			int iRandDie			= Random.RandomRange( 0, m_strAniDie.Length );
-			string strAniDie		= m_strAniDie[ iRandDie ];
-			animation.Play( strAniDie );
+			animation.Play( m_strAniDie[ iRandDie ] );
 		}
 		
 		// Only a player within 8 units takes the blast damage.
