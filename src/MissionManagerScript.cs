@@ -62,11 +62,11 @@ public class MissionManagerScript : MonoBehaviour
 		GunData data = GunManager.instance.GetGunData("");
 		data.LoadKill();
 		
-		TextMesh trm = GameObject.Find("Text_WeaponName").GetComponent<TextMesh>();
-		trm.text =	GunManager.instance.GunName;
+		TextMesh txtWeaponName = GameObject.Find("Text_WeaponName").GetComponent<TextMesh>();
+		txtWeaponName.text =	GunManager.instance.GunName;
 		
-		TextMesh trm_gun = GameObject.Find("Text_NumWeaponLv").GetComponent<TextMesh>();
-		trm_gun.text = "Lv. " + data.Level.ToString() + "/" + data.iMaxLevel.ToString();
+		TextMesh txtWeaponLevel = GameObject.Find("Text_NumWeaponLv").GetComponent<TextMesh>();
+		txtWeaponLevel.text = "Lv. " + data.Level.ToString() + "/" + data.iMaxLevel.ToString();
 		
 		GameObject obj = (GameObject)Instantiate(Resources.Load("Sim_Guns/"+GunManager.instance.GunName));
 		obj.transform.parent = GameObject.Find("GunPosition").transform;
@@ -84,9 +84,9 @@ public class MissionManagerScript : MonoBehaviour
 		
 		if(1 < GameManager.instance.Set)
 		{
-			GameObject TutorialFailEfftect = GameObject.Find("Tutorial").gameObject;
-			TutorialFailEfftect.SetActive(false);
-			GameManager.instance.SetView(TutorialFailEfftect, false);
+			GameObject objTutorial = GameObject.Find("Tutorial").gameObject;
+			objTutorial.SetActive(false);
+			GameManager.instance.SetView(objTutorial, false);
 		}
 		
 		// The flag is static, so it carries across scene loads. It is cleared here so the message
@@ -189,9 +189,9 @@ public class MissionManagerScript : MonoBehaviour
 		m_objBarScroll.SendMessage("SetNum", m_iMissionNum);
 	}
 	
-	void CreateSmallIcon(ref int iCount , int iIConCount , SItem Idata)
+	void CreateSmallIcon(ref int iCount , int iIConCount , SItem sItem)
 	{
-		GameObject objSmallItem = (GameObject)Instantiate(m_objSmallItem) as GameObject;
+		GameObject objSmallItem = (GameObject)Instantiate(m_objSmallItem);
 		
 		Vector3 vPos = VSmallITem;
 		
@@ -200,9 +200,9 @@ public class MissionManagerScript : MonoBehaviour
 		objSmallItem.transform.parent = transform;
 		objSmallItem.transform.localPosition = vPos;
 		
-		objSmallItem.renderer.material.mainTexture = GameSetting.instance.ItemIconTex(false ,Idata.iType);
+		objSmallItem.renderer.material.mainTexture = GameSetting.instance.ItemIconTex(false ,sItem.iType);
 		
-		GameSetting.instance.SetIconCount(Idata, objSmallItem);
+		GameSetting.instance.SetIconCount(sItem, objSmallItem);
 		
 		iCount++;
 	}
@@ -251,7 +251,7 @@ public class MissionManagerScript : MonoBehaviour
 		
 		// Lays out 30 icons as 3 pages of 10, each page 2 rows of 5. Example: i = 17 gives page 1,
 		// column 2, second row, so x = 59 + 180 + 480 = 719 and y = -233.
-		for ( int i = 0 ; i < 30 ; i++)
+		for ( int i = 0 ; i < GameSetting.MAX_GAMESTAGE ; i++)
 		{
 			int iSet = i / 10;
 			int iHorizontal = i % 5;
@@ -311,13 +311,13 @@ public class MissionManagerScript : MonoBehaviour
 		m_bScroll = true;
 		
 		// Distance from the nearest page edge. Example: 500 units from the left edge gives 20.
-		float fCop = (Mathf.Abs(transform.position.x - m_vLeft.x)) % SCROLL_INTERVAL;
+		float fPageOffset = (Mathf.Abs(transform.position.x - m_vLeft.x)) % SCROLL_INTERVAL;
 		
 		
 		// The default is to move on in the direction already dragged. A release within 0.8 s that
 		// is more than 2 units off a page edge goes by the sign of fDeltaX instead.
 		m_fDir = (transform.position.x > m_vBasePosition.x)? 1.0f:-1.0f;
-		if(m_fTime < m_fTouchTime + 0.8f && 2.0f < fCop)
+		if(m_fTime < m_fTouchTime + 0.8f && 2.0f < fPageOffset)
 		{
 			if(0.0f < fDeltaX )
 			{
@@ -394,9 +394,9 @@ public class MissionManagerScript : MonoBehaviour
 		ArrayList arrVaildItemData = new ArrayList();
 		// Index 10 is skipped. Non-consumable items that are already owned are offered only while
 		// they can still be levelled up and are below max level.
-		for(int i =0; i<12;++i)
+		for(int i =0; i<(int)ITEM.MAX_ITEM;++i)
 		{
-			if(i == 10)
+			if(i == (int)ITEM.ITEM_GUN)
 				continue;
 			
 			SItem s = m_arrItemData[i];
@@ -426,15 +426,15 @@ public class MissionManagerScript : MonoBehaviour
 		
 		
 		// 배열 길이만큼 랜덤값 생성
-		int RandomType = 	UnityEngine.Random.RandomRange(0, arrVaildItemData.Count);
-		SItem itemData = (SItem)((SItem[])(arrVaildItemData.ToArray(typeof(SItem) ))) [RandomType];
+		int iRandIndex = 	UnityEngine.Random.RandomRange(0, arrVaildItemData.Count);
+		SItem itemData = ((SItem[])(arrVaildItemData.ToArray(typeof(SItem) ))) [iRandIndex];
 		m_CurrentSItem = itemData;
 		
 		GameObject objItemAdPosition = transform.Find("ItemAdPosition").gameObject;
 		GameObject objItemAD = objItemAdPosition.transform.FindChild("TextureAD").gameObject;
 		objItemAD.renderer.material.mainTexture = GameSetting.instance.ItemIconTex(true, itemData.iType);
-		ExText objPopUpMessage = objItemAdPosition.transform.FindChild("TextAD").GetComponent<ExText>();
-		objPopUpMessage.SetText(Language.Get("popup_buy"));
+		ExText textAD = objItemAdPosition.transform.FindChild("TextAD").GetComponent<ExText>();
+		textAD.SetText(Language.Get("popup_buy"));
 	}
 	
 	/// <summary>
@@ -570,7 +570,7 @@ public class MissionManagerScript : MonoBehaviour
 						}
 						else if("Tutorial" == _hit.collider.gameObject.name)
 						{
-							GameManager.instance.Stage = 0;
+							GameManager.instance.Stage = GameSetting.TUTORIAL_GAMESTAGE;
 							StartCoroutine(GameSetting.instance.NextLevel(Camera.main.gameObject, "Game1", null));
 						}
 						else if("HellRank" == _hit.collider.gameObject.name)
@@ -591,7 +591,7 @@ public class MissionManagerScript : MonoBehaviour
 								// pressed stage.
 								if(GameManager.instance.MissionPlayCount == 1 && GameManager.instance.Set == 1)
 								{
-									GameManager.instance.Stage = 0;
+									GameManager.instance.Stage = GameSetting.TUTORIAL_GAMESTAGE;
 								}
 								else
 								{
