@@ -199,9 +199,9 @@ public class SelectManagerScript : MonoBehaviour
         {
             Vector3 vpos = transform.position;
             vpos.x += m_fScrollSpeed * Time.deltaTime * m_iDir;
-            bool bMove = m_iDir > 0 ? vpos.x >= m_vBasic.x : vpos.x <= m_vBasic.x;
+            bool bArrived = m_iDir > 0 ? vpos.x >= m_vBasic.x : vpos.x <= m_vBasic.x;
 
-            if (bMove)
+            if (bArrived)
             {
                 m_bScroll = false;
                 vpos.x = m_vBasic.x;
@@ -347,8 +347,8 @@ public class SelectManagerScript : MonoBehaviour
                     return;
                 }
 
-                float fDiv = transform.position.x - m_vBasic.x;
-                float fDif = Mathf.Abs(fDiv);
+                float fMoveX = transform.position.x - m_vBasic.x;
+                float fDif = Mathf.Abs(fMoveX);
 
                 float fY = Mathf.Abs(transform.position.y - m_vBasic.y);
 
@@ -408,16 +408,16 @@ public class SelectManagerScript : MonoBehaviour
 
                 m_vBasic.y = transform.position.y;
 
-                float fDifValue = Mathf.Abs(fDiv);
+                float fDifValue = Mathf.Abs(fMoveX);
                 if (fDifValue > GameSetting.SCREEN_WIDTH / 2f)
                 {
-                    MoveScorll(fDiv);
+                    MoveScorll(fMoveX);
                 }
                 else
                 {
                     if (fDifValue > m_fTouchMove && m_fTime < m_fTouchTime + 0.8f)
                     {
-                        MoveScorll(fDiv);
+                        MoveScorll(fMoveX);
                     }
                     else
                     {
