@@ -15,7 +15,7 @@ public class HellGateScript : MonoBehaviour
 	
 	void Start()
 	{
-		m_cCamera = transform.FindChild("Camera").GetComponent<Camera>() as Camera;
+		m_cCamera = transform.FindChild("Camera").GetComponent<Camera>();
 
 		// Marks the previous scene so SurvivalSound plays the back sound only when coming from
 		// "Title".
@@ -25,8 +25,8 @@ public class HellGateScript : MonoBehaviour
 		m_objControlBar.SendMessage("InitMedal");
 
 		GameObject obj = transform.FindChild("TimeRemaining").gameObject;
-		m_tDay = obj.transform.FindChild("Num_Day").GetComponent<TextMesh>() as TextMesh;
-		m_tHour = obj.transform.FindChild("Num_Hour").GetComponent<TextMesh>() as TextMesh;
+		m_tDay = obj.transform.FindChild("Num_Day").GetComponent<TextMesh>();
+		m_tHour = obj.transform.FindChild("Num_Hour").GetComponent<TextMesh>();
 
 		SetTitle();
 		SetIndicate();
@@ -39,7 +39,7 @@ public class HellGateScript : MonoBehaviour
 
 		SetDailyBuff();
 
-		AchievementManager.instance.ReportSameCount(ACHIEVEMENT_TYPE.SPECIAL, 2);
+		AchievementManager.instance.ReportSameCount(ACHIEVEMENT_TYPE.SPECIAL, (int)ACHIEVEMENT_SPECIAL.ENTER_HELLGATE);
 
 		// Uses cached weekly data if present; otherwise SetRank runs later through the
 		// SelectHellGateScoreRank event hooked in OnEnable, so the handler must be registered
@@ -102,7 +102,7 @@ public class HellGateScript : MonoBehaviour
 		// Scans all 19 slots and keeps the highest index with a positive count, so the shown
 		// trophy is the best one earned, not the count earned. With slots 0 and 4 set, iTrophy is
 		// 5; with none set it stays 0 and "Trophy_0" is loaded.
-		for( int i = 0 ; i < 19 ; ++i )
+		for( int i = 0 ; i < GameSetting.MAXTHROPY ; ++i )
 		{
 			if( 0 < TrophyData[i] )
 			{
@@ -116,7 +116,7 @@ public class HellGateScript : MonoBehaviour
 
 	void SetTitle()
 	{
-		TextMesh scoreText = transform.FindChild("Text_HellGate_BestScore").GetComponent<TextMesh>() as TextMesh;
+		TextMesh scoreText = transform.FindChild("Text_HellGate_BestScore").GetComponent<TextMesh>();
 		scoreText.text = GameManager.instance.HellGateBestScore.ToString();
 	}
 
@@ -130,22 +130,22 @@ public class HellGateScript : MonoBehaviour
 
 	void SetTime()
 	{
-		System.TimeSpan rt = NetworkManager.instance.ViewTime;
-		m_tDay.text = string.Format("{0:00}",rt.Days);
-		m_tHour.text = string.Format("{0:00}",rt.Hours);
+		System.TimeSpan tsRemaining = NetworkManager.instance.ViewTime;
+		m_tDay.text = string.Format("{0:00}",tsRemaining.Days);
+		m_tHour.text = string.Format("{0:00}",tsRemaining.Hours);
 	}
 
 	void SetRankInit()
 	{
 		GameObject obj = transform.FindChild("Rank_List").gameObject;
 
-		TextMesh tRank1 = obj.transform.FindChild("Num_Rnak1").GetComponent<TextMesh>() as TextMesh;
-		TextMesh tRank2 = obj.transform.FindChild("Num_Rnak2").GetComponent<TextMesh>() as TextMesh;
-		TextMesh tRank3 = obj.transform.FindChild("Num_Rnak3").GetComponent<TextMesh>() as TextMesh;
+		TextMesh tRank1 = obj.transform.FindChild("Num_Rnak1").GetComponent<TextMesh>();
+		TextMesh tRank2 = obj.transform.FindChild("Num_Rnak2").GetComponent<TextMesh>();
+		TextMesh tRank3 = obj.transform.FindChild("Num_Rnak3").GetComponent<TextMesh>();
 
-		TextMesh tRank1Score = obj.transform.FindChild("Num_Score1").GetComponent<TextMesh>() as TextMesh;
-		TextMesh tRank2Score = obj.transform.FindChild("Num_Score2").GetComponent<TextMesh>() as TextMesh;
-		TextMesh tRank3Score = obj.transform.FindChild("Num_Score3").GetComponent<TextMesh>() as TextMesh;
+		TextMesh tRank1Score = obj.transform.FindChild("Num_Score1").GetComponent<TextMesh>();
+		TextMesh tRank2Score = obj.transform.FindChild("Num_Score2").GetComponent<TextMesh>();
+		TextMesh tRank3Score = obj.transform.FindChild("Num_Score3").GetComponent<TextMesh>();
 
 		tRank1.text = string.Empty;
 		tRank2.text = string.Empty;
@@ -161,13 +161,13 @@ public class HellGateScript : MonoBehaviour
 	{
 		GameObject obj = transform.FindChild("Rank_List").gameObject;
 		
-		TextMesh tRank1 = obj.transform.FindChild("Num_Rnak1").GetComponent<TextMesh>() as TextMesh;
-		TextMesh tRank2 = obj.transform.FindChild("Num_Rnak2").GetComponent<TextMesh>() as TextMesh;
-		TextMesh tRank3 = obj.transform.FindChild("Num_Rnak3").GetComponent<TextMesh>() as TextMesh;
+		TextMesh tRank1 = obj.transform.FindChild("Num_Rnak1").GetComponent<TextMesh>();
+		TextMesh tRank2 = obj.transform.FindChild("Num_Rnak2").GetComponent<TextMesh>();
+		TextMesh tRank3 = obj.transform.FindChild("Num_Rnak3").GetComponent<TextMesh>();
 		
-		TextMesh tRank1Score = obj.transform.FindChild("Num_Score1").GetComponent<TextMesh>() as TextMesh;
-		TextMesh tRank2Score = obj.transform.FindChild("Num_Score2").GetComponent<TextMesh>() as TextMesh;
-		TextMesh tRank3Score = obj.transform.FindChild("Num_Score3").GetComponent<TextMesh>() as TextMesh;
+		TextMesh tRank1Score = obj.transform.FindChild("Num_Score1").GetComponent<TextMesh>();
+		TextMesh tRank2Score = obj.transform.FindChild("Num_Score2").GetComponent<TextMesh>();
+		TextMesh tRank3Score = obj.transform.FindChild("Num_Score3").GetComponent<TextMesh>();
 		
 		tRank1.text = string.Empty;
 		tRank2.text = string.Empty;
@@ -179,27 +179,27 @@ public class HellGateScript : MonoBehaviour
 		
 		// Both lists are cleared first so stale entries never stay on screen; an entry of rank
 		// type 1, 2 or 3 is written to that row, and a later entry of a type overwrites an earlier one.
-		ArrayList lhgr = NetworkManager.instance.ArrHellRank;
-		for( int i=0; i < lhgr.Count; i++ )
+		ArrayList arrHellRank = NetworkManager.instance.ArrHellRank;
+		for( int i=0; i < arrHellRank.Count; i++ )
 		{
-			RANKHELLGATE temprhgr = (RANKHELLGATE)lhgr[i];
+			RANKHELLGATE rank = (RANKHELLGATE)arrHellRank[i];
 
-			string strUserName = temprhgr.m_iRank.ToString() + " " +  GameSetting.instance.GetRankString(temprhgr.m_iRank);
+			string strUserName = rank.m_iRank.ToString() + " " +  GameSetting.instance.GetRankString(rank.m_iRank);
 
-			if( temprhgr.m_iRankType == 1 )
+			if( rank.m_iRankType == 1 )
 			{
 				tRank1.text = strUserName;
-				tRank1Score.text = temprhgr.m_iMaxScore.ToString();
+				tRank1Score.text = rank.m_iMaxScore.ToString();
 			}
-			else if( temprhgr.m_iRankType == 2 )
+			else if( rank.m_iRankType == 2 )
 			{
 				tRank2.text = strUserName;
-				tRank2Score.text = temprhgr.m_iMaxScore.ToString();
+				tRank2Score.text = rank.m_iMaxScore.ToString();
 			}
-			else if( temprhgr.m_iRankType == 3 )
+			else if( rank.m_iRankType == 3 )
 			{
 				tRank3.text = strUserName;
-				tRank3Score.text = temprhgr.m_iMaxScore.ToString();
+				tRank3Score.text = rank.m_iMaxScore.ToString();
 			}
 		}
 	}
@@ -209,11 +209,11 @@ public class HellGateScript : MonoBehaviour
 		GameManager.instance.SurvivalDailyBuffDayCheck();
 
 		GameObject objButton = transform.FindChild("btnDailyBuff").gameObject;
-		TextMesh btnDailyBuff = objButton.transform.FindChild("Num_DailyBuff").GetComponent<TextMesh>() as TextMesh;
-		TextMesh btnDailyBuffShadow = objButton.transform.FindChild("Num_DailyBuffShadow").GetComponent<TextMesh>() as TextMesh;
+		TextMesh txtDailyBuff = objButton.transform.FindChild("Num_DailyBuff").GetComponent<TextMesh>();
+		TextMesh txtDailyBuffShadow = objButton.transform.FindChild("Num_DailyBuffShadow").GetComponent<TextMesh>();
 
-		btnDailyBuff.text = GameManager.instance.SurvivalDailyBuff.ToString();
-		btnDailyBuffShadow.text = GameManager.instance.SurvivalDailyBuff.ToString();
+		txtDailyBuff.text = GameManager.instance.SurvivalDailyBuff.ToString();
+		txtDailyBuffShadow.text = GameManager.instance.SurvivalDailyBuff.ToString();
 	}
 
 	void SetControl(GameObject objControl)
@@ -268,9 +268,9 @@ public class HellGateScript : MonoBehaviour
 		if( (int)GameSetting.instance.CanTrophyHellGateMode() < (int)eMode )
 		{
 			GameObject objPop = PopUpManager.instance.CreatePopUp(POPUP_CATEGORY.MESSAGE, gameObject, string.Empty);
-			string strmean = GameSetting.instance.GetHellModeName(GameManager.instance.HellGateMode);
-			strmean = strmean + " ";
-			objPop.GetComponent<PopUpScript>().SetMessage(PopUpScript.eMessagePopUp.HellgateTrophy, strmean, strCount, "survival_modebuff", string.Empty, string.Empty, string.Empty);
+			string strModeName = GameSetting.instance.GetHellModeName(GameManager.instance.HellGateMode);
+			strModeName = strModeName + " ";
+			objPop.GetComponent<PopUpScript>().SetMessage(PopUpScript.eMessagePopUp.HellgateTrophy, strModeName, strCount, "survival_modebuff", string.Empty, string.Empty, string.Empty);
 			return;
 		}
 
