@@ -32,8 +32,8 @@ public class PopUpScript : MonoBehaviour {
 	eMessagePopUp m_eMessage;
 
 	void Start(){
-		Transform m_objCamera = transform.FindChild("Camera");
-		m_cCamera = m_objCamera.GetComponent<Camera>();
+		Transform tCamera = transform.FindChild("Camera");
+		m_cCamera = tCamera.GetComponent<Camera>();
 	}
 
 	/// <summary>
