@@ -11,7 +11,7 @@ public class TitleScript : MonoBehaviour
 	bool m_bStoreCheck = true;
 	void Start ()
 	{
-		bool b = true;
+		bool bAutoOpen = true;
 		Time.timeScale = 1f;
 		m_cCamera = transform.FindChild("Camera").GetComponent<Camera>();
 
@@ -24,7 +24,7 @@ public class TitleScript : MonoBehaviour
 		}
 		else
 		{
-			b = false;
+			bAutoOpen = false;
 		}
 		if( PopUpGunListScript.AutoOpen == true )
 		{
@@ -33,9 +33,9 @@ public class TitleScript : MonoBehaviour
 		else
 		{
 			GameManager.instance.GpDissemination = 0;
-			b = false;
+			bAutoOpen = false;
 		}
-		if( b == false )
+		if( bAutoOpen == false )
 		{
 			if(GameSetting.instance.CanIndicate("INDICATE_ZOOZOOBUBBLE") && GameManager.instance.ZooZooBubbleEventPackage)
 			{
@@ -68,9 +68,9 @@ public class TitleScript : MonoBehaviour
 		{
 			iBadge = 0;
 		}
-		else if ( 999 < iBadge )
+		else if ( GameSetting.MAXVIEW_BADGE < iBadge )
 		{
-			iBadge = 999;
+			iBadge = GameSetting.MAXVIEW_BADGE;
 		}
 		if( 0 != iBadge )
 		{
