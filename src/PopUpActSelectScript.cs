@@ -36,13 +36,13 @@ public class PopUpActSelectScript : MonoBehaviour {
 		AutoOpen = false;
 		m_cCamera = transform.FindChild ("Camera").GetComponent<Camera>();
 		
-		for( int i = 0; i < 5; i++ )
+		for( int i = 0; i < GameSetting.MAX_SET; i++ )
 		{
-			int stage = i + 1;
-			string name = "Act" + stage.ToString();
+			int iAct = i + 1;
+			string name = "Act" + iAct.ToString();
 			GameObject objTemp = transform.FindChild ( name ).gameObject;
 			
-			if( stage == SelectAct )
+			if( iAct == SelectAct )
 			{
 				SetState( ACTSTATE.SELECT, objTemp );
 				SelectAct = 0;
@@ -51,7 +51,7 @@ public class PopUpActSelectScript : MonoBehaviour {
 			
 			// Grade below 0 marks the stage as not cleared; act 1 takes the LOCK path either way,
 			// so the look from SetState, not the name, decides what shows.
-			if( 0 > GameManager.instance.GetStgageGrade( i, 30 ) )
+			if( 0 > GameManager.instance.GetStgageGrade( i, GameSetting.MAX_GAMESTAGE ) )
 			{
 				if( i == 0 )
 					SetState( ACTSTATE.LOCK, objTemp );
@@ -156,7 +156,7 @@ public class PopUpActSelectScript : MonoBehaviour {
 					{
 						// Act N checks stage 30 of act N-1 (index N-1); if not cleared, a message
 						// names the previous act and no scene loads.
-						int ret = GameManager.instance.GetStgageGrade( 1, 30 );
+						int ret = GameManager.instance.GetStgageGrade( 1, GameSetting.MAX_GAMESTAGE );
 						if( 0 > ret )
 						{
 							// This popup is passed as owner, so the message popup can send Resume
@@ -171,7 +171,7 @@ public class PopUpActSelectScript : MonoBehaviour {
 					}
 					if( "Act3" == hit.collider.gameObject.name )
 					{
-						int ret = GameManager.instance.GetStgageGrade( 2, 30 );
+						int ret = GameManager.instance.GetStgageGrade( 2, GameSetting.MAX_GAMESTAGE );
 						if( 0 > ret )
 						{
 							GameObject objPopUp = PopUpManager.instance.CreatePopUp( POPUP_CATEGORY.MESSAGE, gameObject, string.Empty  );
@@ -184,7 +184,7 @@ public class PopUpActSelectScript : MonoBehaviour {
 					}
 					if( "Act4" == hit.collider.gameObject.name )
 					{
-						int ret = GameManager.instance.GetStgageGrade( 3, 30 );
+						int ret = GameManager.instance.GetStgageGrade( 3, GameSetting.MAX_GAMESTAGE );
 						if( 0 > ret )
 						{
 							GameObject objPopUp = PopUpManager.instance.CreatePopUp( POPUP_CATEGORY.MESSAGE, gameObject, string.Empty  );
@@ -197,7 +197,7 @@ public class PopUpActSelectScript : MonoBehaviour {
 					}
 					if( "Act5" == hit.collider.gameObject.name )
 					{
-						int ret = GameManager.instance.GetStgageGrade( 4, 30 );
+						int ret = GameManager.instance.GetStgageGrade( 4, GameSetting.MAX_GAMESTAGE );
 						if( 0 > ret )
 						{
 							GameObject objPopUp = PopUpManager.instance.CreatePopUp( POPUP_CATEGORY.MESSAGE, gameObject, string.Empty  );
