@@ -15,7 +15,7 @@ public class ItemDataScript
     /// Indexed by item type, so every type value in the table must be below 12 or SetItemData
     /// throws.
     /// </summary>
-    private SItem[] m_AllItem = new SItem[12];
+    private SItem[] m_AllItem = new SItem[(int)ITEM.MAX_ITEM];
 
     public ItemDataScript() { } //아이템 리스트 저장해놓기
     
@@ -106,10 +106,10 @@ public class ItemDataScript
         {
             if (sItem.iId == FIRST_ID) { return sItem; }
             if (GameSetting.instance.IsMaxLevel(sItem) && sItem.Purchased) { return sItem; }
-            int iNextLevel = sItem.iId - 1;
+            int iPreLevel = sItem.iId - 1;
             foreach (SItem x in arrAllItemData)
             {
-                if (x.iType == sItem.iType && iNextLevel == x.iId)//현재아이템보다 하나 작은 등급의 아이템을 구한다.
+                if (x.iType == sItem.iType && iPreLevel == x.iId)//현재아이템보다 하나 작은 등급의 아이템을 구한다.
                 {
                     return x;
                 }
