@@ -25,28 +25,28 @@ public class TestScript : MonoBehaviour {
 		m_twFile = new System .IO .StreamWriter ("Contain.txt");
 	
 		using( m_twFile )
-		for(int i = 0 ; i < 5 ; ++i)
+		for(int i = 0 ; i < GameSetting.MAX_SET ; ++i)
 		{
-			for(int j = 0 ; j < 30 ; ++j)
+			for(int j = 0 ; j < GameSetting.MAX_GAMESTAGE ; ++j)
 			{
 				m_iZombieCount = 0;
 				
-				int iTemp = i + 1;
-				int jTemp = j + 1;
+				int iSet = i + 1;
+				int iStage = j + 1;
 				
-				string strSet = iTemp.ToString();
+				string strSet = iSet.ToString();
 				
-				string strScriptName = "Scripts/Game/Set" + strSet +"/Stage" + jTemp.ToString();
+				string strScriptName = "Scripts/Game/Set" + strSet +"/Stage" + iStage.ToString();
 				
-				string strStage = "Set: " + iTemp.ToString() + " Stage: " + jTemp.ToString();
+				string strStage = "Set: " + iSet.ToString() + " Stage: " + iStage.ToString();
 				
 				m_twFile.WriteLine(strStage);
 				
 				ReadContainXml(m_twFile, strScriptName);
 				
-				int iCheck = jTemp;
+				int iCheck = iStage;
 				// Linear stage number, e.g. set 2 stage 3 gives 33.
-				iCheck += (iTemp - 1) * 30;
+				iCheck += (iSet - 1) * GameSetting.MAX_GAMESTAGE;
 			}
 		}
 		
