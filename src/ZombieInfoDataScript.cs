@@ -106,9 +106,7 @@ public class ZombieInfoDataScript : MonoBehaviour
     public ZombieInfoData GetZombieInfoData(int iGroup, int iId)
     {
         string strWayKey = (iGroup).ToString() + "_" + (iId).ToString();
-        ZombieInfoData zData = m_arrRefZombie[strWayKey];
-
-        return zData;
+        return m_arrRefZombie[strWayKey];
     }
 
 	// Update is called once per frame
