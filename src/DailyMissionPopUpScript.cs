@@ -34,9 +34,9 @@ public class DailyMissionPopUpScript : MonoBehaviour {
 	private void SetKill(int iKill)
 	{
 		GameManager.instance.SetView(m_objDailySlot, false);
-        int iKill_1 = 1000;
-        int iKill_2 = 600;
-        int iKill_3 = 300;
+        int iKill_1 = (int)DAILYKILLCHECK.KILL_GP;
+        int iKill_2 = (int)DAILYKILLCHECK.KILL_GRENADE;
+        int iKill_3 = (int)DAILYKILLCHECK.KILL_BULLET;
 		if (iKill_1 <= iKill)
 		{
             int iDay = this.DayVauleCheck();
@@ -86,9 +86,9 @@ public class DailyMissionPopUpScript : MonoBehaviour {
     private int DayVauleCheck()
     {
         int iDay = 0;
-        int iQuest_1 = 10;
-        int iQuest_2 = 20;
-        int iQuest_3 = 30;
+        int iQuest_1 = (int)DAILYDAYCHECK.DAY_GP;
+        int iQuest_2 = (int)DAILYDAYCHECK.DAY_ITEM;
+        int iQuest_3 = (int)DAILYDAYCHECK.DAY_GUN;
         if (GameManager.instance.DailyQuestDayVaule == iQuest_1)
         {
             iDay = iQuest_1;
