@@ -34,9 +34,9 @@ public class BuyPopUpScript : MonoBehaviour {
 		// Acts only when the first touch ends; the ray uses the mouse position, so the camera set
 		// through SetCamera must exist before any touch.
 		if (iPhoneToMouse.touchCount > 0) {
-			iPhoneToMouse.pos iTouch = iPhoneToMouse.GetTouch(0);
+			iPhoneToMouse.pos touch = iPhoneToMouse.GetTouch(0);
 
-			if(iTouch.phase == TouchPhase.Ended){
+			if(touch.phase == TouchPhase.Ended){
 				RaycastHit hit;
 				Vector3  v = Input.mousePosition;
 				Ray ray = m_cCamera.ScreenPointToRay(v);
