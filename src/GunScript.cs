@@ -93,7 +93,7 @@ public class GunScript : CommonGunsScript {
 
 	protected BERSERK_MODE m_eBerserk = BERSERK_MODE.BerserkNon;
 	private GameObject m_objTargetHeadBlood;
-	private GameObject[] m_objTargetBlood = new GameObject[3];
+	private GameObject[] m_objTargetBlood = new GameObject[BLOOD_COUNT];
 	private int m_iBloodCount;
 	protected GameObject m_objTargetEffect;
 	protected GameObject m_aniTargetEffect;
@@ -128,11 +128,11 @@ public class GunScript : CommonGunsScript {
 		m_bAllFree = false;
 		
 		
-		SItem skill = GameManager.instance.ItemData[2];
+		SItem skill = GameManager.instance.ItemData[(int)ITEM.ITEM_RELOADFREE];
 		
 		m_bReloadFree = skill.Equip;
 		
-		skill = GameManager.instance.ItemData[1];
+		skill = GameManager.instance.ItemData[(int)ITEM.ITEM_INFINITYCARTRIDGE];
 		m_bInfinityCartridge = skill.Equip;
 		
 		// Both skills together switch off all ammo tracking: counters, reloads and empty checks.
@@ -164,25 +164,25 @@ public class GunScript : CommonGunsScript {
 		m_txtGunLevel = GameObject.Find("txtNumWeaponLv").GetComponent<ExText>();
 						
 		
-		GameObject zombie = (GameObject)Resources.Load("Game/ZombieDamage1");
+		GameObject objEffect = (GameObject)Resources.Load("Game/ZombieDamage1");
 		
 		for(int i = 0; i < BLOOD_COUNT; i++){
 			
-			m_objTargetBlood[i] = (GameObject)Instantiate(zombie);
+			m_objTargetBlood[i] = (GameObject)Instantiate(objEffect);
 			m_objTargetBlood[i].transform.position = new Vector3(0,1000);
 		}
 	
 		m_iBloodCount = 0;
 		
 		
-		zombie = (GameObject)Resources.Load("Game/ZombieDamageHeadShot");
-		m_objTargetHeadBlood = (GameObject)Instantiate(zombie);
+		objEffect = (GameObject)Resources.Load("Game/ZombieDamageHeadShot");
+		m_objTargetHeadBlood = (GameObject)Instantiate(objEffect);
 		m_objTargetHeadBlood.transform.position = new Vector3(0,1000);
 		
 		
-		zombie = (GameObject)Resources.Load("Game/ZombieDamage2");
+		objEffect = (GameObject)Resources.Load("Game/ZombieDamage2");
 		
-		m_objTargetEffect = (GameObject)Instantiate(zombie);
+		m_objTargetEffect = (GameObject)Instantiate(objEffect);
 		m_objTargetEffect.transform.position = new Vector3(0,1000);
 		m_aniTargetEffect = m_objTargetEffect.transform.GetChild(0).gameObject;
 
@@ -422,7 +422,7 @@ public class GunScript : CommonGunsScript {
 		
 		
 		//총기 데미지 증가
-		SItem skill = GameManager.instance.ItemData[4];
+		SItem skill = GameManager.instance.ItemData[(int)ITEM.ITEM_GUNDAMAGEUP];
 		skill = GameManager.instance.GetLevelUpItem(skill);
 
 		if(skill.Equip)
@@ -431,7 +431,7 @@ public class GunScript : CommonGunsScript {
 		}
 
 		//스킬에 있는 총기 공속증가
-		skill = GameManager.instance.ItemData[3];
+		skill = GameManager.instance.ItemData[(int)ITEM.ITEM_RATEOFFIRE];
 		skill = GameManager.instance.GetLevelUpItem(skill);
 		
 		if(skill.Equip)
@@ -459,7 +459,7 @@ public class GunScript : CommonGunsScript {
 		
 		
 		//총기 데미지 증가
-		SItem skill = GameManager.instance.ItemData[4];
+		SItem skill = GameManager.instance.ItemData[(int)ITEM.ITEM_GUNDAMAGEUP];
 		skill = GameManager.instance.GetLevelUpItem(skill);
 
 		if(skill.Equip)
@@ -470,7 +470,7 @@ public class GunScript : CommonGunsScript {
 	
 
 		//체력증가
-		skill = GameManager.instance.ItemData[5];
+		skill = GameManager.instance.ItemData[(int)ITEM.ITEM_HEALTHUP];
 		skill = GameManager.instance.GetLevelUpItem(skill);
 
 		if(skill.Equip)
@@ -479,7 +479,7 @@ public class GunScript : CommonGunsScript {
 		}
 
 		//스킬에 있는 총기 공속증가
-		skill = GameManager.instance.ItemData[3];
+		skill = GameManager.instance.ItemData[(int)ITEM.ITEM_RATEOFFIRE];
 		skill = GameManager.instance.GetLevelUpItem(skill);
 		
 		if(skill.Equip)
@@ -594,10 +594,10 @@ public class GunScript : CommonGunsScript {
 	private void DamageEffect(DAMAGE_DIR eDir ,ZOMBIEGROUP eZombie){
 		
 		if(eZombie == ZOMBIEGROUP.ZOMBIE_BAT){
-			m_sDamage[5].EffDamage();
+			m_sDamage[(int)DAMAGE_DIR.DIR_BAT].EffDamage();
 		}
 		else if(eZombie == ZOMBIEGROUP.ZOMBIE_SMALL){
-			m_sDamage[6].EffDamage();	
+			m_sDamage[(int)DAMAGE_DIR.DIR_DOG].EffDamage();	
 		}
 		else{		
 			// The direction value indexes m_sDamage directly, so DAMAGE_DIR values must stay
@@ -707,19 +707,19 @@ public class GunScript : CommonGunsScript {
 		// Gauge shows progress between the kill thresholds of the current and next level. If the
 		// span is zero or negative, the span is replaced by the kills counted so far, which fills
 		// the gauge to 1, or divides zero by zero when that count is also zero.
-		int iTemp = m_CurrentdataGun.GetLevelKill(m_iLevel - 1);
-		int iTemp2 = m_CurrentdataGun.GetLevelKill(m_iLevel);
+		int iLevelKill = m_CurrentdataGun.GetLevelKill(m_iLevel - 1);
+		int iNextLevelKill = m_CurrentdataGun.GetLevelKill(m_iLevel);
 		
-		int iAbs = iTemp2 - iTemp;
+		int iKillSpan = iNextLevelKill - iLevelKill;
 				
 		
-		int iGunTotalKill = m_CurrentdataGun.TotalKill - iTemp;
+		int iGunTotalKill = m_CurrentdataGun.TotalKill - iLevelKill;
 		
-		if(0 >= iAbs){
-			iAbs = iGunTotalKill;
+		if(0 >= iKillSpan){
+			iKillSpan = iGunTotalKill;
 		}
 				
-		float fGauge = ((float)iGunTotalKill) / ((float)iAbs);
+		float fGauge = ((float)iGunTotalKill) / ((float)iKillSpan);
 		
 		
 		
@@ -779,11 +779,11 @@ public class GunScript : CommonGunsScript {
 				fY /= 4;
 				
 				Color sC = objGun.renderer.material.color;;
-				float fTemp = fY*10;
-				fTemp %= 1;
+				float fFlash = fY*10;
+				fFlash %= 1;
 				
-				sC.r = fTemp;
-				sC.b = fTemp;
+				sC.r = fFlash;
+				sC.b = fFlash;
 				
 				
 				objGun.renderer.material.color = sC;
@@ -871,25 +871,25 @@ public class GunScript : CommonGunsScript {
 			
 		
 		if(!m_bInfinityCartridge){
-			int Dif = m_iShellTotalCount;
+			int iReserve = m_iShellTotalCount;
 		
 		
 			// Shortfall is the rounds needed to refill the magazine; a negative remainder means
 			// the reserve could not cover it, so the magazine gets only what was left. Example:
-			// iBullet 30, 10 in the magazine, 15 in reserve gives Dif -5, magazine 25, reserve 0.
-			int Temp = m_CurrentdataGun.iBullet - m_iShellCount;
+			// iBullet 30, 10 in the magazine, 15 in reserve gives iReserve -5, magazine 25, reserve 0.
+			int iShortfall = m_CurrentdataGun.iBullet - m_iShellCount;
 		
-			Dif = Dif - Temp;
+			iReserve = iReserve - iShortfall;
 		
 			m_iShellCount = m_CurrentdataGun.iBullet;
 		
-			if (0 > Dif){				
-				m_iShellCount += Dif;
-				Dif = 0;
+			if (0 > iReserve){				
+				m_iShellCount += iReserve;
+				iReserve = 0;
 			}
 			
 			
-			ChangeTotalShell(Dif);
+			ChangeTotalShell(iReserve);
 		}		
 		else{
 			m_iShellCount = m_CurrentdataGun.iBullet;
@@ -963,19 +963,19 @@ public class GunScript : CommonGunsScript {
 		
 		
 		EndFire();
-		float fTemp = 0;
+		float fAccuracy = 0;
 		
 		// With no hits the accuracy is 0, which also avoids dividing by a zero shot count before
 		// the first shot.
 		if(m_fAccuracyFire == 0){
 		
-			fTemp = 0;	
+			fAccuracy = 0;	
 		}
 		else{
-			fTemp = m_fAccuracyFire / m_fTotalFire;			
+			fAccuracy = m_fAccuracyFire / m_fTotalFire;			
 		}
 		
-		ZombieManagerScript.ResultGameData.m_fAccuracy = fTemp;
+		ZombieManagerScript.ResultGameData.m_fAccuracy = fAccuracy;
 		float fTimeValue = m_RefdataGun.fDuration + m_iLevel * m_RefdataGun.fUpgradeDuration;
 		
 		if(0 >= m_CurrentdataGun.fDuration){
@@ -1108,7 +1108,7 @@ public class GunScript : CommonGunsScript {
 			
 			if(hitObject.CompareTag ("Enemy")){
 			
-				ZombieScript sZombie = hitObject.GetComponent<ZombieScript>() as ZombieScript;				
+				ZombieScript sZombie = hitObject.GetComponent<ZombieScript>();				
 				sZombie.SetHeadShot(false);
 		
 		
@@ -1128,7 +1128,7 @@ public class GunScript : CommonGunsScript {
 			}
 			else if(hitObject.CompareTag ("Bubble")){
 			
-				ZombieScript sZombie = hitObject.GetComponent<ZombieScript>() as ZombieScript;				
+				ZombieScript sZombie = hitObject.GetComponent<ZombieScript>();				
 				sZombie.SetHeadShot(false);
 		
 				sZombie.Damage(m_CurrentdataGun.fDamage);
@@ -1146,7 +1146,7 @@ public class GunScript : CommonGunsScript {
 				BloodEffect(hit.point, true);
 				// Head colliders are children of the zombie, so the ZombieScript is read from the
 				// parent.
-				ZombieScript sZombie = hitObject.transform.parent.GetComponent<ZombieScript>() as ZombieScript;
+				ZombieScript sZombie = hitObject.transform.parent.GetComponent<ZombieScript>();
 				
 				sZombie.SetHeadShot(true);
 				sZombie.HeadShot(m_CurrentdataGun.fDamage);
@@ -1177,8 +1177,7 @@ public class GunScript : CommonGunsScript {
 		else{
 			
 			// Berserk modes play a separate recoil clip named after the shot clip with _b1 added.
-			string strS = strShot + "_b1";
-			objGun.animation.Play(strS);	
+			objGun.animation.Play(strShot + "_b1");	
 		}
 		//이거 재생해줘야 그 리코일되는거되는겁니다 ㅡㅡㅋ
 		
