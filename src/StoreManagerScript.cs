@@ -88,7 +88,7 @@ public class StoreManagerScript : MonoBehaviour
 			
 			gObj.transform.FindChild("StoreItem").renderer.material.mainTexture = GameSetting.instance.ItemIconTex(true, item.iType);
 			//Check icon exist
-			if (GameSetting.instance.HasSmallIcon(item) && item.iType != 10) //if gacha item, don't show icon
+			if (GameSetting.instance.HasSmallIcon(item) && item.iType != (int)ITEM.ITEM_GUN) //if gacha item, don't show icon
 				gObj.transform.FindChild("StoreItemSmall").renderer.material.mainTexture = GameSetting.instance.ItemIconTex(false, item.iType);
 			else
 				GameManager.instance.SetView(gObj.transform.FindChild("StoreItemSmall").gameObject, false);
@@ -125,9 +125,9 @@ public class StoreManagerScript : MonoBehaviour
 			int iTotalKill = GameManager.instance.TodayTotalKill;
 			int iBeforTotalKill = GameManager.instance.BeforTodayTotalKill;
 				
-			int QKill300 = 300;
-			int QKill600 = 600;
-			int QKill1000 = 1000;
+			int QKill300 = (int)DAILYKILLCHECK.KILL_BULLET;
+			int QKill600 = (int)DAILYKILLCHECK.KILL_GRENADE;
+			int QKill1000 = (int)DAILYKILLCHECK.KILL_GP;
 			
 			// Each goal fires once per day: only when today's total crosses it during this
 			// mission. Going from 250 to 700 kills queues both the 300 and 600 popups, in that
@@ -209,7 +209,7 @@ public class StoreManagerScript : MonoBehaviour
 			GameManager.instance.MissionFailCount++;
 			
 			GunData gun = GunManager.instance.GetGunData("");
-			int ito = ZombieManagerScript.ResultGameData.iCountZombieKill;			
+			int iMissionKill = ZombieManagerScript.ResultGameData.iCountZombieKill;			
 			m_bBlitKill = ZombieManagerScript.ResultGameData.bBlitTimeKill;
 			m_bGranadeKill = ZombieManagerScript.ResultGameData.bGrenadeKill;
 					
@@ -217,9 +217,9 @@ public class StoreManagerScript : MonoBehaviour
 			// The mission's kills are added before the old level is read, so comparing levels for
 			// the stored total and the new total shows whether this mission crossed a level
 			// boundary.
-			int iTotalKillOld = gun.TotalKill + ito;
+			int iTotalKillNew = gun.TotalKill + iMissionKill;
 			int iGunLevelOld = gun.GetLevel(gun.TotalKill);
-			int iGunLevelNew = gun.GetLevel( iTotalKillOld );
+			int iGunLevelNew = gun.GetLevel( iTotalKillNew );
 			
 			// Show GUN Level UP Popup
 			if (iGunLevelOld < iGunLevelNew)
@@ -231,7 +231,7 @@ public class StoreManagerScript : MonoBehaviour
 			
 			// Saved only after both levels are computed; saving first would make the old and new
 			// level equal and the level-up popup would never show.
-			gun.TotalKill = iTotalKillOld;
+			gun.TotalKill = iTotalKillNew;
 			gun.SaveTotalKill();
 			
 			SetDaily();
@@ -266,8 +266,8 @@ public class StoreManagerScript : MonoBehaviour
 		{
 			for (int i = 0; i < m_arrSmallItem.Count; ++i)
 			{						
-				GameObject bar = (GameObject)m_arrSmallItem[i];
-				Destroy(bar);
+				GameObject objIcon = (GameObject)m_arrSmallItem[i];
+				Destroy(objIcon);
 			}
 				
 			m_arrSmallItem.Clear();
@@ -279,14 +279,11 @@ public class StoreManagerScript : MonoBehaviour
 		GameObject obj = GameObject.Find("Bar_Upper").gameObject;
 
 		
-		SItem Data1 = itemData[(int)ITEM.ITEM_STAMINA];
-		CreateSmallIcon(ref count, GameManager.instance.Stamina, Data1);
+		CreateSmallIcon(ref count, GameManager.instance.Stamina, itemData[(int)ITEM.ITEM_STAMINA]);
 		
-		SItem Data2 = itemData[(int)ITEM.ITEM_GRENADE];
-		CreateSmallIcon(ref count, GameManager.instance.Grenade, Data2);
+		CreateSmallIcon(ref count, GameManager.instance.Grenade, itemData[(int)ITEM.ITEM_GRENADE]);
 		
-		SItem Data3 = itemData[(int)ITEM.ITEM_BULLETTIME];		
-		CreateSmallIcon(ref count, GameManager.instance.BlitTime, Data3);
+		CreateSmallIcon(ref count, GameManager.instance.BlitTime, itemData[(int)ITEM.ITEM_BULLETTIME]);
 		
 		// Goes from the highest index down, after the three consumables, so those always sit
 		// rightmost.
@@ -297,7 +294,7 @@ public class StoreManagerScript : MonoBehaviour
 			if (!GameSetting.instance.HasSmallIcon(Idata))
 				continue;
 			
-				if (Idata.iType != 10)
+				if (Idata.iType != (int)ITEM.ITEM_GUN)
 				{
 					CreateSmallIcon(ref count, Idata.iId, Idata);
 				}				
@@ -306,21 +303,21 @@ public class StoreManagerScript : MonoBehaviour
 	
 	private void CreateSmallIcon(ref int iCount, int iIConCount, SItem Idata)
 	{
-		GameObject obj = GameObject.Find("Bar_Upper").gameObject;
-		GameObject bar = (GameObject)Instantiate(m_objSmallItem);
+		GameObject objBar = GameObject.Find("Bar_Upper").gameObject;
+		GameObject objIcon = (GameObject)Instantiate(m_objSmallItem);
 
 		Vector3 vStart = VSmallITem;
 		// Each icon sits 30 units left of the one before it, so the shared counter sets the order
 		// along the bar.
-		vStart.x -= iCount * 30;
-		bar.transform.position = vStart;
+		vStart.x -= iCount * GameSetting.SMALLITEM_INTERVAL;
+		objIcon.transform.position = vStart;
 		
-		bar.renderer.material.mainTexture = GameSetting.instance.ItemIconTex(false, Idata.iType);		
-		bar.transform.parent = obj.transform;
+		objIcon.renderer.material.mainTexture = GameSetting.instance.ItemIconTex(false, Idata.iType);		
+		objIcon.transform.parent = objBar.transform;
 		
-		GameSetting.instance.SetIconCount(Idata, bar);
+		GameSetting.instance.SetIconCount(Idata, objIcon);
 		
-		m_arrSmallItem.Add(bar);
+		m_arrSmallItem.Add(objIcon);
 		
 		iCount++;
 	}
@@ -453,17 +450,17 @@ public class StoreManagerScript : MonoBehaviour
 		}
 		
 		// The upper bound is exclusive for integers, so every eligible item can be picked at
-		// random. An empty list makes arr[int_value] throw.
-		int int_value = UnityEngine.Random.RandomRange(0, arr.Count);		
+		// random. An empty list makes arr[iPick] throw.
+		int iPick = UnityEngine.Random.RandomRange(0, arr.Count);		
 		if (GameSetting.instance.m_bMissionItemAD)
 		{
-			int_value = GameSetting.instance.m_iMissionImteAD;
+			iPick = GameSetting.instance.m_iMissionImteAD;
 			GameSetting.instance.m_bMissionItemAD = false;			
 		}
 		
 		// The saved mission ad index selects from the filtered list, not the full item array.
 		// Every item is in the list while that flag is set.
-		m_iSelectItem = (int)arr[int_value];
+		m_iSelectItem = (int)arr[iPick];
 		// The gacha item (10) has no slot; the slot in its place shows item 11.
 		if(10 == m_iSelectItem)
 			m_iSelectItem = 11;
@@ -557,11 +554,11 @@ public class StoreManagerScript : MonoBehaviour
 				int iGp = GameManager.instance.Gp;
 				int iPrice = 0;
 				if (item.iType == (int)ITEM.ITEM_BULLETTIME)
-					iPrice = 5000;
+					iPrice = GameSetting.GP_BULLETTIME;
 				else if(item.iType ==(int)ITEM.ITEM_STAMINA)
-					iPrice = 1000;
+					iPrice = GameSetting.GP_STAMINA;
 				else 
-					iPrice= 15000;
+					iPrice= GameSetting.GP_GRENADE;
 				// Badge shows how many the player's Gp can buy, shown as 0 to 999. With 12000 Gp
 				// and a price of 5000, the badge shows 2.
 				int iCount = iGp / iPrice;
@@ -575,8 +572,8 @@ public class StoreManagerScript : MonoBehaviour
 					iCount = 0;
 					GameManager.instance.SetView(Badge000, false);
 				}
-				else if (999 < iCount)
-					iCount = 999;
+				else if (GameSetting.MAXVIEW_BADGE < iCount)
+					iCount = GameSetting.MAXVIEW_BADGE;
 				
 				Badge000.transform.localPosition = new Vector3(0, 0, 0);
 				Badge000.transform.localScale = new Vector3(0.75f, 0.75f, 1);
@@ -716,7 +713,7 @@ public class StoreManagerScript : MonoBehaviour
 		
 		// Speed is set so the remaining distance is covered in about 0.15 seconds, whatever the
 		// drag offset.
-		m_fScrollSpeed = Mathf.Abs(m_vTarget.x - transform.position.x) / 0.15f;
+		m_fScrollSpeed = Mathf.Abs(m_vTarget.x - transform.position.x) / GameSetting.SCROLL_MOVETIME;
 
 		SetCurrentItem();
 	}
