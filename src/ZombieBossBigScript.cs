@@ -139,38 +139,38 @@ public class ZombieBossBigScript : ZombieScript
 	{
 		m_iAttackCount	= AttackCount;
 		
-		int iArrcnt = 0;
+		int iStageIndex = 0;
 		
 		// Stages other than 10, 20 and 30 keep index 0 and leave m_arrRespawn null, and Respawn
 		// would then fail.
 		if( 10 == GameManager.instance.Stage )
 		{
 			m_arrRespawn = m_arrRespawn10;
-			iArrcnt = 0;
+			iStageIndex = 0;
 		}
 		else if( 20 == GameManager.instance.Stage )
 		{
 			m_arrRespawn = m_arrRespawn20;
-			iArrcnt = 1;
+			iStageIndex = 1;
 		}
 		else if( 30 == GameManager.instance.Stage )
 		{
 			m_arrRespawn = m_arrRespawn30;
-			iArrcnt = 2;
+			iStageIndex = 2;
 		}
 		
-		m_fAttackWaitTime		= ArrAttckWaitTime [ iArrcnt ];
-		m_fMovingTime			= ArrMovingTime [ iArrcnt ];
-		Energy					= ArrEnergy [ iArrcnt ];
+		m_fAttackWaitTime		= ArrAttckWaitTime [ iStageIndex ];
+		m_fMovingTime			= ArrMovingTime [ iStageIndex ];
+		Energy					= ArrEnergy [ iStageIndex ];
 		
 		//보스 에너지 맥스
 		UpgradeBossEnergy();
 		
-		m_fTargetRespawnTime	= ArrRespawnTime[ iArrcnt ];
-		m_fAttackDamage			= ArrAttckDamage[ iArrcnt ];
+		m_fTargetRespawnTime	= ArrRespawnTime[ iStageIndex ];
+		m_fAttackDamage			= ArrAttckDamage[ iStageIndex ];
 		
-		m_fMoveSpeed_Width		= ArrMoveSpeed_Width[ iArrcnt ];
-		m_fMoveSpeed_Deep		= ArrMoveSpeed_Deep[ iArrcnt ];
+		m_fMoveSpeed_Width		= ArrMoveSpeed_Width[ iStageIndex ];
+		m_fMoveSpeed_Deep		= ArrMoveSpeed_Deep[ iStageIndex ];
 		
 	}
 	
@@ -223,7 +223,7 @@ public class ZombieBossBigScript : ZombieScript
 	private void Respawn()
 	{
 		// Stage 32 never summons minions.
-		if( 32 == GameManager.instance.Stage )
+		if( GameSetting.HELLGATE_GAMESTAGE == GameManager.instance.Stage )
 		{
     		return;
 		}
@@ -235,15 +235,15 @@ public class ZombieBossBigScript : ZombieScript
 		
 		GameSet.instance.CheckZombieSide( ref vPos );
 		
-		GameObject objTemp = ( GameObject ) Instantiate ( objGhost, vPos, objGhost.transform.rotation );
-		objTemp.transform.parent = m_objZombieManager.transform;
+		GameObject objMinion = ( GameObject ) Instantiate ( objGhost, vPos, objGhost.transform.rotation );
+		objMinion.transform.parent = m_objZombieManager.transform;
 		
-		objTemp.SendMessage ( "SetManager", m_objZombieManager );
-		objTemp.SendMessage ( "SetiD", 1 );
-		objTemp.SendMessage ( "SetMoveResPawn", m_zMove );
-		objTemp.SendMessage ( "SetMoveSpeedRespawn", 1 );
-		objTemp.SendMessage ( "SetUser", m_objUser );
-		objTemp.SendMessage ( "ViewProcess" );
+		objMinion.SendMessage ( "SetManager", m_objZombieManager );
+		objMinion.SendMessage ( "SetiD", 1 );
+		objMinion.SendMessage ( "SetMoveResPawn", m_zMove );
+		objMinion.SendMessage ( "SetMoveSpeedRespawn", 1 );
+		objMinion.SendMessage ( "SetUser", m_objUser );
+		objMinion.SendMessage ( "ViewProcess" );
 		
 		m_objZombieManager.SendMessage ( "RespawnZombie", 1 );
 	}
@@ -271,9 +271,9 @@ public class ZombieBossBigScript : ZombieScript
 		if( 0 > fPersent )
 			fPersent = 0;
 		
-		Vector3 vecTemp		= m_objHpGage.transform.localScale;
-		vecTemp.x			= m_fGaugeSize * fPersent;
-		m_objHpGage.transform.localScale = vecTemp;
+		Vector3 vScale		= m_objHpGage.transform.localScale;
+		vScale.x			= m_fGaugeSize * fPersent;
+		m_objHpGage.transform.localScale = vScale;
 	}
 	
 	public override void LateUpdate ()
@@ -340,7 +340,7 @@ public class ZombieBossBigScript : ZombieScript
 	
 	public void DeadBoss()
 	{
-		if( 32 != GameManager.instance.Stage )
+		if( GameSetting.HELLGATE_GAMESTAGE != GameManager.instance.Stage )
 		{
 			if(m_bTimeEnd)
 			{
