@@ -54,7 +54,7 @@ using System.Collections;
         }
 
         void LoadAchievementInfoData(){
-            TextAsset mXmlPoints = (TextAsset)Resources.Load("Scripts/AchievementInfoData") as TextAsset;
+            TextAsset mXmlPoints = (TextAsset)Resources.Load("Scripts/AchievementInfoData");
 
             string strXmlStr = mXmlPoints.text;
             TinyXmlReader xmlReader = new TinyXmlReader(strXmlStr);
@@ -191,8 +191,7 @@ using System.Collections;
                     return;
                 }
             }
-            ACHIEVEMENTINFO mInfo = (ACHIEVEMENTINFO)arrInfo[arrInfo.Count - 1];
-            SetInfo(mInfo, eType);
+            SetInfo((ACHIEVEMENTINFO)arrInfo[arrInfo.Count - 1], eType);
         }
 
     public void ReportUpCount(ACHIEVEMENT_TYPE eType, int ICount){
@@ -260,7 +259,7 @@ using System.Collections;
                 bool bClear = true;
                 // The popup and reward fire only on the report that completes all five
                 // difficulties. Clearing a single difficulty returns null.
-                for(int i = 0; i < 5; i++){	//쉬움 보통 어려움 지옥 광기 는 5개 난이도임.
+                for(int i = 0; i < GameSetting.MAX_SET; i++){	//쉬움 보통 어려움 지옥 광기 는 5개 난이도임.
                     if(false == aInfo.IsClear(i)){
                         bClear = false;
                     }
@@ -307,7 +306,7 @@ using System.Collections;
 
     private void ReadObjectiveData ()
     {
-        TextAsset mXmlPoints = (TextAsset)Resources.Load("Scripts/Objective") as TextAsset;
+        TextAsset mXmlPoints = (TextAsset)Resources.Load("Scripts/Objective");
 
         string strXmlStr = mXmlPoints.text;
         TinyXmlReader xmlReader = new TinyXmlReader(strXmlStr);
