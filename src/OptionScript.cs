@@ -92,9 +92,9 @@ public class OptionScript : MonoBehaviour {
 	/// </summary>
 	void SetChildShow( GameObject objControl, bool bShow )
 	{
-		Transform[] v = objControl.GetComponentsInChildren<Transform>();
+		Transform[] arrChild = objControl.GetComponentsInChildren<Transform>();
 
-		foreach( Transform o in v )
+		foreach( Transform o in arrChild )
 		{
 			if( o.gameObject.renderer )
 				o.gameObject.renderer.enabled = bShow;
@@ -251,7 +251,7 @@ public class OptionScript : MonoBehaviour {
 				{
 					if( hit.collider.CompareTag("Scroll" ) )
 					{
-						GameObject scroller = (GameObject)hit.collider.gameObject;
+						GameObject scroller = hit.collider.gameObject;
 						
 						// The hit point sets world x, then the result is clamped in local space
 						// between 163 and SCROLLBAR_RIGHT.
