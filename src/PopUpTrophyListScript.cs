@@ -53,9 +53,7 @@ public class PopUpTrophyListScript : MonoBehaviour {
 		m_bScroll = false;
 		m_bTouch = false;
 
-		int iNum = 0;
-		
-		m_objBarScroll.SendMessage("SetNum", iNum); 
+		m_objBarScroll.SendMessage("SetNum", 0); 
     }
 
     // 자동 스크롤
@@ -69,12 +67,12 @@ public class PopUpTrophyListScript : MonoBehaviour {
 		m_bScroll = true;
 		
 		// 스크롤 방향
-		float footRest = Mathf.Abs(m_objTrophyPosition.transform.position.x - m_vLeft.x)  % SCROLL_INTERVAL;
+		float fDist = Mathf.Abs(m_objTrophyPosition.transform.position.x - m_vLeft.x)  % SCROLL_INTERVAL;
 		
 		m_fDir = m_objTrophyPosition.transform.position.x < m_vBasePosition.x ? 1 : -1;		
 		
 		// 처음 위치에서 일정 픽셀 이상 드래그 했고 터치한 상태의 상황이 0.8초 이내이면
-		if( m_fTime < m_fTouchTime + 0.8f && 2.0f < footRest ) 		
+		if( m_fTime < m_fTouchTime + 0.8f && 2.0f < fDist ) 		
 		{
 			if( 0.0f < fDeltaX )
 			{
@@ -124,7 +122,7 @@ public class PopUpTrophyListScript : MonoBehaviour {
 		
 		
 		// The speed is set so the snap takes about 0.15 s from wherever the drag left the list.
-		m_fScrollSpeed = Mathf.Abs(m_vTarget.x - m_objTrophyPosition.transform.position.x) / 0.15f;
+		m_fScrollSpeed = Mathf.Abs(m_vTarget.x - m_objTrophyPosition.transform.position.x) / GameSetting.SCROLL_MOVETIME;
 	}
 
     // 오토 스크롤
@@ -137,9 +135,9 @@ public class PopUpTrophyListScript : MonoBehaviour {
 			
 			// Stops once the move passes the target in the travel direction and clamps onto it, so
 			// a large frame time cannot overshoot.
-			bool stay = m_fDir < 0 ? position.x < m_vTarget.x : position.x > m_vTarget.x;
+			bool bArrived = m_fDir < 0 ? position.x < m_vTarget.x : position.x > m_vTarget.x;
 			
-			if(stay)
+			if(bArrived)
 			{
 				m_bScroll = false;
 				position.x =  m_vTarget.x;
@@ -158,19 +156,19 @@ public class PopUpTrophyListScript : MonoBehaviour {
     {
 		m_objTrophyPosition = transform.FindChild("TrophyPosition").gameObject;
 
-		int[] ScoreState = GameSetting.instance.TrophyData;
+		int[] arrTrophyCount = GameSetting.instance.TrophyData;
 		
 		// Exactly 19 trophy children are expected, and TrophyData must hold at least 19 entries.
-		for(int i = 0; i < 19; ++i)
+		for(int i = 0; i < GameSetting.MAXTHROPY; ++i)
 		{
 			int number = i+1;
-			GameObject ScoreObj = m_objTrophyPosition.transform.FindChild("Trophy"+number.ToString()).gameObject;
+			GameObject objTrophy = m_objTrophyPosition.transform.FindChild("Trophy"+number.ToString()).gameObject;
 			
-			ScoreObj.transform.FindChild("Text_NumTrophy").GetComponent<TextMesh>().text = "x"+ScoreState[i].ToString();
+			objTrophy.transform.FindChild("Text_NumTrophy").GetComponent<TextMesh>().text = "x"+arrTrophyCount[i].ToString();
 
-			Sprite TrophySpr = ScoreObj.transform.FindChild("Trophy").GetComponent<Sprite>();
+			Sprite TrophySpr = objTrophy.transform.FindChild("Trophy").GetComponent<Sprite>();
 			// Trophies with a count of zero are drawn almost black.
-			if(ScoreState[i] == 0)
+			if(arrTrophyCount[i] == 0)
 			{
 				Color color = TrophySpr.color;
 				
