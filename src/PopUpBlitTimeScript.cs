@@ -30,7 +30,7 @@ public class PopUpBlitTimeScript : MonoBehaviour {
 		m_objSmallIcon	 = transform.FindChild("SmallItem").gameObject;
 		
 		// 타이머 오브젝트의 텍스쳐를 변경
-		m_objSmallIcon.renderer.material.mainTexture = GameSetting.instance.ItemIconTex(false, 6);
+		m_objSmallIcon.renderer.material.mainTexture = GameSetting.instance.ItemIconTex(false, (int)ITEM.ITEM_BULLETTIME);
 		
 		//GP 텍스트 개신  
 		ChangeGp();
@@ -72,14 +72,14 @@ public class PopUpBlitTimeScript : MonoBehaviour {
 	{
 		// Category 6 index 1 and 2 feed Store_Buy2 and Store_Buy3; the tap handlers read the same
 		// pairs, so change them together.
-		SItem item2 = GameManager.instance.GetItem(6, 1);
-		SItem item3 = GameManager.instance.GetItem(6, 2);
+		SItem itemPack = GameManager.instance.GetItem((int)ITEM.ITEM_BULLETTIME, 1);
+		SItem itemSale = GameManager.instance.GetItem((int)ITEM.ITEM_BULLETTIME, 2);
 		
-		GameObject obj2 	= transform.FindChild("Store_Buy2").gameObject;
-		GameObject obj3 	= transform.FindChild("Store_Buy3").gameObject;
+		GameObject objPack 	= transform.FindChild("Store_Buy2").gameObject;
+		GameObject objSale 	= transform.FindChild("Store_Buy3").gameObject;
 		
-		obj2.transform.FindChild("Text_ItemPrice").GetComponent<ExText>().SetText(item2.strPrice);
-		obj3.transform.FindChild("Text_ItemPrice").GetComponent<ExText>().SetText(item3.strPrice);
+		objPack.transform.FindChild("Text_ItemPrice").GetComponent<ExText>().SetText(itemPack.strPrice);
+		objSale.transform.FindChild("Text_ItemPrice").GetComponent<ExText>().SetText(itemSale.strPrice);
 	}	
 	
 	// 색구분 변경
@@ -95,14 +95,14 @@ public class PopUpBlitTimeScript : MonoBehaviour {
 			obj.transform.FindChild("Text_Amount").gameObject.renderer.material.color 	= new Color(255f / 255f, 170f / 255f, 0f / 255f, 1f);
 			obj.transform.FindChild("Text_GpPrice").gameObject.renderer.material.color 	= new Color(255f / 255f, 0.7734f, 0f / 255f, 1f);
 			
-			GameObject obj2 = obj.transform.FindChild("Store_Buy").gameObject;
+			GameObject objBuy = obj.transform.FindChild("Store_Buy").gameObject;
 			
-			obj2.GetComponent<Sprite>().color 												= new Color(255f / 255f, 255f / 255f, 255f / 255f, 1.00f);
-			obj2.GetComponent<Sprite>().SetLeftPixel();
-			obj2.transform.FindChild("Text_Buy").GetComponent<ExText>()._defaultColor 		= new Color(255f / 255f, 255f / 255f, 255f / 255f, 1.00f);
-			obj2.transform.FindChild("Text_Buy").GetComponent<ExText>().SetLanguageText();
-			obj2.transform.FindChild("Text_BuyShadow").GetComponent<ExText>()._defaultColor = new Color(0f / 255f, 0f / 255f, 0f / 255f, 0.5f);
-			obj2.transform.FindChild("Text_BuyShadow").GetComponent<ExText>().SetLanguageText();
+			objBuy.GetComponent<Sprite>().color 												= new Color(255f / 255f, 255f / 255f, 255f / 255f, 1.00f);
+			objBuy.GetComponent<Sprite>().SetLeftPixel();
+			objBuy.transform.FindChild("Text_Buy").GetComponent<ExText>()._defaultColor 		= new Color(255f / 255f, 255f / 255f, 255f / 255f, 1.00f);
+			objBuy.transform.FindChild("Text_Buy").GetComponent<ExText>().SetLanguageText();
+			objBuy.transform.FindChild("Text_BuyShadow").GetComponent<ExText>()._defaultColor = new Color(0f / 255f, 0f / 255f, 0f / 255f, 0.5f);
+			objBuy.transform.FindChild("Text_BuyShadow").GetComponent<ExText>().SetLanguageText();
 		}
 		else
 		{
@@ -110,14 +110,14 @@ public class PopUpBlitTimeScript : MonoBehaviour {
 			obj.transform.FindChild("Text_Amount").gameObject.renderer.material.color 	= new Color(96f / 256f, 96f / 256f, 96f / 256f, 1f);
 			obj.transform.FindChild("Text_GpPrice").gameObject.renderer.material.color  = new Color(96f / 256f, 96f / 256f, 96f / 256f, 1f);
 			
-			GameObject obj2 = obj.transform.FindChild("Store_Buy").gameObject;
+			GameObject objBuy = obj.transform.FindChild("Store_Buy").gameObject;
 			
-			obj2.GetComponent<Sprite>().color 												= new Color(255f / 255f, 255f / 255f, 255f / 255f, 0.50f);
-			obj2.GetComponent<Sprite>().SetLeftPixel();
-			obj2.transform.FindChild("Text_Buy").GetComponent<ExText>()._defaultColor 		= new Color(48f / 256f, 48f / 256f, 48f / 256f, 0.50f);
-			obj2.transform.FindChild("Text_Buy").GetComponent<ExText>().SetLanguageText();
-			obj2.transform.FindChild("Text_BuyShadow").GetComponent<ExText>()._defaultColor = new Color(0f / 255f, 0f / 255f, 0f / 255f, 0.5f);
-			obj2.transform.FindChild("Text_BuyShadow").GetComponent<ExText>().SetLanguageText();
+			objBuy.GetComponent<Sprite>().color 												= new Color(255f / 255f, 255f / 255f, 255f / 255f, 0.50f);
+			objBuy.GetComponent<Sprite>().SetLeftPixel();
+			objBuy.transform.FindChild("Text_Buy").GetComponent<ExText>()._defaultColor 		= new Color(48f / 256f, 48f / 256f, 48f / 256f, 0.50f);
+			objBuy.transform.FindChild("Text_Buy").GetComponent<ExText>().SetLanguageText();
+			objBuy.transform.FindChild("Text_BuyShadow").GetComponent<ExText>()._defaultColor = new Color(0f / 255f, 0f / 255f, 0f / 255f, 0.5f);
+			objBuy.transform.FindChild("Text_BuyShadow").GetComponent<ExText>().SetLanguageText();
 		}		
 	}	
 	
@@ -218,7 +218,7 @@ public class PopUpBlitTimeScript : MonoBehaviour {
 					// 광탈 구매
 					if("Store_Buy2" == hit.collider.gameObject.name)
 					{
-						SItem item = GameManager.instance.GetItem(6, 1);
+						SItem item = GameManager.instance.GetItem((int)ITEM.ITEM_BULLETTIME, 1);
 						
 						Debug.Log(item.strProductID);
 						
@@ -233,7 +233,7 @@ public class PopUpBlitTimeScript : MonoBehaviour {
 					// 세일 광탈 
 					if("Store_Buy3" == hit.collider.gameObject.name)
 					{
-						SItem item = GameManager.instance.GetItem(6, 2);
+						SItem item = GameManager.instance.GetItem((int)ITEM.ITEM_BULLETTIME, 2);
 						
 						GameSetting.instance.PurchaseItem(item.strProductID, string.Empty);		
 
