@@ -45,21 +45,21 @@ public class ControlSensitivityScript : MonoBehaviour {
 		
 		float fPos;
 		
-		OptionData iOptionData = GameManager.instance.optionData;
+		OptionData optionData = GameManager.instance.optionData;
 		
-		GameObject sScroll = m_oSensitivity.transform.FindChild("UI_popup_scrollbar_Control")
+		GameObject objScroll = m_oSensitivity.transform.FindChild("UI_popup_scrollbar_Control")
 				.gameObject;
 				
 		
-		vec = sScroll.transform.localPosition;
+		vec = objScroll.transform.localPosition;
 		// Example: sensitivity 4.5 gives 82 * 4.5 / 9 = 41, the middle of the track.
-		fPos = INTERVAL * (iOptionData.GameSensitivity / 9.0f);
+		fPos = INTERVAL * (optionData.GameSensitivity / 9.0f);
 		
 		vec.x = SCROLLBAR_LEFT + fPos;
 		
-		sScroll.transform.localPosition = vec;
+		objScroll.transform.localPosition = vec;
 		
-		sensitivity = iOptionData.GameSensitivity;
+		sensitivity = optionData.GameSensitivity;
 	}
 	
 	void SetControl(GameObject objControl){
@@ -119,13 +119,11 @@ public class ControlSensitivityScript : MonoBehaviour {
 							gScroll.transform.localPosition = vec;
 						}
 						
-						OptionData iOptionData = GameManager.instance.optionData;
+						OptionData optionData = GameManager.instance.optionData;
 						// Example: knob at 41 gives 41 / 82 * 9 = 4.5.
-						float res = gScroll.transform.localPosition.x/SCROLLBAR_RIGHT* 9;
+						optionData.GameSensitivity = gScroll.transform.localPosition.x/SCROLLBAR_RIGHT* 9;
 						
-						iOptionData.GameSensitivity = res;
-						
-						sensitivity = iOptionData.GameSensitivity;
+						sensitivity = optionData.GameSensitivity;
 
 					}
 				}
