@@ -5,7 +5,7 @@ public class DecalControlScript : MonoBehaviour
     Camera m_cCamera;
 
     GameObject m_objControl;
-    SimGunScript m_objSelectGun;
+    SimGunScript m_sSelectGun;
     GameObject m_oGun;
 
     string[] m_arrSlot;
@@ -70,7 +70,7 @@ public class DecalControlScript : MonoBehaviour
         // Only the first matching colour is marked; a gun with no colour leaves every slot blank.
         for (int i = 0; i < m_arrColor.Length; i++)
         {
-            if (m_objSelectGun.CompareColor(m_arrColor[i]))
+            if (m_sSelectGun.CompareColor(m_arrColor[i]))
             {
                 m_oColorSlot[i].transform.FindChild("Text_Equipped").GetComponent<ExText>().SetText(Language.Get("color_equipped"));
                 break;
@@ -87,7 +87,7 @@ public class DecalControlScript : MonoBehaviour
     {
         m_oGun = objGun;
         // The colour logic lives on a child that carries the same name as the gun object.
-        m_objSelectGun = objGun.transform.FindChild(objGun.name).gameObject.GetComponent<SimGunScript>();
+        m_sSelectGun = objGun.transform.FindChild(objGun.name).gameObject.GetComponent<SimGunScript>();
         SetDecalColor();
     }
 
@@ -96,7 +96,7 @@ public class DecalControlScript : MonoBehaviour
         PlayerData pd = GameManager.instance.myData;
         // Reapplies the gun's equipped colour; InitColor takes no parameter, so the purchased
         // decal list is ignored.
-        m_objSelectGun.SendMessage("InitColor", pd.ArrDecalPurchase);
+        m_sSelectGun.SendMessage("InitColor", pd.ArrDecalPurchase);
     }
 
     /// <summary>
@@ -143,9 +143,9 @@ public class DecalControlScript : MonoBehaviour
                         {
                             InitColorEquip();
                             m_oColorSlot[i].transform.FindChild("Text_Equipped").GetComponent<ExText>().SetText(Language.Get("color_equipped"));
-                            if (m_objSelectGun.SetGunColor(m_arrColor[i]))
+                            if (m_sSelectGun.SetGunColor(m_arrColor[i]))
                             {
-                                m_objSelectGun.SetGunColor(GunColor.NONE);
+                                m_sSelectGun.SetGunColor(GunColor.NONE);
                                 InitColorEquip();
                             }
                         }
