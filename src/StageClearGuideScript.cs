@@ -30,29 +30,29 @@ public class StageClearGuideScript : MonoBehaviour {
 		// shown.
 		ACT act = (ACT)GameManager.instance.Set;
 	
-		ExText m_ext1 = transform.FindChild("Text_Tip1").GetComponent<ExText>();
-		ExText m_ext2 = transform.FindChild("Text_Tip2").GetComponent<ExText>();
+		ExText txtTip = transform.FindChild("Text_Tip1").GetComponent<ExText>();
+		ExText txtNext = transform.FindChild("Text_Tip2").GetComponent<ExText>();
 
-		m_ext2.SetText(Language.Get("halloween_actunlock_next"));
+		txtNext.SetText(Language.Get("halloween_actunlock_next"));
 
 		switch(act) 
 			{
 			case ACT.ACT_1:
-				m_ext1.SetText(Language.Get("halloween_actunlock_01"));
+				txtTip.SetText(Language.Get("halloween_actunlock_01"));
 				break;
 			case ACT.ACT_2:
-				m_ext1.SetText(Language.Get("halloween_actunlock_02"));
+				txtTip.SetText(Language.Get("halloween_actunlock_02"));
 				break;
 			case ACT.ACT_3:
-				m_ext1.SetText(Language.Get("halloween_actunlock_03"));
+				txtTip.SetText(Language.Get("halloween_actunlock_03"));
 				break;
 			case ACT.ACT_4:
-				m_ext1.SetText(Language.Get("halloween_actunlock_04"));
+				txtTip.SetText(Language.Get("halloween_actunlock_04"));
 				break;	
 			case ACT.ACT_5:
-				m_ext1.SetText(Language.Get("halloween_actunlock_05"));
+				txtTip.SetText(Language.Get("halloween_actunlock_05"));
 				// After the last act, the second line points to survival instead of the next act.
-				m_ext2.SetText(Language.Get("halloween_actunlock_survival"));
+				txtNext.SetText(Language.Get("halloween_actunlock_survival"));
 				break;	
 		}
     }
@@ -69,7 +69,7 @@ public class StageClearGuideScript : MonoBehaviour {
 	/// </summary>
 	void StarNextLevel(string strNextScene)
 	{
-        if (GameManager.instance.Set != 5)
+        if (GameManager.instance.Set != GameSetting.MAX_SET)
         {
             PopUpActSelectScript.AutoOpen = true;
         }
@@ -86,11 +86,11 @@ public class StageClearGuideScript : MonoBehaviour {
 				RaycastHit hit;
 				// タッチした位置からRayを飛ばす  
 				Vector3 vPos = touch.position;
-				Ray pos = m_cCamera.ScreenPointToRay (vPos);
-				if (Physics.Raycast (pos, out hit)) {
+				Ray ray = m_cCamera.ScreenPointToRay (vPos);
+				if (Physics.Raycast (ray, out hit)) {
 					if ("Ok" == hit.collider.gameObject.name) {
 
-						if(GameManager.instance.Set == 5)
+						if(GameManager.instance.Set == GameSetting.MAX_SET)
 						{
 							StarNextLevel("Title");
 							return;
