@@ -21,16 +21,16 @@ public class UpdatePageScript : MonoBehaviour
 	private void SetTrophy()
 	{
 		int[] trophyData = GameSetting.instance.TrophyData;
-		int gp = 0;
-		for(int i = 0 ; i<19 ; i++)
+		int iTrophy = 0;
+		for(int i = 0 ; i<GameSetting.MAXTHROPY ; i++)
 		{
 			if(0 < trophyData[i])
 			{
-				gp = i + 1;
+				iTrophy = i + 1;
 			}
 		}
 		GameObject objTrophy = transform.FindChild("UI_Trophy").transform.FindChild("Trophy").gameObject;
-		objTrophy.renderer.material.mainTexture = (Texture2D)Resources.Load("Textures/Trophy/Trophy_"+gp);
+		objTrophy.renderer.material.mainTexture = (Texture2D)Resources.Load("Textures/Trophy/Trophy_"+iTrophy);
 	}
 	
 	void Play()
@@ -62,15 +62,15 @@ public class UpdatePageScript : MonoBehaviour
 	{
 		Vector3 vPos = this.transform.position;
 		const float fMargin = 0.5f;
-		float fLeft = Camera.main.transform.position.y - m_fPosFirstCameraHeight + fMargin;
-		if(fLeft>vPos.y)
+		float fMinY = Camera.main.transform.position.y - m_fPosFirstCameraHeight + fMargin;
+		if(fMinY>vPos.y)
 		{
-			vPos.y = fLeft;
+			vPos.y = fMinY;
 		}
-		float fDown = Camera.main.transform.position.y - m_fPosFirstCameraHeight + (fPageHeight-1)*(320) + fMargin;
-		if(fDown<vPos.y)
+		float fMaxY = Camera.main.transform.position.y - m_fPosFirstCameraHeight + (fPageHeight-1)*(320) + fMargin;
+		if(fMaxY<vPos.y)
 		{
-			vPos.y = fDown;
+			vPos.y = fMaxY;
 		}
 		
 		transform.position = vPos;
