@@ -14,9 +14,9 @@ public class AlertScript : MonoBehaviour {
 	void Start () {
 		// Int Random.Range excludes the max, so the index stays within the array; an empty array
 		// makes the indexing below fail.
-		int iLen = Random.RandomRange (0, m_sndAlert.Length);
+		int iRand = Random.RandomRange (0, m_sndAlert.Length);
 		
-		audio.clip = m_sndAlert [iLen];
+		audio.clip = m_sndAlert [iRand];
 		audio.Play ();
 	}
 	
