@@ -70,12 +70,12 @@ public class ZombieThrowScript : ZombieScript
 
     protected void AttackZombie()
     {
-        Vector3 vitemPos = m_objWeapon.transform.position;
-        vitemPos.x = transform.position.x;
+        Vector3 vSpawnPos = m_objWeapon.transform.position;
+        vSpawnPos.x = transform.position.x;
 
         // The spawned zombie is configured entirely through messages, so its script must accept
         // them all; the manager is then told one zombie was added.
-        GameObject objCreate = (GameObject)GameObject.Instantiate(m_objWeapon, vitemPos, m_objWeapon.transform.rotation);
+        GameObject objCreate = (GameObject)GameObject.Instantiate(m_objWeapon, vSpawnPos, m_objWeapon.transform.rotation);
         objCreate.transform.parent = m_objZombieManager.gameObject.transform;
         objCreate.SendMessage("SetManager", m_objZombieManager);
         objCreate.SendMessage("SetiD", 1);
