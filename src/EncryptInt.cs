@@ -117,33 +117,23 @@ public class EncryptInt {
 	/// Returns a new instance with a fresh key. Overflow wraps, and / or % by zero throws.
 	/// </summary>
 	public static EncryptInt operator +(EncryptInt e1, EncryptInt e2) {
-		int toReturn = e1.encValue + e2.encValue;
-		EncryptInt retValue = new EncryptInt(toReturn);
-		return retValue;
+		return new EncryptInt(e1.encValue + e2.encValue);
 	}
 	
 	public static EncryptInt operator -(EncryptInt e1, EncryptInt e2) {
-		int toReturn = e1.encValue - e2.encValue;
-		EncryptInt retValue = new EncryptInt(toReturn);
-		return retValue;
+		return new EncryptInt(e1.encValue - e2.encValue);
 	}
 	
 	public static EncryptInt operator *(EncryptInt e1, EncryptInt e2) {
-		int toReturn = e1.encValue * e2.encValue;
-		EncryptInt retValue = new EncryptInt(toReturn);
-		return retValue;
+		return new EncryptInt(e1.encValue * e2.encValue);
 	} 
 	
 	public static EncryptInt operator /(EncryptInt e1, EncryptInt e2) {
-		int toReturn = e1.encValue / e2.encValue;
-		EncryptInt retValue = new EncryptInt(toReturn);
-		return retValue;
+		return new EncryptInt(e1.encValue / e2.encValue);
 	}
 
 	public static EncryptInt operator %(EncryptInt e1, EncryptInt e2) {
-		int toReturn = e1.encValue % e2.encValue;
-		EncryptInt retValue = new EncryptInt(toReturn);
-		return retValue;
+		return new EncryptInt(e1.encValue % e2.encValue);
 	}	
 	
 	public static implicit operator int(EncryptInt ev) {
