@@ -8,8 +8,7 @@ namespace Packet
 		public static uint IP4toUInt32( string strAddress ) 
 		{
  			IPAddress ip = System.Net.IPAddress.Parse( strAddress );
-			int adr = IPAddress.NetworkToHostOrder((int)ip.Address);
-			return ( uint )adr;
+			return ( uint )IPAddress.NetworkToHostOrder((int)ip.Address);
 		}
 		 
 		public static string UInt32ToIP4( uint u32Address )
