@@ -38,8 +38,7 @@ public class ZombieSupplyScript : MonoBehaviour
         m_bDamage = true;
 
         int iRand = Random.RandomRange(0, m_strAniDie.Length);
-        string strAni = m_strAniDie[iRand];
-        animation.Play(strAni);
+        animation.Play(m_strAniDie[iRand]);
 
         m_gItem.transform.parent = null;
         m_gItem.transform.position = transform.position;

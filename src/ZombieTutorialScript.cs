@@ -101,8 +101,7 @@ public class ZombieTutorialScript : ZombieScript {
             // The upper bound is exclusive, so every entry of m_strAniDie can be picked. An empty
             // array would make the index lookup throw.
             int iRandDie = Random.RandomRange(0, m_strAniDie.Length);
-            string strAniDie = m_strAniDie[iRandDie];
-            animation.Play(strAniDie);
+            animation.Play(m_strAniDie[iRandDie]);
         }
         
         // The manager is told of the kill after a short delay. Destruction comes a second later so
