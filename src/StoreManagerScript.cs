@@ -31,7 +31,7 @@ public class StoreManagerScript : MonoBehaviour
 	
 	private float m_fTouchTime;
 	
-	private GameObject[] m_arrItemSlot = new GameObject[12];
+	private GameObject[] m_arrItemSlot = new GameObject[(int)ITEM.MAX_ITEM];
 	private SItem[] m_arrItemData;
 	private SItem m_Item;
 	private int m_iSelectItem = 0;
@@ -70,7 +70,7 @@ public class StoreManagerScript : MonoBehaviour
 		
 		// Slot 10 is skipped, and slot 11 is placed where slot 10 would sit, so the row has no
 		// gap. ChangeItem skips the same index because m_arrItemSlot[10] stays null.
-		for(int i=0;i<12;i++)
+		for(int i=0;i<(int)ITEM.MAX_ITEM;i++)
 		{
 			if(i==10)
 				continue;
@@ -108,7 +108,7 @@ public class StoreManagerScript : MonoBehaviour
 		// Clamps to 0..11 because ButtonScroll can produce indices outside that range.
 		if(0 > m_iSelectItem)
 			m_iSelectItem = 0;
-		if(12  <= m_iSelectItem)
+		if((int)ITEM.MAX_ITEM  <= m_iSelectItem)
 			m_iSelectItem = 11;
 
 		m_Item = m_arrItemData[m_iSelectItem];
@@ -499,7 +499,7 @@ public class StoreManagerScript : MonoBehaviour
 	{
 		m_arrItemData = GameManager.instance.ItemData;
 		
-		for(int i=0;i<12;i++)
+		for(int i=0;i<(int)ITEM.MAX_ITEM;i++)
 		{
 			if(i==10)
 				continue;
@@ -748,7 +748,7 @@ public class StoreManagerScript : MonoBehaviour
 		SItem sItem = m_arrItemData[0];
 		string[] strParents = { "Slot0", "Slot1","Slot2","Slot3","Slot4" ,"Slot5","Slot6","Slot7","Slot8","Slot9" ,"Slot10","Slot11"};
 		
-		for(int i=0;i<12;i++)
+		for(int i=0;i<(int)ITEM.MAX_ITEM;i++)
 		{
 			if(strParent == strParents[i])
 			{
