@@ -261,10 +261,10 @@ public class ResultHellGateScript : MonoBehaviour {
 			if( POPUP_CATEGORY.DAILYQUESTRESULT == ePopUp
 				&& 0 < m_arrDailyQuest.Count ) {
 
-					int iGp	= ( int )m_arrDailyQuest[0];
+					int iKill	= ( int )m_arrDailyQuest[0];
 					m_arrDailyQuest.RemoveAt(0);
 
-					objPopUp.SendMessage( "SetKill", iGp );
+					objPopUp.SendMessage( "SetKill", iKill );
 			}
 			// Achievement popups consume m_arrAchievenment in step with their queue entries, as
 			// SetItemKill adds one of each.
@@ -374,9 +374,9 @@ public class ResultHellGateScript : MonoBehaviour {
 			int iCompleteKill	= GameManager.instance.TodayTotalKill;
 			int iBeforeKill		= GameManager.instance.BeforTodayTotalKill;
 
-			int iComplete1		= 300;
-			int iComplete2		= 600;
-			int iComplete3		= 1000;
+			int iComplete1		= ( int )DAILYKILLCHECK.KILL_BULLET;
+			int iComplete2		= ( int )DAILYKILLCHECK.KILL_GRENADE;
+			int iComplete3		= ( int )DAILYKILLCHECK.KILL_GP;
 
 			// A threshold counts only when this round crossed it. For example, 250 kills before
 			// and 650 after queue both 300 and 600.
@@ -429,10 +429,10 @@ public class ResultHellGateScript : MonoBehaviour {
 		m_objBarUp.transform.FindChild( "Trophy" ).renderer.material.mainTexture	= ( Texture2D )Resources.Load("Textures/Trophy/Trophy_" + ( m_iTrophy + 1 ));
 		// A trophy index of -1 means no trophy, which loads Trophy_0 and hides the glow.
 		if( -1 >= m_iTrophy ) {
-			GameObject oGlass	= m_objBarUp.transform.FindChild( "TrophyGlow" ).gameObject;
-			oGlass.active		= false;
-			oGlass.transform.FindChild( "TrophyGlowA" ).active	= false;
-			oGlass.transform.FindChild( "TrophyGlowB" ).active	= false;
+			GameObject oGlow	= m_objBarUp.transform.FindChild( "TrophyGlow" ).gameObject;
+			oGlow.active		= false;
+			oGlow.transform.FindChild( "TrophyGlowA" ).active	= false;
+			oGlow.transform.FindChild( "TrophyGlowB" ).active	= false;
 		}
 	}
 
@@ -461,10 +461,10 @@ public class ResultHellGateScript : MonoBehaviour {
 			SetTrophyData();
 		}
 		else {
-			GameObject oGlass	= m_objBarUp.transform.FindChild( "TrophyGlow" ).gameObject;
-			oGlass.active		= false;
-			oGlass.transform.FindChild( "TrophyGlowA" ).active	= false;
-			oGlass.transform.FindChild( "TrophyGlowB" ).active	= false;
+			GameObject oGlow	= m_objBarUp.transform.FindChild( "TrophyGlow" ).gameObject;
+			oGlow.active		= false;
+			oGlow.transform.FindChild( "TrophyGlowA" ).active	= false;
+			oGlow.transform.FindChild( "TrophyGlowB" ).active	= false;
 		}
 	}
 
@@ -604,7 +604,7 @@ public class ResultHellGateScript : MonoBehaviour {
 	private void SetLevelView( int iExp ) {
 		Level level					= GameManager.instance.GetLevel( iExp );
 
-		ExText text					= ( ExText )m_objBar.transform.FindChild( "Text_Lv" ).GetComponent<ExText>();
+		ExText text					= m_objBar.transform.FindChild( "Text_Lv" ).GetComponent<ExText>();
 		text.SetText( Language.Get(level.strLevel) );
 
 		// 등급 변경 
@@ -662,8 +662,8 @@ public class ResultHellGateScript : MonoBehaviour {
 		if( 0 >= iNum ){
 			iNum			= 0;
 		}
-		else if( 999 < iNum ){
-			iNum			= 999;
+		else if( GameSetting.MAXVIEW_BADGE < iNum ){
+			iNum			= GameSetting.MAXVIEW_BADGE;
 		}
 
 		GameObject objStore		= m_objBarLow.transform.FindChild( "Store" ).gameObject;
@@ -979,36 +979,36 @@ public class ResultHellGateScript : MonoBehaviour {
 	private void SetGpDissemnation() {
 		float fValue		= 0;
 
-		GPDISSEMINATION e1	= ZombieManagerScript.ResultGameData.eGpDisseminationMode;
+		GPDISSEMINATION eMode	= ZombieManagerScript.ResultGameData.eGpDisseminationMode;
 		int iGp				= GameManager.instance.GpDissemination;
 
 		// Each stage's gauge shows progress through one 500 GP step past the previous threshold.
 		// For example, 1200 GP in stage 2 gives (1200 - 1000) / 500 = 0.4. The last stage reuses
 		// the fifth gauge at full scale.
-		switch( e1 ) {
+		switch( eMode ) {
 		case GPDISSEMINATION.DISSEMINATION_Non:
 			m_objGpDisseminationGauge	= m_objRefGpDisseminationGauge[0];
 			fValue						= ( float )iGp / ( float )m_iGpDissemination[0];
 			break;
 		case GPDISSEMINATION.DISSEMINATION_1:
 			m_objGpDisseminationGauge	= m_objRefGpDisseminationGauge[1];
-			float f1					= iGp - m_iGpDissemination[0];
-			fValue						= f1 / m_iGpDissemination[0];
+			float fOverGp1				= iGp - m_iGpDissemination[0];
+			fValue						= fOverGp1 / m_iGpDissemination[0];
 			break;
 		case GPDISSEMINATION.DISSEMINATION_2:
 			m_objGpDisseminationGauge	= m_objRefGpDisseminationGauge[2];
-			float f2					= iGp - m_iGpDissemination[1];
-			fValue						= f2 / m_iGpDissemination[0];
+			float fOverGp2				= iGp - m_iGpDissemination[1];
+			fValue						= fOverGp2 / m_iGpDissemination[0];
 			break;
 		case GPDISSEMINATION.DISSEMINATION_3:
 			m_objGpDisseminationGauge	= m_objRefGpDisseminationGauge[3];
-			float f3					= iGp - m_iGpDissemination[2];
-			fValue						= f3 / m_iGpDissemination[0];
+			float fOverGp3				= iGp - m_iGpDissemination[2];
+			fValue						= fOverGp3 / m_iGpDissemination[0];
 			break;
 		case GPDISSEMINATION.DISSEMINATION_4:
 			m_objGpDisseminationGauge	= m_objRefGpDisseminationGauge[4];
-			float f4					= iGp - m_iGpDissemination[3];
-			fValue						= f4 / m_iGpDissemination[0];
+			float fOverGp4				= iGp - m_iGpDissemination[3];
+			fValue						= fOverGp4 / m_iGpDissemination[0];
 			break;
 		case GPDISSEMINATION.DISSEMINATION_5:
 			m_objGpDisseminationGauge	= m_objRefGpDisseminationGauge[4];
@@ -1050,7 +1050,7 @@ public class ResultHellGateScript : MonoBehaviour {
 		int[][] arrMoney	= { UPGRADE_ONE_MONEY, UPGRADE_TWO_MONEY, UPGRADE_THREE_MONEY };
 		int iCount		= 0;
 
-		for( int i = 0; i < 3; ++i ) {
+		for( int i = 0; i < GameSetting.MAX_BERSERK; ++i ) {
 			iCount			+= SetBerSerkBadgeCount( arrLevel[i], arrMoney[i] );
 		}
 
