@@ -19,7 +19,7 @@ public class MyInfoScript : MonoBehaviour
 
 	void Start()
 	{		
-		m_cCamera = transform.FindChild("Camera").GetComponent<Camera>() as Camera;
+		m_cCamera = transform.FindChild("Camera").GetComponent<Camera>();
 		m_objPlayerStats = transform.FindChild("Player_Stats").gameObject;
 		m_objGunLv = transform.FindChild("Gun_Lv").gameObject;
 
@@ -34,13 +34,13 @@ public class MyInfoScript : MonoBehaviour
 	void SetObject()
 	{
 		GameObject objPlayerStats = transform.FindChild("Player_Stats").gameObject;
-		TextMesh hellRecord = objPlayerStats.transform.FindChild("Num_HellGateScore").GetComponent<TextMesh>() as TextMesh;
+		TextMesh hellRecord = objPlayerStats.transform.FindChild("Num_HellGateScore").GetComponent<TextMesh>();
 		hellRecord.text = GameManager.instance.HellGateBestScore.ToString();
 
 		// 유저레벨
 		int iExp = GameManager.instance.UserExp;
 		Level data = GameManager.instance.GetLevel(iExp);
-		ExText txtLV = m_objPlayerLv.transform.FindChild("Text_Lv").GetComponent<ExText>() as ExText;
+		ExText txtLV = m_objPlayerLv.transform.FindChild("Text_Lv").GetComponent<ExText>();
 		txtLV.strAddress = data.strLevel;
 		txtLV.SetLanguageText();
 
@@ -57,7 +57,7 @@ public class MyInfoScript : MonoBehaviour
 
 		for(int i = 0 ; i < m_arrACT.Length ; ++i)
 		{
-			TextMesh textAmount = m_arrACT[i].transform.FindChild("Text_Amount").GetComponent<TextMesh>() as TextMesh;
+			TextMesh textAmount = m_arrACT[i].transform.FindChild("Text_Amount").GetComponent<TextMesh>();
 			int num = i + 1;
 			textAmount.text = Language.Get("ui_act") + num;
 		}
@@ -68,7 +68,7 @@ public class MyInfoScript : MonoBehaviour
 		// clears, not only in order.
 		for ( int i = 1 ; i <= 4 ; ++i )
 		{
-			if(-1 >= GameManager.instance.GetStgageGrade(i, 30))
+			if((int)GRADE.GRADE_NON >= GameManager.instance.GetStgageGrade(i, GameSetting.MAX_GAMESTAGE))
 			{
 				SetACTObjectColor(i);
 			}
@@ -84,15 +84,15 @@ public class MyInfoScript : MonoBehaviour
 		SetAchievement();
 
 		//업적 미션 클리어 현황
-		TextMesh missionClear = m_objPlayerStats.transform.FindChild("Num_MissionClear").GetComponent<TextMesh>() as TextMesh;
-		TextMesh missionClearRate = m_objPlayerStats.transform.FindChild("Num_MissionClearRate").GetComponent<TextMesh>() as TextMesh;
+		TextMesh missionClear = m_objPlayerStats.transform.FindChild("Num_MissionClear").GetComponent<TextMesh>();
+		TextMesh missionClearRate = m_objPlayerStats.transform.FindChild("Num_MissionClearRate").GetComponent<TextMesh>();
 		int iSucessCount = 0;
 
-		for(int k = 0 ; k < 5 ; ++k)
+		for(int k = 0 ; k < GameSetting.MAX_SET ; ++k)
 		{
-			for(int m = 1 ; m <= 30 ; ++m )
+			for(int m = 1 ; m <= GameSetting.MAX_GAMESTAGE ; ++m )
 			{
-				if( -1 < GameManager.instance.GetStgageGrade(k + 1, m) )
+				if( (int)GRADE.GRADE_NON < GameManager.instance.GetStgageGrade(k + 1, m) )
 				{
 					iSucessCount++;
 				}
@@ -111,7 +111,7 @@ public class MyInfoScript : MonoBehaviour
 		float fAllAchievement = 0.0f;
 		float fSuccessAchievement = 0.0f;
 
-		for(int i = 0 ; i < 10 ; ++i)
+		for(int i = 0 ; i < (int)ACHIEVEMENT_TYPE.MAX_ACHIEVEMENT ; ++i)
 		{
 			ArrayList data = AchievementManager.instance.GetAchieveData((ACHIEVEMENT_TYPE)i);
 
@@ -123,7 +123,7 @@ public class MyInfoScript : MonoBehaviour
 
 				// Type 0 achievements count as done only when all five levels 0..4 are clear;
 				// other types check level 0 only.
-				if(0 == i)
+				if((int)ACHIEVEMENT_TYPE.BOSS == i)
 				{
 					bSuccess = true;
 
@@ -145,11 +145,11 @@ public class MyInfoScript : MonoBehaviour
 			}
 		}
 		
-		TextMesh achievement = m_objPlayerStats.transform.FindChild("Num_Achievement").GetComponent<TextMesh>() as TextMesh;
-		TextMesh achievementRate = m_objPlayerStats.transform.FindChild("Num_AchievementRate").GetComponent<TextMesh>() as TextMesh;
+		TextMesh achievement = m_objPlayerStats.transform.FindChild("Num_Achievement").GetComponent<TextMesh>();
+		TextMesh achievementRate = m_objPlayerStats.transform.FindChild("Num_AchievementRate").GetComponent<TextMesh>();
 
 		// If no achievements are returned, 0/0 gives NaN and the text shows it.
-		float fAchievementRate = ((float)fSuccessAchievement / (float)fAllAchievement) * 100;
+		float fAchievementRate = (fSuccessAchievement / fAllAchievement) * 100;
 		fAchievementRate = Mathf.Floor(fAchievementRate);
 
 		achievement.text = "(" + fSuccessAchievement.ToString() + "/" + fAllAchievement.ToString() + ")";
@@ -159,9 +159,9 @@ public class MyInfoScript : MonoBehaviour
 	void SetIconRateCount(SItem Idata, GameObject gObj)
 	{
 		float fRate = GameSetting.instance.GetItemRate(Idata);
-		TextMesh rateText = gObj.GetComponent<TextMesh>() as TextMesh;
+		TextMesh rateText = gObj.GetComponent<TextMesh>();
 		// 특이케이스
-		if(Idata.iType == 5)
+		if(Idata.iType == (int)ITEM.ITEM_HEALTHUP)
 		{
 			int iExp = GameManager.instance.UserExp;
 			Level ldata = GameManager.instance.GetLevel(iExp);
@@ -181,15 +181,15 @@ public class MyInfoScript : MonoBehaviour
 		int iSmallIconCount = 0;
 		
 		//아이템 무기 초기화
-		SItem kItemData = vItemData[11];
+		SItem kItemData = vItemData[(int)ITEM.ITEM_STAMINA];
 		CreateSmallIcon(ref iSmallIconCount, true, kItemData);
 		
 		//서브 무기 넣기 - 샤드
-		SItem kSubWeapon = vItemData[7];
+		SItem kSubWeapon = vItemData[(int)ITEM.ITEM_GRENADE];
 		CreateSmallIcon(ref iSmallIconCount, true, kSubWeapon);
 		
 		//엠블럼 넣기 - RIP
-		SItem kEmblum = vItemData[6];
+		SItem kEmblum = vItemData[(int)ITEM.ITEM_BULLETTIME];
 		CreateSmallIcon(ref iSmallIconCount, true, kEmblum);
 
 		// Walks the items backwards, so icons after the first three appear in reverse array order;
@@ -202,28 +202,28 @@ public class MyInfoScript : MonoBehaviour
 			// 창고에서 최고레벨 미리 보여주기
 			Idata = GameManager.instance.GetLevelUpItem(Idata);
 
-			if(Idata.iType != 10 && !Idata.bConsume)
+			if(Idata.iType != (int)ITEM.ITEM_GUN && !Idata.bConsume)
 			{
 				CreateSmallIcon(ref iSmallIconCount, Idata.Purchased, Idata);
 			}
 
 			//확률 아이템이면 UI에 정보를 넣자.
-			if( Idata.iType == 4 )
+			if( Idata.iType == (int)ITEM.ITEM_GUNDAMAGEUP )
 			{
 				GameObject objRate = m_objGunLv.transform.FindChild("Num_Fire").gameObject;
 				SetIconRateCount(Idata, objRate);
 			}
-			else if(Idata.iType == 5)
+			else if(Idata.iType == (int)ITEM.ITEM_HEALTHUP)
 			{
 				GameObject objRate = m_objGunLv.transform.FindChild("Num_HP").gameObject;
 				SetIconRateCount(Idata, objRate);
 			}
-			else if(Idata.iType == 9)
+			else if(Idata.iType == (int)ITEM.ITEM_GP_PLUS)
 			{
 				GameObject objRate = m_objGunLv.transform.FindChild("Num_GP").gameObject;
 				SetIconRateCount(Idata, objRate);
 			}
-			else if(Idata.iType == 3)
+			else if(Idata.iType == (int)ITEM.ITEM_RATEOFFIRE)
 			{
 				GameObject objRate = m_objGunLv.transform.FindChild("Num_Speed").gameObject;
 				SetIconRateCount(Idata, objRate);
@@ -239,7 +239,7 @@ public class MyInfoScript : MonoBehaviour
 
 		Vector3 vPos = objPos.transform.position;
 		// Each icon is shifted 30 units left of the anchor, so icon 4 sits at anchor x minus 120.
-		vPos.x = vPos.x - (iCount * 30);
+		vPos.x = vPos.x - (iCount * GameSetting.SMALLITEM_INTERVAL);
 		objSmallIcon.transform.parent = objPos.transform;
 		objSmallIcon.transform.position = vPos;
 		objSmallIcon.renderer.material.mainTexture = (Texture)GameSetting.instance.ItemIconTex(false, Idata.iType);
@@ -296,9 +296,9 @@ public class MyInfoScript : MonoBehaviour
 
 	void SetMedal()
 	{
-		ArrayList objAchievement = AchievementManager.instance.GetArrayObjective();
+		ArrayList arrObjective = AchievementManager.instance.GetArrayObjective();
 
-		foreach (ObjectiveData data in objAchievement) 
+		foreach (ObjectiveData data in arrObjective) 
 		{
 			// data.iSet is 1-based; an iSet of 0 or past m_arrACT's length throws here.
 			GameObject objMedal = m_arrACT[data.iSet - 1].transform.FindChild("Medal").gameObject;
