@@ -357,9 +357,9 @@ public class TestSceneScript : MonoBehaviour {
 		// This one sets grade 0 for 5 weapon levels by 30 stages, 150 entries in all.
 		if (GUI.Button(new Rect(yPos += BtnW, xPos, BtnW , BtnH), "AllGun"))
 		{
-			for( int i = 0 ; i < 5 ; i++ )
+			for( int i = 0 ; i < GameSetting.MAX_SET ; i++ )
 			{
-				for( int j = 0 ; j < 30 ; j++ )
+				for( int j = 0 ; j < GameSetting.MAX_GAMESTAGE ; j++ )
 				{
 					int weaponLv = i+ 1;
 					int stageNum = j	+ 1;
@@ -370,7 +370,7 @@ public class TestSceneScript : MonoBehaviour {
 		
 		if (GUI.Button(new Rect(yPos += BtnW, xPos, BtnW , BtnH), "1Set"))
 		{
-			for( int i = 0 ; i < 30 ; i++ )
+			for( int i = 0 ; i < GameSetting.MAX_GAMESTAGE ; i++ )
 			{
 				int stageNum = i	+ 1;
 				GameManager.instance.SetStageGrade(1, stageNum, 0);
@@ -394,9 +394,9 @@ public class TestSceneScript : MonoBehaviour {
 		BtnColGap = BtnW + 5;
 		
 	
-		for( int i = 0 ; i < 5 ; i++ )
+		for( int i = 0 ; i < GameSetting.MAX_SET ; i++ )
 		{
-			for( int j = 0 ; j < 30 ; j++ )
+			for( int j = 0 ; j < GameSetting.MAX_GAMESTAGE ; j++ )
 			{
 				int weaponLv = i+ 1;
 				int stageNum = j	+ 1;
@@ -407,9 +407,9 @@ public class TestSceneScript : MonoBehaviour {
 					
 					// Each click advances the grade, wrapping 4 to -1, so the cycle is -1, 0, 1,
 					// 2, 3, 4, -1.
-					if(4 < grade)
+					if((int)GRADE.GRADE_S < grade)
 					{
-						grade = -1; //초기화면 -1 로 해야할듯 ;;
+						grade = (int)GRADE.GRADE_NON; //초기화면 -1 로 해야할듯 ;;
 					}
 					
 					GameManager.instance.SetStageGrade(weaponLv, stageNum, grade);		
@@ -449,7 +449,7 @@ public class TestSceneScript : MonoBehaviour {
 		{
 			// Assumes ACHIEVEMENT_TYPE has values 0 to 9. Only level 0 of each achievement is
 			// cleared.
-			for( int i = 0 ; i < 10 ; i++ )
+			for( int i = 0 ; i < (int)ACHIEVEMENT_TYPE.MAX_ACHIEVEMENT ; i++ )
 			{
 				System.Collections.ArrayList AchieveData =  AchievementManager.instance.GetAchieveData((ACHIEVEMENT_TYPE)i);
 				
@@ -486,11 +486,11 @@ public class TestSceneScript : MonoBehaviour {
 
 		// One column per boss achievement with five rows, one per level. The label shows each
 		// level's clear state.
-		System.Collections.ArrayList AchieveData2 =  AchievementManager.instance.GetAchieveData(ACHIEVEMENT_TYPE.BOSS);
+		System.Collections.ArrayList BossAchieveData =  AchievementManager.instance.GetAchieveData(ACHIEVEMENT_TYPE.BOSS);
 		
-		for( int j = 0 ; j < AchieveData2.Count ; j++)
+		for( int j = 0 ; j < BossAchieveData.Count ; j++)
 		{
-			ACHIEVEMENTINFO info = (ACHIEVEMENTINFO)AchieveData2[j];
+			ACHIEVEMENTINFO info = (ACHIEVEMENTINFO)BossAchieveData[j];
 			
 			for( int i = 0 ; i < 5 ; i++ )
 			{		
@@ -536,7 +536,7 @@ public class TestSceneScript : MonoBehaviour {
 		
 		BtnColGap = BtnW + 5;
 		
-		for( int i = 1 ; i < 10 ; i++ )
+		for( int i = 1 ; i < (int)ACHIEVEMENT_TYPE.MAX_ACHIEVEMENT ; i++ )
 		{
 			System.Collections.ArrayList AchieveData =  AchievementManager.instance.GetAchieveData((ACHIEVEMENT_TYPE)i);
 			
@@ -642,11 +642,11 @@ public class TestSceneScript : MonoBehaviour {
 		
 		// The array must hold at least 19 entries. It is assigned back through the property so the
 		// setter runs on every change.
-		int[] nArray = GameSetting.instance.TrophyData;
+		int[] arrTrophy = GameSetting.instance.TrophyData;
 		
 		int nCol = 1;
 		int idx  = 0;
-		for(int i = 0; i < 19; i++)
+		for(int i = 0; i < GameSetting.MAXTHROPY; i++)
 		{
 			// Five trophies per column, starting at nCol 2. Trophies 0 to 4 go in column 2 and 15
 			// to 18 in column 5. idx starts at 1, so row 0 stays free for Quit.
@@ -660,8 +660,8 @@ public class TestSceneScript : MonoBehaviour {
 
 			if (GUI.Button(new Rect( yPos = (BtnColGap * nCol), xPos = (BtnRowGap * (idx )), BtnW , BtnH), "Trophy" + i.ToString()))
 			{
-				nArray[i]++;
-				GameSetting.instance.TrophyData = nArray;				
+				arrTrophy[i]++;
+				GameSetting.instance.TrophyData = arrTrophy;				
 			}
 		
 		}
