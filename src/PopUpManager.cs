@@ -334,8 +334,7 @@ public class PopUpManager : MonoBehaviour
 
 		}
 		
-		GameObject oPopUP = (GameObject)Instantiate(Resources.Load(strFileName));
-		return oPopUP;
+		return (GameObject)Instantiate(Resources.Load(strFileName));
 	}
 	#endregion
 	

@@ -32,8 +32,7 @@ namespace Packet
 			MakeResponseMsg(ref resultPacket);
 			
 			
-			string encryDat = Encription.CryptorEngine.Encrypt(resultPacket.ToString(), true);
-			return encryDat;
+			return Encription.CryptorEngine.Encrypt(resultPacket.ToString(), true);
 		}
 	}
 }
