@@ -29,7 +29,7 @@ public class PopUpStaminaScript : MonoBehaviour {
 		m_objSmallIcon =  transform.FindChild("SmallItem").gameObject;
 		// Item icon for category 11, the same category the real-money products are read from in
 		// SetCharge and the Store_Buy handlers.
-		m_objSmallIcon.renderer.material.mainTexture = GameSetting.instance.ItemIconTex(false,11);
+		m_objSmallIcon.renderer.material.mainTexture = GameSetting.instance.ItemIconTex(false,(int)ITEM.ITEM_STAMINA);
 		m_tTextStaminaMin = transform.FindChild("Time_Remaining").GetComponent<TextMesh>();
 
 		SetIndicate();
@@ -96,7 +96,7 @@ public class PopUpStaminaScript : MonoBehaviour {
 
 					if("Store_Buy2" == hit.collider.gameObject.name)
 					{
-						SItem item = GameManager.instance.GetItem(11, 1);
+						SItem item = GameManager.instance.GetItem((int)ITEM.ITEM_STAMINA, 1);
 						// Starts a store purchase only; point and stamina counts refresh later
 						// through the purchase-success callbacks below.
 						GameSetting.instance.PurchaseItem( item.strProductID, "");
@@ -107,7 +107,7 @@ public class PopUpStaminaScript : MonoBehaviour {
 
 					if("Store_Buy3" == hit.collider.gameObject.name)
 					{
-						SItem item = GameManager.instance.GetItem(11, 2);
+						SItem item = GameManager.instance.GetItem((int)ITEM.ITEM_STAMINA, 2);
 						GameSetting.instance.PurchaseItem( item.strProductID, "");						
 						audio.clip = m_sndSelect;
 						audio.Play();							
@@ -152,16 +152,16 @@ public class PopUpStaminaScript : MonoBehaviour {
 	
 	void SetCharge()
 	{
-		SItem item1 = GameManager.instance.GetItem(11,1);
-		SItem item2 = GameManager.instance.GetItem(11,2);
+		SItem item1 = GameManager.instance.GetItem((int)ITEM.ITEM_STAMINA,1);
+		SItem item2 = GameManager.instance.GetItem((int)ITEM.ITEM_STAMINA,2);
 		
-		GameObject objBug3 = transform.FindChild("Store_Buy2").gameObject;
-		GameObject objBug30 = transform.FindChild("Store_Buy3").gameObject;
+		GameObject objBuyItem1 = transform.FindChild("Store_Buy2").gameObject;
+		GameObject objBuyItem2 = transform.FindChild("Store_Buy3").gameObject;
 		
 		// Prices come from the store item data, so the labels show whatever price string that data
 		// holds.
-		objBug3.transform.FindChild("Text_ItemPrice").GetComponent<ExText>().SetText(item1.strPrice);
-		objBug30.transform.FindChild("Text_ItemPrice").GetComponent<ExText>().SetText(item2.strPrice);
+		objBuyItem1.transform.FindChild("Text_ItemPrice").GetComponent<ExText>().SetText(item1.strPrice);
+		objBuyItem2.transform.FindChild("Text_ItemPrice").GetComponent<ExText>().SetText(item2.strPrice);
 	}
 	
 	/// <summary>
