@@ -84,8 +84,8 @@ public class SupplyPopUpScript : CommonSocialFeedScript
 	/// </summary>
 	void SetTitleLevel()
 	{
-		ExText txt0 = transform.FindChild("Text_Subtitle").GetComponent<ExText>();
-		ExText txt1 = transform.FindChild("Text_Benefit").GetComponent<ExText>();
+		ExText txtSubtitle = transform.FindChild("Text_Subtitle").GetComponent<ExText>();
+		ExText txtBenefit = transform.FindChild("Text_Benefit").GetComponent<ExText>();
 
 		// m_sData is only assigned in SetSupply, so SetSupply must reach this object before Start
 		// runs, or this read fails.
@@ -145,8 +145,8 @@ public class SupplyPopUpScript : CommonSocialFeedScript
 		}
 
 		// Any supply type not handled above reaches here with both strings still unset.
-		txt0.SetText(m_strMent);
-		txt1.SetText(m_strBenefit);
+		txtSubtitle.SetText(m_strMent);
+		txtBenefit.SetText(m_strBenefit);
 	}
 
 	/// <summary>
@@ -211,13 +211,13 @@ public class SupplyPopUpScript : CommonSocialFeedScript
 						audio.Play();
 
 						// 메세지
-						string msg0 = "I've Got Supply" + GameSetting.instance.FACEBOOK_MENT;;
-						string msg1 = m_strMent;
-						string msg2 = m_strBenefit;
+						string strTitle = "I've Got Supply" + GameSetting.instance.FACEBOOK_MENT;;
+						string strCaption = m_strMent;
+						string strDescription = m_strBenefit;
 						GameManager.instance.FacebookFeed(FEEDMESSAGE.FEED_SUPPLY, 
-						                                  msg0, 
-						                                  msg1, 
-						                                  msg2, 
+						                                  strTitle, 
+						                                  strCaption, 
+						                                  strDescription, 
 						                                  "1");
 						
 						//싱글이면 해준다.
