@@ -47,7 +47,7 @@ public class PopUpAchievementScript : MonoBehaviour {
 		int nGroup = 0;
 
 		// Walks the first ten ACHIEVEMENT_TYPE values in order; rows are laid out in that order.
-		for( int type = 0; type < 10; type++ )
+		for( int type = 0; type < (int)ACHIEVEMENT_TYPE.MAX_ACHIEVEMENT; type++ )
 		{
 			ArrayList arrDatas = AchievementManager.instance.GetAchieveData( (ACHIEVEMENT_TYPE)type );
 			for( int i = 0; i < arrDatas.Count; i++ )
@@ -65,10 +65,10 @@ public class PopUpAchievementScript : MonoBehaviour {
 					objMissionInfo1 = objBack.transform.FindChild("Text_MissionInfo2").GetComponent<ExText>();
 					objMissionInfo1.SetText( Language.Get( achievment.m_strCondition1 ) );
 
-					for( int timeout = 0; timeout < 5; timeout++ )
+					for( int iAct = 0; iAct < 5; iAct++ )
 					{
-						if( !achievment.IsClear( timeout ) )
-							GameManager.instance.SetView( objBack.transform.FindChild("Act_" + (timeout+1).ToString() ).gameObject, false );
+						if( !achievment.IsClear( iAct ) )
+							GameManager.instance.SetView( objBack.transform.FindChild("Act_" + (iAct+1).ToString() ).gameObject, false );
 					}
 
 					fHeight = MAX_HEIGHT;
