@@ -34,8 +34,8 @@ public class PopUpIndicateStaminaScript : MonoBehaviour {
 				RaycastHit hit;
 				// タッチした位置からRayを飛ばす  
 				Vector3 vPos = touch.position;
-				Ray pos = m_cCamera.ScreenPointToRay (vPos);
-				if (Physics.Raycast (pos, out hit)) {
+				Ray ray = m_cCamera.ScreenPointToRay (vPos);
+				if (Physics.Raycast (ray, out hit)) {
 					if ("Ok" == hit.collider.gameObject.name) {
 
 						// The sound plays on a source of its own, so Destroy below does not cut

@@ -53,14 +53,14 @@ public class PopUpSurvivalDailyScript : MonoBehaviour {
         // Slot names run from CountMissionSlot1 to CountMissionSlot5; a missing child makes
         // FindChild return null and throws here.
         for (int i = 1; i <= MAX_COUNTQUEST; i++) {
-            GameObject foel = transform.FindChild (strName + i.ToString ()).gameObject;
+            GameObject objSlot = transform.FindChild (strName + i.ToString ()).gameObject;
             if (iCountQuest > i) {
-                SetUiObject (foel, true, false, true);
+                SetUiObject (objSlot, true, false, true);
             } else if (iCountQuest == i) {
-                SetUiObject (foel, true, true, true);
-                foel.animation.Play ("UI_dailymission_mission");
+                SetUiObject (objSlot, true, true, true);
+                objSlot.animation.Play ("UI_dailymission_mission");
             } else {
-                SetUiObject (foel, false, false, true);
+                SetUiObject (objSlot, false, false, true);
             }  
         }
     }
@@ -84,8 +84,8 @@ public class PopUpSurvivalDailyScript : MonoBehaviour {
 			if (touch.phase == TouchPhase.Ended) {
 				RaycastHit hit;
 				// タッチした位置からRayを飛ばす  
-				Ray pos = m_cCamera.ScreenPointToRay(Input.mousePosition);
-				if (Physics.Raycast (pos, out hit)) {
+				Ray ray = m_cCamera.ScreenPointToRay(Input.mousePosition);
+				if (Physics.Raycast (ray, out hit)) {
 					string strName = hit.collider.gameObject.name;
 					// ボタン
 					if("Ok" == strName) {

@@ -103,7 +103,7 @@ public class PopUpUpdateNewsScript : MonoBehaviour {
 				
 				// Index 0 is skipped; entry i goes into the child named "Text_Text" + i, which
 				// must exist for every non-null entry.
-				for(int i = 1 , m_iSize = m_arrNoticeText.Count; i < m_iSize;++i)
+				for(int i = 1 , iSize = m_arrNoticeText.Count; i < iSize;++i)
 				{
 					if(m_arrNoticeText[i] != null)
 					{

@@ -46,9 +46,9 @@ public class PopUpZooZooBubbleADScript : MonoBehaviour {
 		if (0 < iPhoneToMouse.touchCount) {
 			iPhoneToMouse.pos touch = iPhoneToMouse.GetTouch (0);
 	
-			Ray pos = m_cCamera.ScreenPointToRay(touch.position);
+			Ray ray = m_cCamera.ScreenPointToRay(touch.position);
             RaycastHit hit;
-            if (Physics.Raycast (pos, out hit)) {
+            if (Physics.Raycast (ray, out hit)) {
 				string strName = hit.collider.gameObject.name;
 				
 				// The collider under the finger is recorded only when the touch begins.
