@@ -55,21 +55,21 @@ public class DailyMissionSlotRewardScript : MonoBehaviour {
 	private void SetTitle(int kill)	
 	{
 		ExText textEx = transform.FindChild("Text_Kill").GetComponent<ExText>();
-		if (kill == 300)
+		if (kill == (int)DAILYKILLCHECK.KILL_BULLET)
 		{
 			textEx.SetText(Language.Get("popup_dailymission_300kill"));
             Destroy(m_objReward.transform.FindChild("Reward_2").gameObject);
             Destroy(m_objReward.transform.FindChild("Reward_3").gameObject);
             GameManager.instance.BlitTime += 1;
 		}
-		else if (kill == 600)
+		else if (kill == (int)DAILYKILLCHECK.KILL_GRENADE)
 		{
 			textEx.SetText(Language.Get("popup_dailymission_600kill"));
             Destroy(m_objReward.transform.FindChild("Reward_1").gameObject);
             Destroy(m_objReward.transform.FindChild("Reward_3").gameObject);
             GameManager.instance.Grenade += 1;
 		}
-		else if (kill == 1000)
+		else if (kill == (int)DAILYKILLCHECK.KILL_GP)
 		{
 			textEx.SetText(Language.Get("popup_dailymission_1000kill"));
             Destroy(m_objReward.transform.FindChild("Reward_1").gameObject);
