@@ -1050,7 +1050,7 @@ public class ResultHellGateScript : MonoBehaviour {
 		int[][] arrMoney	= { UPGRADE_ONE_MONEY, UPGRADE_TWO_MONEY, UPGRADE_THREE_MONEY };
 		int iCount		= 0;
 
-		for( int i = 0; i < GameSetting.MAX_BERSERK; ++i ) {
+		for( int i = 0; i < 3; ++i ) {
 			iCount			+= SetBerSerkBadgeCount( arrLevel[i], arrMoney[i] );
 		}
 
