@@ -172,7 +172,7 @@ public class GameManager
 		m_ZombieInfoData.Init();
 
 		m_bMissionFailed = false;
-		m_bSelectOption = EOption.Option_General;
+		m_eSelectOption = EOption.Option_General;
 		
 		// This uses the kill count stored at startup as the baseline for today's kills.
 		BeforTodayTotalKill	= TodayTotalKill;
@@ -279,7 +279,7 @@ public class GameManager
 		Option_Game,
 		MAX_OPTION,
 	}
-	public EOption		m_bSelectOption;
+	public EOption		m_eSelectOption;
 
 	// 계속하기 옵션에서 오버히트되어 서든데스방식으로 치명타만 맞추기 여부
 	public bool		m_bHellMode = false;

@@ -253,7 +253,7 @@ public class GunManager
 					}
                     if (xml.tagName == "CashPrice" && xml.isOpeningTag == true)
                     {
-                        gunData.iCashPrice = (float)System.Convert.ToDouble(xml.content, System.Globalization.CultureInfo.InvariantCulture);
+                        gunData.fCashPrice = (float)System.Convert.ToDouble(xml.content, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     if (xml.tagName == strLv && xml.isOpeningTag == true)
 					{
@@ -517,7 +517,7 @@ public struct GunData
 	public	int		iCreateOpen;
 	public	int		iItemNumber;
     public	int		iStageUnlock;
-	public	float	iCashPrice;
+	public	float	fCashPrice;
 	public	ArrayList	arrLeveData;
 
 	private int iBestScore;

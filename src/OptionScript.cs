@@ -3,7 +3,7 @@ using System.Collections;
 
 /// <summary>
 /// Options popup with two tab pages, General (row 0) and Ingame (row 1), each with a body and an
-/// active/inactive tab pair; the page shown follows GameManager.instance.m_bSelectOption.
+/// active/inactive tab pair; the page shown follows GameManager.instance.m_eSelectOption.
 /// </summary>
 public class OptionScript : MonoBehaviour {
 	const float SCROLLBAR_LEFT = 147.0f;
@@ -118,14 +118,14 @@ public class OptionScript : MonoBehaviour {
 		for( int i = 0; i < 2; i++ )
 		{
 			bool bShow = false;
-			if( i == (int)GameManager.instance.m_bSelectOption )
+			if( i == (int)GameManager.instance.m_eSelectOption )
 				bShow = true;
 			
 			SetChildShow( m_arrControl[i, 0], bShow );
 			SetChildShow( m_arrControl[i, 1], bShow );
 			SetChildShow( m_arrControl[i, 2], !bShow );
 		}	
-		switch( GameManager.instance.m_bSelectOption )
+		switch( GameManager.instance.m_eSelectOption )
 		{
 		case GameManager.EOption.Option_General:
 			SetButton( m_arrSound, GameManager.instance.SoundOnOFF );
@@ -328,12 +328,12 @@ public class OptionScript : MonoBehaviour {
 					}
 					if( "UI_popup_tab12" == hit.collider.gameObject.name )
 					{
-						GameManager.instance.m_bSelectOption = GameManager.EOption.Option_General;
+						GameManager.instance.m_eSelectOption = GameManager.EOption.Option_General;
 						ChangeShell();
 					}
 					if( "UI_popup_tab32" == hit.collider.gameObject.name )
 					{
-						GameManager.instance.m_bSelectOption = GameManager.EOption.Option_Game;
+						GameManager.instance.m_eSelectOption = GameManager.EOption.Option_Game;
 						ChangeShell();
 					}
 					if( "UI_popup_SoundOn2" == hit.collider.gameObject.name )

@@ -347,7 +347,7 @@ public class PauseScript : MonoBehaviour {
 					
 					if ( "UI_pause_option" == hit.collider.gameObject.name )
 					{
-						GameManager.instance.m_bSelectOption = GameManager.EOption.Option_Game;
+						GameManager.instance.m_eSelectOption = GameManager.EOption.Option_Game;
 						
 						PopUpManager.instance.CreatePopUp(POPUP_CATEGORY.OPTION, gameObject, string.Empty);
 					}

@@ -133,7 +133,7 @@ public class SelectGunInformationScript : MonoBehaviour
             m_objControlBuy.transform.FindChild("UI_popup_mp").gameObject.renderer.enabled = false;
             GameManager.instance.SetView(m_objControlBuy.transform.FindChild("Text_NumMp").gameObject, false);
 
-            tmCashPrice.text = gd.iCashPrice.ToString();
+            tmCashPrice.text = gd.fCashPrice.ToString();
         }
         else
         {

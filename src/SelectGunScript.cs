@@ -124,7 +124,7 @@ public class SelectGunScript : MonoBehaviour
             TextMesh textMp = m_objBar.transform.FindChild("Text_NumGp").GetComponent<TextMesh>();
             if (0 == gd.iMp)
             {
-                textMp.text = gd.iCashPrice.ToString();
+                textMp.text = gd.fCashPrice.ToString();
             }
             else
             {

@@ -39,7 +39,7 @@ public class ZombieBombScript : ZombieScript
 		
 		yield return null;
 		
-		m_objZombieManager.ZombieDead ( bHeadShot, false );
+		m_sZombieManager.ZombieDead ( bHeadShot, false );
 		
 		yield return null;
 		
@@ -61,7 +61,7 @@ public class ZombieBombScript : ZombieScript
 			m_sUser.Damage( ZOMBIEBOMB_DAMAGE, transform.position, ZOMBIEGROUP.ZOMBIE_BASE );
 		}
 		
-		StartCoroutine ( m_objZombieManager.ZombieBomb( transform.position, bHeadShot ) );
+		StartCoroutine ( m_sZombieManager.ZombieBomb( transform.position, bHeadShot ) );
 		
 		audio.clip = m_sndBomb;
 		audio.Play();

@@ -236,16 +236,16 @@ public class ZombieBossBigScript : ZombieScript
 		GameSet.instance.CheckZombieSide( ref vPos );
 		
 		GameObject objMinion = ( GameObject ) Instantiate ( objGhost, vPos, objGhost.transform.rotation );
-		objMinion.transform.parent = m_objZombieManager.transform;
+		objMinion.transform.parent = m_sZombieManager.transform;
 		
-		objMinion.SendMessage ( "SetManager", m_objZombieManager );
+		objMinion.SendMessage ( "SetManager", m_sZombieManager );
 		objMinion.SendMessage ( "SetiD", 1 );
 		objMinion.SendMessage ( "SetMoveResPawn", m_zMove );
 		objMinion.SendMessage ( "SetMoveSpeedRespawn", 1 );
 		objMinion.SendMessage ( "SetUser", m_objUser );
 		objMinion.SendMessage ( "ViewProcess" );
 		
-		m_objZombieManager.SendMessage ( "RespawnZombie", 1 );
+		m_sZombieManager.SendMessage ( "RespawnZombie", 1 );
 	}
 	
 	public override void Show ()
@@ -332,7 +332,7 @@ public class ZombieBossBigScript : ZombieScript
 			
 			m_bRespawn	= false;
 			
-			m_objZombieManager.SetHellgateBossPosition ( transform.position );
+			m_sZombieManager.SetHellgateBossPosition ( transform.position );
 			
 			DeadBoss();
 		}
@@ -357,7 +357,7 @@ public class ZombieBossBigScript : ZombieScript
 			
 			m_bDie = true;
 
-			m_objZombieManager.SendMessage( "AllKill" );
+			m_sZombieManager.SendMessage( "AllKill" );
 		}
 	}
 	
@@ -414,7 +414,7 @@ public class ZombieBossBigScript : ZombieScript
 		if( m_bHide )
 		{
 			//보스 그림자 오면 나옴
-			if( m_objZombieManager.GetZombieTiem() > m_fViewTime )
+			if( m_sZombieManager.GetZombieTiem() > m_fViewTime )
 			{
 				Show();
 			}
@@ -539,7 +539,7 @@ public class ZombieBossBigScript : ZombieScript
 		//die end
 		if( false == animation.IsPlaying( m_strAniHeadShotDie ) )
 		{
-			m_objZombieManager.ZombieDead( true , false );
+			m_sZombieManager.ZombieDead( true , false );
 			
 			Time.timeScale = 1f;
 			

@@ -67,7 +67,7 @@ public class ZombieBubbleScript : ZombieScript {
 		yield return new WaitForSeconds ( 0.1f );
 		
 		//die ico
-		m_objZombieManager.ZombieDead ( bHeadShot, bComboShot );
+		m_sZombieManager.ZombieDead ( bHeadShot, bComboShot );
 		
 		yield return new WaitForSeconds ( 0.1f );
 		
@@ -91,7 +91,7 @@ public class ZombieBubbleScript : ZombieScript {
 		
 		if(m_bHide)
 		{
-			if( m_objZombieManager.GetZombieTiem() > m_fViewTime )
+			if( m_sZombieManager.GetZombieTiem() > m_fViewTime )
 			{
 				Show();
 			}

@@ -42,7 +42,7 @@ public class ZombieRespawnScript : ZombieScript {
 			
 			//spanw zombie
 			GameObject objZombie = ( GameObject ) Instantiate ( m_objRespawnZombie, vSpawnPos, m_objRespawnZombie.transform.rotation );
-			objZombie.SendMessage ( "SetManager", m_objZombieManager );
+			objZombie.SendMessage ( "SetManager", m_sZombieManager );
 			objZombie.SendMessage ( "SetiD", 1 );
 			objZombie.SendMessage ( "SetMove", m_zMove );
 			objZombie.SendMessage ( "SetOrganic", m_iOrganic );
@@ -51,7 +51,7 @@ public class ZombieRespawnScript : ZombieScript {
 			objZombie.SendMessage ( "ViewTime", (object)0f );
 			objZombie.SendMessage ( "ViewOrganic", m_iOrganic );
 			
-			objZombie.transform.parent = m_objZombieManager.transform;
+			objZombie.transform.parent = m_sZombieManager.transform;
 			
 			objZombie.animation.Play ( m_strTargetRespawn );
 			
@@ -66,7 +66,7 @@ public class ZombieRespawnScript : ZombieScript {
 		audio.clip = m_sndRespawn;
 		audio.Play();
 		
-		m_objZombieManager.SendMessage ( "RespawnZombie", m_iCount );
+		m_sZombieManager.SendMessage ( "RespawnZombie", m_iCount );
 		
 		// This enemy pauses after spawning; CompleteRespawn lifts the pause.
 		SendMessage ( "SetPause" , true );
@@ -86,7 +86,7 @@ public class ZombieRespawnScript : ZombieScript {
 		
 		if(m_bHide)
 		{
-			if( m_objZombieManager.GetZombieTiem() > m_fViewTime )
+			if( m_sZombieManager.GetZombieTiem() > m_fViewTime )
 			{
 				Show();
 			}

@@ -19,7 +19,7 @@ public class ZombieScript : MonoBehaviour
 	
     protected GameObject m_objUser;
     protected FpsManagerScript m_sUser;
-    protected ZombieManagerScript m_objZombieManager;
+    protected ZombieManagerScript m_sZombieManager;
     
     public float END_ZOMBIE_LINE = 4.0f;
     /// <summary>
@@ -159,7 +159,7 @@ public class ZombieScript : MonoBehaviour
         // Above stage 30 the set comes from the manager's hell gate set instead of the game set.
         if(GameManager.instance.Stage > GameSetting.MAX_GAMESTAGE)
         {
-            iSet = m_objZombieManager.HellGateSet - 1;
+            iSet = m_sZombieManager.HellGateSet - 1;
         }
         else
         { 
@@ -632,7 +632,7 @@ public class ZombieScript : MonoBehaviour
 
     protected void SetManager(ZombieManagerScript objManager)
     {
-        m_objZombieManager = objManager;
+        m_sZombieManager = objManager;
     }
     
     /// <summary>
@@ -662,7 +662,7 @@ public class ZombieScript : MonoBehaviour
             SendMessage("SetScript", false);
 
 		yield return new WaitForSeconds(0.1f);
-        m_objZombieManager.ZombieDead(bHeadShot, bComboShot);
+        m_sZombieManager.ZombieDead(bHeadShot, bComboShot);
 
 		yield return new WaitForSeconds(1.0f);
         Destroy (gameObject);
@@ -873,7 +873,7 @@ public class ZombieScript : MonoBehaviour
         if (m_bHide)
         {
             // Shows the zombie once the manager's timer passes this zombie's view time.
-            if( m_objZombieManager.GetZombieTiem() > m_fViewTime )
+            if( m_sZombieManager.GetZombieTiem() > m_fViewTime )
             {
                 Show();
             }

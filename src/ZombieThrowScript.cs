@@ -76,8 +76,8 @@ public class ZombieThrowScript : ZombieScript
         // The spawned zombie is configured entirely through messages, so its script must accept
         // them all; the manager is then told one zombie was added.
         GameObject objCreate = (GameObject)GameObject.Instantiate(m_objWeapon, vSpawnPos, m_objWeapon.transform.rotation);
-        objCreate.transform.parent = m_objZombieManager.gameObject.transform;
-        objCreate.SendMessage("SetManager", m_objZombieManager);
+        objCreate.transform.parent = m_sZombieManager.gameObject.transform;
+        objCreate.SendMessage("SetManager", m_sZombieManager);
         objCreate.SendMessage("SetiD", 1);
         objCreate.SendMessage("SetMove", ZOMBIE_MOVE.MOVE_ONEJUMP);
         objCreate.SendMessage("SetOrganic", m_iOrganic);
@@ -88,7 +88,7 @@ public class ZombieThrowScript : ZombieScript
         objCreate.SendMessage("ViewOrganic", m_iOrganic);
         objCreate.SendMessage("SetHide", false);
         objCreate.SendMessage("View", m_bView);
-        m_objZombieManager.SendMessage("RespawnZombie", 1);
+        m_sZombieManager.SendMessage("RespawnZombie", 1);
     }
 
     public override void Update()
@@ -98,7 +98,7 @@ public class ZombieThrowScript : ZombieScript
 
         if (m_bHide)
         {
-            if ( m_objZombieManager.GetZombieTiem() > m_fViewTime )
+            if ( m_sZombieManager.GetZombieTiem() > m_fViewTime )
             {
                 Show();
             }

@@ -107,7 +107,7 @@ public class ZombieTutorialScript : ZombieScript {
         // The manager is told of the kill after a short delay. Destruction comes a second later so
         // the death animation can play out.
         yield return new WaitForSeconds(0.1f);
-        m_objZombieManager.ZombieDead(bHeadShot, bComboShot);
+        m_sZombieManager.ZombieDead(bHeadShot, bComboShot);
         
         yield return new WaitForSeconds(1.0f);
         
